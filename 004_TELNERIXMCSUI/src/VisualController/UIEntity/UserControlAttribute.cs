@@ -1,0 +1,20 @@
+using System;
+
+namespace TELNERIX.MCS.UI.UIEntity
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class UserControlAttribute : Attribute
+    {
+        public UserControlAttribute(string name, string location, bool allowClose = false)
+        {
+            this.Name = name;
+            this.Location = location;
+            this.AllowClose = allowClose;
+        }
+        public string DockLayoutManager { get; set; }
+        public string Name { get; set; }
+        public string Location { get; set; }
+
+        public bool AllowClose { get; set; }
+    }
+}

@@ -1,0 +1,61 @@
+using TELNERIX.MCS.Common.Utils.Extension;
+using TELNERIX.MCS.UI.Common;
+using TELNERIX.MCS.UI.ViewModels;
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+
+namespace TELNERIX.MCS.UI.Common
+{
+    public static class EnumConvertUtil
+    {
+        /// <summary>
+        /// 将Enum转为List集合
+        /// </summary>
+        /// <param name="enumType"></param>
+        /// <returns></returns>
+        public static ObservableCollection<EnumSelectItem> ConvertEnumToList(Type enumType)
+        {
+            ObservableCollection<EnumSelectItem> enumList = new ObservableCollection<EnumSelectItem>();
+
+            Array ary = Enum.GetValues(enumType);
+
+            foreach (var enu1 in ary)
+            {
+                EnumConvertUtil.EnumSelectItem enumSelectItem = new EnumConvertUtil.EnumSelectItem();
+                enumSelectItem.Id = Convert.ToInt32(enu1); 
+                enumSelectItem.Name = enu1.ToString();
+                object[] objDescs = enu1.GetType().GetField(enu1.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), true);
+
+                if (objDescs != null && objDescs.Length != 0)
+                {
+                    DescriptionAttribute desc = objDescs[0] as DescriptionAttribute;
+                    enumSelectItem.Desc = desc.Description;
+                }
+                else {
+                    enumSelectItem.Desc = enumSelectItem.Name;
+                }
+                enumList.Add(enumSelectItem);
+            }
+            return enumList;
+        }
+
+
+        public class EnumSelectItem : BaseModel
+        {
+            protected int _Id;
+
+            protected string _name;
+
+            protected string _desc;
+
+            public int Id { get => _Id; set => _Id = value; }
+            public string Name { get => _name; set => _name = value; }
+
+            public string Desc { get => _desc; set => _desc = value; }
+        }
+
+
+
+    }
+}
