@@ -37,7 +37,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 return new List<DataSet>();
             }
             var reportDss = new List<DataSet>();
-            if (report.GroupBySql.Contains("ProductionLine"))
+            if (report.GroupBySql?.Contains("ProductionLine") == true)
             {
                 reportDss = LineFileGroupBll.getLineReportData(guid, report, dt);
             }

@@ -84,7 +84,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <param name="srcObject">要序列化的对象</param>
         /// <param name="xmlFilePath">Xml文件保存路径</param>
         /// <param name="xmlRootName">Xml文件的根节点名称</param>
-        public static void ObjectToXmlAndSave(object srcObject, string xmlFilePath, string xmlRootName)
+        public static void ObjectToXmlAndSave<T>(T srcObject, string xmlFilePath, string xmlRootName)
         {
             if (srcObject != null && !string.IsNullOrEmpty(xmlFilePath))
             {
@@ -103,7 +103,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <typeparam name="T">要序列化回实体的实例类型</typeparam>
         /// <param name="xmlFilePath">Xml文件绝对路径</param>
         /// <param name="xmlRootName">Xml文件的根节点名称</param>
-        public static T XmlToObject<T>(string xmlFilePath, string xmlRootName)
+        public static T XmlToObject<T>(this string xmlFilePath, string xmlRootName)
             where T : new()
         {
             // 确认此文件是否存在

@@ -75,7 +75,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         public void Refresh()
         {
             var conf = ReportConfigBll.RefreshConfig();
-            if(conf != null)
+            if(conf != null && conf.Fields != null)
             {
                 var reportFields = conf.Fields.CloneToSame<List<ReportFieldModel>>();
                 allFieldModels = conf.Fields.CloneToSame<List<ReportFieldModel>>();

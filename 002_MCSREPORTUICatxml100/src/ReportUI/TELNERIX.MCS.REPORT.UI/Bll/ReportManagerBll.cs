@@ -5,7 +5,6 @@ using FastReport.Design.StandardDesigner;
 using FastReport.Utils;
 using TELNERIX.MCS.REPORT.UI.Common;
 using TELNERIX.MCS.REPORT.UI.Entity;
-using TELNERIX.MCS.REPORT.UI.Model.IBll;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,4 +1,3 @@
-using TELNERIX.MCS.Common.SQLite;
 using TELNERIX.MCS.Entity;
 using TELNERIX.MCS.Entity.XML;
 using TELNERIX.MCS.UI.ViewModels.ViewModel.DownLoadModel;
@@ -1566,7 +1565,7 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from PanelOffset where PanelID='{0}' and BoardID='{1}' and OrderNo='{2}' and BatchNo='{3}'", ToSqlText(pe.PanelID), ToSqlText(boardid), ToSqlText(cab.OrderNo), ToSqlText(cab.BatchNo)));
+            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from PanelOffset where PanelID='{0}' and OrderNo='{2}' and BatchNo='{3}'", ToSqlText(pe.PanelID), ToSqlText(boardid), ToSqlText(cab.OrderNo), ToSqlText(cab.BatchNo)));
             if (!exclude)
             {
                 strSql.Append("INSERT INTO PanelOffset(");

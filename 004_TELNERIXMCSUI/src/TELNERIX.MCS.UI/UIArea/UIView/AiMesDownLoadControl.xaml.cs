@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Grid;
-using TELNERIX.MCS.BLL;
 using TELNERIX.MCS.Common;
 using TELNERIX.MCS.Entity;
-using TELNERIX.MCS.Entity.Enums;
 using TELNERIX.MCS.UI.UIEntity;
 using System.Windows;
 using System.Windows.Controls;

@@ -289,7 +289,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
                 string boardids = SQLCommandText.GetBoardIDListByOrderNoOrBatchNo(saleOrderModel.OrderNo);
                 if(!string.IsNullOrWhiteSpace(boardids))
-                    sqlStringList.Add(string.Format("delete  from BoardInfo where 1=1 AND AutoID in ('{0}');", SqlValue(boardids)));
+                    sqlStringList.Add(string.Format("delete  from BoardInfo where 1=1 AND AutoID in ('{0}');", SqlValue(boardids).Replace(",", "','")));
                 sqlStringList.Add(string.Format("delete  from PanelOffset where 1=1 AND OrderNo='{0}';", SqlValue(saleOrderModel.OrderNo)));
                 sqlStringList.Add(string.Format("delete  from Panel where 1=1 AND OrderNo='{0}';", SqlValue(saleOrderModel.OrderNo)));
 
@@ -320,7 +320,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
                     string boardids = SQLCommandText.GetBoardIDListByOrderNoOrBatchNo(OrderNo);
                     if (!string.IsNullOrWhiteSpace(boardids))
-                        sqlStringList.Add(string.Format("delete  from BoardInfo where 1=1 AND AutoID in ('{0}');", SqlValue(boardids)));
+                        sqlStringList.Add(string.Format("delete  from BoardInfo where 1=1 AND AutoID in ('{0}');", SqlValue(boardids).Replace(",", "','")));
                     sqlStringList.Add(string.Format("delete  from PanelOffset where 1=1 AND OrderNo='{0}';", SqlValue(OrderNo)));
                     sqlStringList.Add(string.Format("delete  from Panel where 1=1 AND OrderNo='{0}';", SqlValue(OrderNo)));
 

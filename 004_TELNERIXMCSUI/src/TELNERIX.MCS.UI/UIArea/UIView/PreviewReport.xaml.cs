@@ -14,7 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using TELNERIX.MCS.UI.BLL;
-using TELNERIX.MCS.UI.UIArea.SubWindow;
 using TELNERIX.MCS.UI.ViewModels.ViewModel.ReportControlModel;
 using TELNERIX.MCS.UI.Common;
 using TELNERIX.MCS.Common.Utils;

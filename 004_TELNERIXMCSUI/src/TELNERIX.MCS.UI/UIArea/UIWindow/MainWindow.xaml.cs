@@ -52,7 +52,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         {
             InitializeComponent();
             MainWindowForm = this;
-            DXGridDataController.DisableThreadingProblemsDetection = true;
+            DevExpress.Xpf.Grid.DXGridDataController.DisableThreadingProblemsDetection = true;
 
             Label.Content = "版本：" +
                             File.GetLastWriteTime(GetType().Assembly.Location).ToString("yyyy/MM/dd");
@@ -131,14 +131,6 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         {
             var string_ = ((System.String[])e.Data.GetData(System.Windows.DataFormats.FileDrop));
             InitialFiles(string_);
-        }
-
-        /// <summary>
-        /// 初始化读取文件
-        /// </summary>
-        /// <param name="fileNames"></param>
-        public void InitialFiles(string[] fileNames)
-        {
         }
 
         private void MainWindow_OnLoaded(object sender, RoutedEventArgs e)
@@ -249,7 +241,19 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
             bool? result = openFileDialog.ShowDialog();
             if (result == true)
             {
-                string[] filePath = openFileDialog.FileNames;
+                InitialFiles(openFileDialog.FileNames);
+            }
+        }
+
+        /// <summary>
+        /// 初始化读取文件
+        /// </summary>
+        /// <param name="fileNames"></param>
+        public void InitialFiles(string[] fileNames)
+        {
+            if (fileNames != null && fileNames.Length > 0)
+            {
+                string[] filePath = fileNames;
                 List<BoardInfo> boardInfos = new List<BoardInfo>();
                 List<TELNERIX.MCS.Entity.XML.Cabinet> cabinets = new List<TELNERIX.MCS.Entity.XML.Cabinet>();
                 List<tables> tableList = new List<tables>();

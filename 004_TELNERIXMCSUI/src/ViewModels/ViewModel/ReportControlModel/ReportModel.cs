@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Xml;
 using System.Xml.Serialization;
 using TELNERIX.MCS.UI.Common;
-using TELNERIX.MCS.UI.Common.EnumConvertUtil;
+using static TELNERIX.MCS.UI.Common.EnumConvertUtil;
 
 namespace TELNERIX.MCS.UI.ViewModels.ViewModel.ReportControlModel
 {

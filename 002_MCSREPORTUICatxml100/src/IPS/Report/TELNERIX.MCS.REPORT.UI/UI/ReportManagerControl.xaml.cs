@@ -60,7 +60,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                 if (model != null)
                 {
                     var newList = model.ReportTemplateReports.CloneToSame<List<ExcelReportModel>>();
-                    item.ExcelReportModelList = newList.ToObservableCollection();
+                    item.ExcelReportModelList = (newList ?? new List<ExcelReportModel>()).ToObservableCollection();
                 }
             }
 

@@ -1,4 +1,3 @@
-using TELNERIX.MCS.Common.ModelCommon.Entity;
 using System;
 using System.Collections.ObjectModel;
 

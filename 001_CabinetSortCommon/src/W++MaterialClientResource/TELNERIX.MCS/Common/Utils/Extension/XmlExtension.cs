@@ -106,7 +106,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
         /// <typeparam name="T">要序列化成的对象类型</typeparam>
         /// <param name="xmlFilePath">XML文件路径含文件名</param>
         /// <param name="xmlRootName">XML根节点名称</param>
-        public static T XmlToObject<T>(string xmlFilePath, string xmlRootName) where T : new()
+        public static T XmlToObject<T>(this string xmlFilePath, string xmlRootName) where T : new()
         {
             if (!File.Exists(xmlFilePath)) return new T();
 
