@@ -14,7 +14,7 @@ namespace FastReport
     /// <summary>
     /// 报表（替身）：加载 .frx 模板，登记数据源，导出所登记的数据。
     /// </summary>
-    public class Report : IDisposable
+    public class Report
     {
         private readonly List<DataTable> registeredTables = new List<DataTable>();
 
@@ -23,12 +23,6 @@ namespace FastReport
 
         /// <summary>Text (XML) of the loaded .frx file (null when nothing is loaded).</summary>
         public string ReportText { get; private set; }
-
-        /// <summary>The tables registered with RegisterData, in order.</summary>
-        public IReadOnlyList<DataTable> RegisteredTables => registeredTables;
-
-        /// <summary>True after Prepare succeeded, until the next Load/Clear/RegisterData.</summary>
-        public bool IsPrepared { get; private set; }
 
         /// <summary>Preview control the report shows in (shows nothing here).</summary>
         public PreviewControl Preview { get; set; }
@@ -46,33 +40,18 @@ namespace FastReport
             ReportText = text;
         }
 
-        /// <summary>Loads a report template from a stream (its text is kept, no file name).</summary>
-        public void Load(Stream stream)
-        {
-            if (stream == null) throw new ArgumentNullException(nameof(stream));
-            string text;
-            using (var reader = new StreamReader(stream, Encoding.UTF8, true, 1024, true))
-            {
-                text = reader.ReadToEnd();
-            }
-            Clear();
-            ReportText = text;
-        }
-
         /// <summary>Drops the loaded template and the registered data.</summary>
         public void Clear()
         {
             FileName = null;
             ReportText = null;
             registeredTables.Clear();
-            IsPrepared = false;
         }
 
         /// <summary>Registers a data set: its tables replace the data registered before.</summary>
         public void RegisterData(DataSet data)
         {
             registeredTables.Clear();
-            IsPrepared = false;
             if (data == null) return;
             foreach (DataTable table in data.Tables)
             {
@@ -80,67 +59,22 @@ namespace FastReport
             }
         }
 
-        /// <summary>Registers a data set under a name (the name is not used).</summary>
-        public void RegisterData(DataSet data, string name)
-        {
-            RegisterData(data);
-        }
-
-        /// <summary>Registers one table under a name; a table of the same name is replaced.</summary>
-        public void RegisterData(DataTable data, string name)
-        {
-            if (data == null) return;
-            IsPrepared = false;
-            if (!string.IsNullOrEmpty(name) && data.TableName != name)
-            {
-                data = data.Copy();
-                data.TableName = name;
-            }
-            int index = registeredTables.FindIndex(t => t.TableName == data.TableName);
-            if (index >= 0) registeredTables[index] = data;
-            else registeredTables.Add(data);
-        }
-
         /// <summary>Prepares the report; true when a template is loaded.</summary>
         public bool Prepare()
         {
-            IsPrepared = ReportText != null;
-            return IsPrepared;
-        }
-
-        /// <summary>Prepares the report (the append flag is not used).</summary>
-        public bool Prepare(bool append)
-        {
-            return Prepare();
+            return ReportText != null;
         }
 
         /// <summary>Opens the designer: nothing is shown; the loaded report is saved back to its file.</summary>
         public bool Design(bool modal)
         {
             if (ReportText == null || string.IsNullOrEmpty(FileName)) return false;
-            Save(FileName);
+            File.WriteAllText(FileName, ReportText, new UTF8Encoding(false));
             return true;
-        }
-
-        /// <summary>Opens the designer (modal).</summary>
-        public bool Design()
-        {
-            return Design(true);
-        }
-
-        /// <summary>Saves the loaded report text to a file.</summary>
-        public void Save(string fileName)
-        {
-            File.WriteAllText(fileName, ReportText ?? string.Empty, new UTF8Encoding(false));
         }
 
         /// <summary>Shows the report: nothing is shown.</summary>
         public void Show()
-        {
-        }
-
-        /// <summary>Shows the report: nothing is shown.</summary>
-        public void Show(bool modal)
         {
         }
 
@@ -162,11 +96,6 @@ namespace FastReport
             if (stream == null) throw new ArgumentNullException(nameof(stream));
             export.Write(registeredTables, stream);
             stream.Flush();
-        }
-
-        public void Dispose()
-        {
-            Clear();
         }
     }
 

@@ -1,17 +1,14 @@
 // Stand-in for FastReport's resource/locale utilities (FastReport is not served by any registry):
-// LoadLocale only remembers the locale file it was given.
+// LoadLocale only checks that the locale file is there.
 using System.IO;
 
 namespace FastReport.Utils
 {
     /// <summary>
-    /// 资源（替身）：记录所加载的语言文件。
+    /// 资源（替身）：检查语言文件是否存在。
     /// </summary>
     public static class Res
     {
-        /// <summary>Path of the last locale file loaded (null when none).</summary>
-        public static string LocaleFile { get; private set; }
-
         /// <summary>Loads a locale file; a missing file throws.</summary>
         public static void LoadLocale(string fileName)
         {
@@ -19,7 +16,6 @@ namespace FastReport.Utils
             {
                 throw new FileNotFoundException("Locale file not found.", fileName);
             }
-            LocaleFile = fileName;
         }
     }
 }

@@ -12,7 +12,7 @@ using Xunit;
 namespace Program.Tests.ReportTool
 {
     /// <summary>
-    /// Report tool (002/006) below its screens: each test starts from a fresh install (no ReportConfigureXml.xml,
+    /// Report tool (002/006) below its screens: each test starts from a fresh install (the shipped ReportConfigureXml.xml,
     /// no Report.db, the shipped XPath config) at the paths the code's own fields give, and removes what it made.
     /// </summary>
     [Collection("ReportDb")]
@@ -22,6 +22,7 @@ namespace Program.Tests.ReportTool
         private static readonly string Base = AppDomain.CurrentDomain.BaseDirectory;
         private static readonly string DbFile = SQLiteHelper.conString.Substring("Data Source=".Length);
         private static readonly string ShippedXpath = Path.Combine(Base, "ReportConfig", "ReportXpathConfigureXml.xml");
+        private static readonly string ShippedConfig = Path.Combine(Base, "ReportConfig", "ReportConfigureXml.xml");
         private readonly string _tempDir = Path.Combine(Path.GetTempPath(), "reporttool_" + Guid.NewGuid().ToString("N"));
 
         public ReportToolTests()
@@ -29,14 +30,16 @@ namespace Program.Tests.ReportTool
             Dispose();
             Directory.CreateDirectory(_tempDir);
             if (!SamePath(ShippedXpath, ReportConfigBll.xPath)) File.Copy(ShippedXpath, ReportConfigBll.xPath, true);
+            if (!SamePath(ShippedConfig, ReportConfigBll.path)) File.Copy(ShippedConfig, ReportConfigBll.path, true);
         }
 
         public void Dispose()
         {
             ReportConfigBll.reportConfig = null;
             ReportConfigBll.reportXpathConfig = null;
-            foreach (var file in new[] { ReportConfigBll.path, DbFile }) File.Delete(file);
+            File.Delete(DbFile);
             if (!SamePath(ShippedXpath, ReportConfigBll.xPath)) File.Delete(ReportConfigBll.xPath);
+            if (!SamePath(ShippedConfig, ReportConfigBll.path)) File.Delete(ReportConfigBll.path);
             if (!SamePath(ReportConfigBll.dir, Path.Combine(Base, "ReportConfig")) && Directory.Exists(ReportConfigBll.dir)) Directory.Delete(ReportConfigBll.dir, true);
             foreach (var dir in new[] { ReportManagerBll.ReportTemplateDir, _tempDir }) if (Directory.Exists(dir)) Directory.Delete(dir, true);
         }
@@ -113,14 +116,11 @@ namespace Program.Tests.ReportTool
             Assert.Equal(2, Rows($"select * from PanelOffset where BoardGuid='{boards.Rows[0]["BoardGuid"]}'").Rows.Count);
         }
 
-        [Theory]
-        [InlineData("missing.xml")]
-        [InlineData("missing.mcs")]
-        public void Read_OfAMissingFile_IsFalseWithItsMessage(string file)
+        [Fact]
+        public void ReadMcs_OfAMissingFile_IsFalseWithItsMessage()
         {
             string msg = "";
-            bool ok = file.Contains(".mcs") ? XmlConvertBll.ReadMcs(Data(file), "g1", ref msg) : XmlConvertBll.ReadXml(Data(file), "g1", ref msg);
-            Assert.False(ok);
+            Assert.False(XmlConvertBll.ReadMcs(Data("missing.mcs"), "g1", ref msg));
             Assert.Contains("文件不存在", msg);
         }
 

@@ -75,7 +75,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         public void Refresh()
         {
             var conf = ReportConfigBll.RefreshConfig();
-            if(conf != null && conf.Fields != null)
+            if(conf != null)
             {
                 var reportFields = conf.Fields.CloneToSame<List<ReportFieldModel>>();
                 allFieldModels = conf.Fields.CloneToSame<List<ReportFieldModel>>();

@@ -14,11 +14,6 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
     {
         public static bool ReadXml(string xmlPath, string guid, ref string msg)
         {
-            if (!File.Exists(xmlPath))
-            {
-                msg += "文件不存在";
-                return false;
-            }
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlPath);
             AppendRelationIdToXml(doc, guid);
@@ -47,7 +42,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 XmlNodeList nodeList = doc.SelectNodes(itemXpath.XpathAddress);
                 if (nodeList != null && nodeList.Count > 0)
                 {
-                    List<Field> nodeFields = (config.Fields ?? new List<Field>()).Where(x => x.Type == itemXpath.Name).ToList();
+                    List<Field> nodeFields = config.Fields.Where(x => x.Type == itemXpath.Name).ToList();
                     List<string> itemNotExistsFields = new List<string>();
                     List<string> itemSqlList = new List<string>();
                     foreach (var item in nodeList)
@@ -201,7 +196,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 XmlNodeList nodeList = doc.SelectNodes(itemXpath.XpathAddress);
                 if (nodeList != null && nodeList.Count > 0)
                 {
-                    List<Field> nodeFields = (config.Fields ?? new List<Field>()).Where(x => x.Type == itemXpath.Name).ToList();
+                    List<Field> nodeFields = config.Fields.Where(x => x.Type == itemXpath.Name).ToList();
                     List<string> itemNotExistsFields = new List<string>();
                     List<string> itemSqlList = new List<string>();
                     foreach (var item in nodeList)

@@ -251,187 +251,184 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         /// <param name="fileNames"></param>
         public void InitialFiles(string[] fileNames)
         {
-            if (fileNames != null && fileNames.Length > 0)
+            string[] filePath = fileNames;
+            List<BoardInfo> boardInfos = new List<BoardInfo>();
+            List<TELNERIX.MCS.Entity.XML.Cabinet> cabinets = new List<TELNERIX.MCS.Entity.XML.Cabinet>();
+            List<tables> tableList = new List<tables>();
+            List<BaseLine> baseLineList = new List<BaseLine>();
+            for (int i = 0; i < filePath.Length; i++)
             {
-                string[] filePath = fileNames;
-                List<BoardInfo> boardInfos = new List<BoardInfo>();
-                List<TELNERIX.MCS.Entity.XML.Cabinet> cabinets = new List<TELNERIX.MCS.Entity.XML.Cabinet>();
-                List<tables> tableList = new List<tables>();
-                List<BaseLine> baseLineList = new List<BaseLine>();
-                for (int i = 0; i < filePath.Length; i++)
+                var pathName = filePath[i];
+                string suffix = pathName.Substring(pathName.LastIndexOf("."));
+                if (".mcs" == suffix.ToLower())
                 {
-                    var pathName = filePath[i];
-                    string suffix = pathName.Substring(pathName.LastIndexOf("."));
-                    if (".mcs" == suffix.ToLower())
-                    {
-                        boardInfos.AddRange(CommonUtil.XmlToObject<List<BoardInfo>>(pathName, "Nesting"));
-                    }
-                    else
-                    {
-                        cabinets.AddRange(CommonUtil.XmlToObject<List<TELNERIX.MCS.Entity.XML.Cabinet>>(pathName, "Root"));
-                        tableList.AddRange(XmlExtension.XmlToObject<List<tables>>(pathName, "Root"));
-                        baseLineList.AddRange(XmlExtension.XmlToObject<List<BaseLine>>(pathName, "Root"));
-                    }
-                }
-
-                ArrayList sql = new ArrayList();
-                if (cabinets.Count() > 0)
-                {
-                    var result1 = cabinets.GroupBy(c => c.OrderNo);
-                    foreach (var r in result1)
-                    {
-                        var cabinetlist = r.ToList();
-                        string orderId = Guid.NewGuid().ToString("N");
-                        if (cabinetlist.Count > 0)
-                        {
-                            ViewModel.DownLoadModel.SaleOrderModel saleOrderModel = SQLCommandText.SetOrderModel(cabinetlist[0]);
-                            sql.AddRange(SQLCommandText.CreateOrderSql(saleOrderModel, orderId));
-                        }
-                        foreach (var cabinet in cabinetlist)
-                        {
-                            string parentId = Guid.NewGuid().ToString("N");
-                            sql.AddRange(SQLCommandText.CreateCabinetSql(cabinet, parentId));
-                            foreach (var metal in cabinet.Metals)
-                            {
-                                string metalID = Guid.NewGuid().ToString("N");
-                                sql.AddRange(SQLCommandText.CreateMetalSql(metal, cabinet, metalID, "0", "Metal"));
-                            }
-
-                            foreach (var hardware in cabinet.Hardwares)
-                            {
-                                string hardwareID = Guid.NewGuid().ToString("N");
-                                MetalEntity hardwareNew = hardware.CloneByJson<MetalEntity>();
-                                sql.AddRange(SQLCommandText.CreateMetalSql(hardwareNew, cabinet, hardwareID, "0", "Hardware"));
-                                foreach (var hardwares in hardware.Hardwares)
-                                {
-                                    string hardwaresID = Guid.NewGuid().ToString("N");
-                                    MetalEntity hardwaresNew = hardwares.CloneByJson<MetalEntity>();
-                                    sql.AddRange(SQLCommandText.CreateMetalSql(hardwaresNew, cabinet, hardwaresID, hardwareNew.Id, "Hardware"));
-                                }
-                            }
-
-                            foreach (var panel in cabinet.Panels)
-                            {
-                                string panelId = Guid.NewGuid().ToString("N");
-
-                                var subPlates = new List<PanelEntity>();
-                                var haveSubPlates = SQLCommandText.GetSubPanel(subPlates, panel);
-                                if (haveSubPlates)
-                                {
-                                    panel.IsSubBoard = 1;
-                                    foreach (var subPlate in subPlates)
-                                    {
-                                        var subId = Guid.NewGuid().ToString("N");
-                                        sql.AddRange(SQLCommandText.CreatePanelSql(subPlate, cabinet, subId));
-                                    }
-                                }
-                                sql.AddRange(SQLCommandText.CreatePanelSql(panel, cabinet, panelId));
-                                if (panel.HandleEntityList != null)
-                                {
-                                    foreach (var HandleEntity in panel.HandleEntityList)
-                                    {
-                                        string HandleID = Guid.NewGuid().ToString("N");
-                                        sql.AddRange(SQLCommandText.CreateHandleSql(HandleEntity, panel, cabinet, HandleID));
-                                    }
-                                }
-                            }
-
-                            //CADining数据信息
-                            foreach (var dining in cabinet.PartEntitys)
-                            {
-                                string diningId = Guid.NewGuid().ToString("N");
-                                string parentID = "";
-                                dining.SubLevel = 0;
-                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining, diningId, parentID));
-                                foreach (var dining2 in dining.PartChildEntitys)
-                                {
-                                    diningId = Guid.NewGuid().ToString("N");
-                                    parentID = dining.ID;
-                                    dining2.SubLevel = 1;
-                                    sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining2, diningId, parentID));
-                                }
-
-                            }
-                        }
-                    }
-                }
-
-                //板材数据
-                if (boardInfos.Count > 0)
-                {
-                    foreach (var boardInfo in boardInfos)
-                    {
-                        int count = boardInfos.Count;
-                        string boardId = Guid.NewGuid().ToString("N");
-                        sql.AddRange(SQLCommandText.CreateBoardInfoSql(boardInfo, boardId, count));
-                        foreach (var po in boardInfo.PanelList)
-                        {
-                            string poid = Guid.NewGuid().ToString("N");
-                            Entity.XML.Cabinet cabinet = SQLCommandText.GetCabinetByPanelID(cabinets, po.PanelID);
-                            if (cabinet != null)
-                                sql.AddRange(SQLCommandText.CreatePanelOffsetSql(po, cabinet, poid, boardId));
-                        }
-                    }
-                }
-
-                //CadTable数据
-                if (tableList.Count > 0)
-                {
-                    tableList.ForEach(t => {
-                        if (t.table != null)
-                        {
-                            t.table.ForEach(tb => {
-                                
-                                if (tb.TableBoard != null)
-                                {
-                                    if (tb.TableBoard.Table != null)
-                                    {
-                                        string tId = Guid.NewGuid().ToString("N");
-                                        sql.AddRange(SQLCommandText.CreateTablesSql(tb.TableBoard.Table, tId));
-                                    }
-                                }
-                            });
-                        }
-                    });
-                }
-
-                //CADLine数据
-
-                if (baseLineList.Count > 0)
-                {
-                    foreach (var baseLine in baseLineList)
-                    {
-                        foreach (var lines in baseLine.LinesEntitys)
-                        {
-                            string linesID = Guid.NewGuid().ToString("N");
-                            sql.AddRange(SQLCommandText.CreatebaseLineSql(lines, linesID));
-                        }
-                    }
-                }
-                if (sql.Count > 0)
-                {
-                    try
-                    {
-                        ArrayList delAllDatasql = new ArrayList();
-                        delAllDatasql.AddRange(SQLCommandText.DelAllData());
-                        delAllDatasql.AddRange(sql);
-                        SQLiteHelper.ExecuteSqlTran(delAllDatasql);
-                    }
-                    catch (Exception ex)
-                    {
-                        MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息："+ex.Message.ToString());
-                        return;
-                    }
+                    boardInfos.AddRange(CommonUtil.XmlToObject<List<BoardInfo>>(pathName, "Nesting"));
                 }
                 else
                 {
-                    MessageDxUtil.ShowWarning("数据导入失败! 导入文件数据或已存在，不能重复导入！");
+                    cabinets.AddRange(CommonUtil.XmlToObject<List<TELNERIX.MCS.Entity.XML.Cabinet>>(pathName, "Root"));
+                    tableList.AddRange(XmlExtension.XmlToObject<List<tables>>(pathName, "Root"));
+                    baseLineList.AddRange(XmlExtension.XmlToObject<List<BaseLine>>(pathName, "Root"));
+                }
+            }
+
+            ArrayList sql = new ArrayList();
+            if (cabinets.Count() > 0)
+            {
+                var result1 = cabinets.GroupBy(c => c.OrderNo);
+                foreach (var r in result1)
+                {
+                    var cabinetlist = r.ToList();
+                    string orderId = Guid.NewGuid().ToString("N");
+                    if (cabinetlist.Count > 0)
+                    {
+                        ViewModel.DownLoadModel.SaleOrderModel saleOrderModel = SQLCommandText.SetOrderModel(cabinetlist[0]);
+                        sql.AddRange(SQLCommandText.CreateOrderSql(saleOrderModel, orderId));
+                    }
+                    foreach (var cabinet in cabinetlist)
+                    {
+                        string parentId = Guid.NewGuid().ToString("N");
+                        sql.AddRange(SQLCommandText.CreateCabinetSql(cabinet, parentId));
+                        foreach (var metal in cabinet.Metals)
+                        {
+                            string metalID = Guid.NewGuid().ToString("N");
+                            sql.AddRange(SQLCommandText.CreateMetalSql(metal, cabinet, metalID, "0", "Metal"));
+                        }
+
+                        foreach (var hardware in cabinet.Hardwares)
+                        {
+                            string hardwareID = Guid.NewGuid().ToString("N");
+                            MetalEntity hardwareNew = hardware.CloneByJson<MetalEntity>();
+                            sql.AddRange(SQLCommandText.CreateMetalSql(hardwareNew, cabinet, hardwareID, "0", "Hardware"));
+                            foreach (var hardwares in hardware.Hardwares)
+                            {
+                                string hardwaresID = Guid.NewGuid().ToString("N");
+                                MetalEntity hardwaresNew = hardwares.CloneByJson<MetalEntity>();
+                                sql.AddRange(SQLCommandText.CreateMetalSql(hardwaresNew, cabinet, hardwaresID, hardwareNew.Id, "Hardware"));
+                            }
+                        }
+
+                        foreach (var panel in cabinet.Panels)
+                        {
+                            string panelId = Guid.NewGuid().ToString("N");
+
+                            var subPlates = new List<PanelEntity>();
+                            var haveSubPlates = SQLCommandText.GetSubPanel(subPlates, panel);
+                            if (haveSubPlates)
+                            {
+                                panel.IsSubBoard = 1;
+                                foreach (var subPlate in subPlates)
+                                {
+                                    var subId = Guid.NewGuid().ToString("N");
+                                    sql.AddRange(SQLCommandText.CreatePanelSql(subPlate, cabinet, subId));
+                                }
+                            }
+                            sql.AddRange(SQLCommandText.CreatePanelSql(panel, cabinet, panelId));
+                            if (panel.HandleEntityList != null)
+                            {
+                                foreach (var HandleEntity in panel.HandleEntityList)
+                                {
+                                    string HandleID = Guid.NewGuid().ToString("N");
+                                    sql.AddRange(SQLCommandText.CreateHandleSql(HandleEntity, panel, cabinet, HandleID));
+                                }
+                            }
+                        }
+
+                        //CADining数据信息
+                        foreach (var dining in cabinet.PartEntitys)
+                        {
+                            string diningId = Guid.NewGuid().ToString("N");
+                            string parentID = "";
+                            dining.SubLevel = 0;
+                            sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining, diningId, parentID));
+                            foreach (var dining2 in dining.PartChildEntitys)
+                            {
+                                diningId = Guid.NewGuid().ToString("N");
+                                parentID = dining.ID;
+                                dining2.SubLevel = 1;
+                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining2, diningId, parentID));
+                            }
+
+                        }
+                    }
+                }
+            }
+
+            //板材数据
+            if (boardInfos.Count > 0)
+            {
+                foreach (var boardInfo in boardInfos)
+                {
+                    int count = boardInfos.Count;
+                    string boardId = Guid.NewGuid().ToString("N");
+                    sql.AddRange(SQLCommandText.CreateBoardInfoSql(boardInfo, boardId, count));
+                    foreach (var po in boardInfo.PanelList)
+                    {
+                        string poid = Guid.NewGuid().ToString("N");
+                        Entity.XML.Cabinet cabinet = SQLCommandText.GetCabinetByPanelID(cabinets, po.PanelID);
+                        if (cabinet != null)
+                            sql.AddRange(SQLCommandText.CreatePanelOffsetSql(po, cabinet, poid, boardId));
+                    }
+                }
+            }
+
+            //CadTable数据
+            if (tableList.Count > 0)
+            {
+                tableList.ForEach(t => {
+                    if (t.table != null)
+                    {
+                        t.table.ForEach(tb => {
+                            
+                            if (tb.TableBoard != null)
+                            {
+                                if (tb.TableBoard.Table != null)
+                                {
+                                    string tId = Guid.NewGuid().ToString("N");
+                                    sql.AddRange(SQLCommandText.CreateTablesSql(tb.TableBoard.Table, tId));
+                                }
+                            }
+                        });
+                    }
+                });
+            }
+
+            //CADLine数据
+
+            if (baseLineList.Count > 0)
+            {
+                foreach (var baseLine in baseLineList)
+                {
+                    foreach (var lines in baseLine.LinesEntitys)
+                    {
+                        string linesID = Guid.NewGuid().ToString("N");
+                        sql.AddRange(SQLCommandText.CreatebaseLineSql(lines, linesID));
+                    }
+                }
+            }
+            if (sql.Count > 0)
+            {
+                try
+                {
+                    ArrayList delAllDatasql = new ArrayList();
+                    delAllDatasql.AddRange(SQLCommandText.DelAllData());
+                    delAllDatasql.AddRange(sql);
+                    SQLiteHelper.ExecuteSqlTran(delAllDatasql);
+                }
+                catch (Exception ex)
+                {
+                    MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息："+ex.Message.ToString());
                     return;
                 }
-
-                SetControlData(typeof(ImportDataDetailControl), null, true);
-                var importDataDetailControl = InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
             }
+            else
+            {
+                MessageDxUtil.ShowWarning("数据导入失败! 导入文件数据或已存在，不能重复导入！");
+                return;
+            }
+
+            SetControlData(typeof(ImportDataDetailControl), null, true);
+            var importDataDetailControl = InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
         }
         
         /// <summary>
