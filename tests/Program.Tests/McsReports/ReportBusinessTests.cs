@@ -145,10 +145,11 @@ namespace Program.Tests.McsReports
             Assert.True(ReportBusiness.ReportExport(report, _model, oneFile, _model.SQL.Replace("{OrderNo}", ""), ref oneMsg), oneMsg);
             Assert.Equal(new[] { Order2 }, ExportedOrderNos(oneFile));
 
-            // no rows: nothing written, said in msg
-            string noneMsg = "", noneFile = _tempDir + "/none.xls";
+            // no rows: nothing written, said in msg; the export folder is made all the same (BatchExport opens it)
+            string noneMsg = "", noneFile = _tempDir + "/none/none.xls";
             Assert.True(ReportBusiness.ReportExport(report, _model, noneFile, _model.SQL.Replace("{OrderNo}", " And o.OrderNo='X'"), ref noneMsg));
             Assert.False(File.Exists(noneFile));
+            Assert.True(Directory.Exists(_tempDir + "/none"));
             Assert.Contains("没有数据", noneMsg);
         }
 

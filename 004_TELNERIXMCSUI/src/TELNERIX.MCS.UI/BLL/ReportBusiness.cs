@@ -512,16 +512,16 @@ namespace TELNERIX.MCS.UI.BLL
                     return false;
                 }
 
-                if (!HasRows(dataSource))
-                {
-                    msg += "报表【" + reportModel.Name + "】没有数据，不导出。";
-                    return true;
-                }
-
                 string exportDir = Path.GetDirectoryName(exportName);
                 if (!string.IsNullOrEmpty(exportDir) && !Directory.Exists(exportDir))
                 {
                     Directory.CreateDirectory(exportDir);
+                }
+
+                if (!HasRows(dataSource))
+                {
+                    msg += "报表【" + reportModel.Name + "】没有数据，不导出。";
+                    return true;
                 }
 
                 report.RegisterData(dataSource);

@@ -24,7 +24,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
     /// <summary>
     /// DownLoadControl.xaml 的交互逻辑
     /// </summary>
-    [UserControl("加载云端下载文件", "开始.导入.加载云端下载文件", true)]
+    [UserControl("加载云端下载文件", "数据中心.数据.下载数据", true)]
     public partial class DownLoadControl : IBaseControl
     {
         private readonly DownLoadModel _downLoadModel;

@@ -12,7 +12,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 	/// <summary>
 	/// AiMesDownLoadControl.xaml 的交互逻辑
 	/// </summary>
-	[UserControl("AiMes订单下载", "开始.导入.AiMes订单下载", isOptionEntry: true)]
+	[UserControl("AiMes订单下载", "数据中心.数据.AiMes下载", isOptionEntry: true)]
 	public partial class AiMesDownLoadControl : IBaseControl
 	{
 		public AiMesDownLoadControl()

@@ -19,7 +19,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
     /// <summary>
     /// 导入数据显示
     /// </summary>
-    [UserControl("查看导入数据", "开始.导入.查看导入数据", true)]
+    [UserControl("查看导入数据", "数据中心.数据.查看数据", true)]
     public partial class ImportDataDetailControl : IBaseControl
     {
         #region 属性字段

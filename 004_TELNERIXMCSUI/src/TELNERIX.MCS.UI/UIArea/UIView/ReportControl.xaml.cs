@@ -23,7 +23,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView {
     /// <summary>
     /// 报表列表
     /// </summary>
-    [UIEntity.UserControl("报表列表", "开始.配置.报表列表", true)]
+    [UIEntity.UserControl("报表列表", "数据中心.报表.报表列表", true)]
     public partial class ReportControl : IBaseControl {
         /// <summary>
         /// 标准报表配置

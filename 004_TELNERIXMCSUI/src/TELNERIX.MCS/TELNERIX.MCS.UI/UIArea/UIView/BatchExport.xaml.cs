@@ -304,6 +304,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 if (result == System.Windows.Forms.DialogResult.OK)
                 {
                     savePath = dialog.SelectedPath + @"\示例企业报表导出数据\" + DateTime.Now.ToString("yyyyMMddHHmmssfff")+ @"_批量导出\";
+                    System.IO.Directory.CreateDirectory(savePath);
                     WaitTip waitTip = new WaitTip(BatchExportWindow.Children, false);
                     new Thread(new ThreadStart(() =>
                     {

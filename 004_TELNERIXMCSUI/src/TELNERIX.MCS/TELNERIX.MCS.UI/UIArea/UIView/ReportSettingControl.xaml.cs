@@ -20,7 +20,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
     /// <summary>
     /// Interaction logic for ReportSettingControl.xaml
     /// </summary>
-    [TELNERIX.MCS.UI.UIEntity.UserControl("报表配置", "开始.导入.配置", true)]
+    [TELNERIX.MCS.UI.UIEntity.UserControl("报表配置", "数据中心.报表.报表设置", true)]
     public partial class ReportSettingControl : IBaseControl
     {
         #region 全局变量
@@ -1398,6 +1398,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             if (MessageDxUtil.ShowYesNoAndTips("是否确认删除?") == MessageBoxResult.Yes)
             {
                 var msg = string.Empty;
+                _standardConfigs = ReportConfigBusiness.GetStandardConfig(ReportFilePath.DefaultReportConfigPath);
                 foreach (var temp in reports)
                 {
                     try
