@@ -116,7 +116,7 @@ namespace TELNERIX.MCS.REPORT.UI
                     var gridId = Guid.NewGuid().ToString("N");
                     for (int i = 0; i < filenames.Length; i++)
                     {
-                        if (filenames[i].Contains("mcs"))
+                        if (Path.GetExtension(filenames[i]).Equals(".mcs", StringComparison.OrdinalIgnoreCase))
                         {
                             bSuccess = XmlConvertBll.ReadMcs(filenames[i], gridId, ref msg);
                         }

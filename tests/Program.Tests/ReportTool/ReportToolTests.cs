@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Newtonsoft.Json;
 using NPOI.XSSF.UserModel;
 using TELNERIX.MCS.REPORT.UI.Bll;
+using TELNERIX.MCS.REPORT.UI.Common;
 using TELNERIX.MCS.REPORT.UI.Entity;
+using TELNERIX.MCS.REPORT.UI.Model.ReportManagerModel;
+using TELNERIX.MCS.REPORT.UI.Model.ReportModel;
 using Xunit;
 
 namespace Program.Tests.ReportTool
@@ -203,6 +208,19 @@ namespace Program.Tests.ReportTool
             Assert.Equal(written, File.Exists(saveDir + "\\" + ReportName + ".csv"));
         }
 
+        [Fact]
+        public void ExportExcel_WithAConditionSavedAsSaveSavesANewReport_StillFilters()
+        {
+            var guid = Import();
+            var model = new ReportManagerModel { ExcelReportModelList = new ObservableCollection<ExcelReportModel> {
+                new ExcelReportModel { DataSourceName = "柜体", FieldName = "OrderNo", Operator = "StartsWith", Value = "XX" } } };
+            var saved = model.CloneToSame<ReportTemplate>();    // 保存 of a new report
+            SetTemplate("csv", "", null, (saved.ReportTemplateReports ?? new List<ReportTemplateReport>()).ToArray());
+            string msg = "", saveDir = Path.Combine(_tempDir, "out");
+            Assert.True(ReportManagerBll.ExportExcel(ReportName, guid, "t1", saveDir, ref msg), msg);
+            Assert.False(File.Exists(saveDir + "\\" + ReportName + ".csv"));
+        }
+
         // R8
         [Fact]
         public void ExportReportImage_PutsPngBytesInTheStream()
@@ -285,6 +303,15 @@ namespace Program.Tests.ReportTool
             string msg = "";
             Assert.Equal(expected.Replace("TODAY", DateTime.Now.ToString("yyyyMMdd")), FileNameBll.CreateReportLineGroupFileName(ReportName, "g1", template, ref msg, ds));
             Assert.Contains(error, msg);
+        }
+
+        [Fact]
+        public void CreateReportLineGroupFileName_OfWhatTheRuleButtonsInsert_GivesOrderNoReportNameAndDate()
+        {
+            // the Tags of the report manager's 文件名规则 buttons, "\{" unescaped and joined by "+" as BtnCreateFileRule_OnClick does
+            var tags = XDocument.Load(Data("ReportManagerControl.xaml")).Descendants().Where(e => (string)e.Attribute("Click") == "BtnCreateFileRule_OnClick")
+                .ToDictionary(e => (string)e.Attribute("Content"), e => ((string)e.Attribute("Tag")).Replace("\\{", "{"));
+            CreateReportLineGroupFileName_FollowsTheRule(tags["订单号"] + "+" + tags["报表名称"] + "+" + tags["日期"], "DD001" + ReportName + "TODAY", "");
         }
     }
 }

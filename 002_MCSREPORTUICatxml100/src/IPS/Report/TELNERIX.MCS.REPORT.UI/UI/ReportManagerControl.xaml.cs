@@ -46,6 +46,14 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         private void LoadData()
         {
             var data = ReportConfigBll.GetConfig();
+            TxtSqlDefaultData.Text = ReportConfigBll.GetDefaultSqlData();
+            _reportManagerSettingModel.ComboBoxModelList = new ObservableCollection<ComboBoxModel>
+            {
+                new ComboBoxModel{Name="等于", Code = "="},
+                new ComboBoxModel{Name="包含", Code = "Contains"},
+                new ComboBoxModel{Name="以......开头", Code = "StartsWith"},
+                new ComboBoxModel{Name="以......结尾",Code = "EndsWith"}
+            };
             if (data == null || data.ReportTemplates == null || data.ReportTemplates.Count <= 0)
             {
                 _reportManagerSettingModel.Reports = new ObservableCollection<ReportManagerModel>();
@@ -65,14 +73,6 @@ namespace TELNERIX.MCS.REPORT.UI.UI
             }
 
             _reportManagerSettingModel.Reports = list.ToObservableCollection();
-            TxtSqlDefaultData.Text = ReportConfigBll.GetDefaultSqlData();
-            _reportManagerSettingModel.ComboBoxModelList = new ObservableCollection<ComboBoxModel>
-            {
-                new ComboBoxModel{Name="等于", Code = "="},
-                new ComboBoxModel{Name="包含", Code = "Contains"},
-                new ComboBoxModel{Name="以......开头", Code = "StartsWith"},
-                new ComboBoxModel{Name="以......结尾",Code = "EndsWith"}
-            };
         }
 
         private void RefreshData()
@@ -609,6 +609,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     var filesConfig = ReportConfigBll.GetConfigByPath(files[0].Substring(0, index) + "\\ReportConfigureXml.xml");
                     var replaces = new List<ReportTemplate>();
                     var notReplaces = new List<ReportTemplate>();
+                    Directory.CreateDirectory(ReportManagerBll.ReportTemplateDir);
                     for (var i = 0; i < files.Length; i++)
                     {
                         var fileName = files[i].Substring(files[i].LastIndexOf("\\") + 1).Split('.')[0];

@@ -156,6 +156,7 @@ namespace TELNERIX.MCS.REPORT.UI.Model.ReportManagerModel
 
         private ObservableCollection<ExcelReportModel> _excelReportModelList;
 
+        [Newtonsoft.Json.JsonProperty("ReportTemplateReports")]     //与ReportTemplate同名，CloneToSame时保留Excel导出条件
         public ObservableCollection<ExcelReportModel> ExcelReportModelList
         {
             get => _excelReportModelList;
