@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
 
@@ -80,28 +81,57 @@ namespace FastReport.Export.Csv
 namespace FastReport.Export.Xml
 {
     /// <summary>
-    /// XML 导出（替身）：所登记的表作为一个 DataSet 写出（DataSet.WriteXml，含架构）。
+    /// XML 导出（替身）：Excel 2003 XML（SpreadsheetML），每个表一个工作表，首行列名，其后每行数据；数值为 Number，其余为 String。
     /// </summary>
     public class XMLExport : ExportBase
     {
+        private const string Ss = "urn:schemas-microsoft-com:office:spreadsheet";
+
         public bool DataOnly { get; set; }
         public bool Wysiwyg { get; set; }
         public bool PageBreaks { get; set; }
 
         protected internal override void Write(IReadOnlyList<DataTable> tables, Stream stream)
         {
-            using (var data = new DataSet("Report"))
+            var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            var settings = new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true, CloseOutput = false };
+            using (XmlWriter writer = XmlWriter.Create(stream, settings))
             {
+                writer.WriteStartDocument();
+                writer.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
+                writer.WriteStartElement("Workbook", Ss);
+                writer.WriteAttributeString("xmlns", "ss", null, Ss);
                 foreach (DataTable table in tables)
                 {
-                    data.Tables.Add(table.Copy());
+                    writer.WriteStartElement("Worksheet");
+                    writer.WriteAttributeString("ss", "Name", Ss, OoXML.Excel2007Export.UniqueSheetName(table.TableName, names));
+                    writer.WriteStartElement("Table");
+                    WriteRow(writer, table.Columns.Cast<DataColumn>().Select(c => (object)c.ColumnName));
+                    foreach (DataRow row in table.Rows)
+                    {
+                        if (row.RowState != DataRowState.Deleted) WriteRow(writer, row.ItemArray);
+                    }
+                    writer.WriteEndElement();
+                    writer.WriteEndElement();
                 }
-                var settings = new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true, CloseOutput = false };
-                using (XmlWriter writer = XmlWriter.Create(stream, settings))
-                {
-                    data.WriteXml(writer, XmlWriteMode.WriteSchema);
-                }
+                writer.WriteEndElement();
             }
+        }
+
+        private static void WriteRow(XmlWriter writer, IEnumerable<object> values)
+        {
+            writer.WriteStartElement("Row");
+            foreach (object value in values)
+            {
+                TypeCode code = Convert.GetTypeCode(value);
+                writer.WriteStartElement("Cell");
+                writer.WriteStartElement("Data");
+                writer.WriteAttributeString("ss", "Type", Ss, code >= TypeCode.SByte && code <= TypeCode.Decimal ? "Number" : "String");
+                writer.WriteString(FormatValue(value));
+                writer.WriteEndElement();
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
         }
     }
 }
@@ -151,7 +181,7 @@ namespace FastReport.Export.OoXML
             workbook.Write(stream, true);
         }
 
-        private static string UniqueSheetName(string tableName, HashSet<string> names)
+        internal static string UniqueSheetName(string tableName, HashSet<string> names)
         {
             string baseName = WorkbookUtil.CreateSafeSheetName(string.IsNullOrWhiteSpace(tableName) ? "Sheet" : tableName);
             string name = baseName;

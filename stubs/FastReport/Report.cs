@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 using FastReport.Export;
 using FastReport.Preview;
 
@@ -24,7 +25,7 @@ namespace FastReport
         /// <summary>Text (XML) of the loaded .frx file (null when nothing is loaded).</summary>
         public string ReportText { get; private set; }
 
-        /// <summary>Preview control the report shows in (shows nothing here).</summary>
+        /// <summary>Preview control Show puts the report's tables in.</summary>
         public PreviewControl Preview { get; set; }
 
         /// <summary>
@@ -73,9 +74,31 @@ namespace FastReport
             return true;
         }
 
-        /// <summary>Shows the report: nothing is shown.</summary>
+        /// <summary>
+        /// Shows the report: the registered tables as read-only grids, one tab per table named after it,
+        /// in Preview when one is set, otherwise in a window of its own. The template is not rendered.
+        /// </summary>
         public void Show()
         {
+            var tabs = new TabControl { Dock = DockStyle.Fill };
+            foreach (DataTable table in registeredTables)
+            {
+                var page = new TabPage(table.TableName);
+                page.Controls.Add(new DataGridView { Dock = DockStyle.Fill, DataSource = table, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false });
+                tabs.TabPages.Add(page);
+            }
+            if (Preview == null)
+            {
+                var form = new Form { Text = Path.GetFileNameWithoutExtension(FileName), Width = 1000, Height = 700 };
+                form.Controls.Add(tabs);
+                form.Show();
+                return;
+            }
+            while (Preview.Controls.Count > 0)
+            {
+                Preview.Controls[0].Dispose();
+            }
+            Preview.Controls.Add(tabs);
         }
 
         /// <summary>Writes the registered data to a file in the export's format (the file is created or overwritten).</summary>

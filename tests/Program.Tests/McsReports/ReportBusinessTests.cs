@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using NPOI.XSSF.UserModel;
 using Program.Tests.Mcs;
 using TELNERIX.MCS.UI.BLL;
@@ -49,12 +50,13 @@ namespace Program.Tests.McsReports
 
         private static string[] OrderNos(DataSet ds) => ds.Tables["订单"].Rows.Cast<DataRow>().Select(r => r["OrderNo"].ToString()).ToArray();
 
-        /// <summary>The order numbers in a file ReportExport wrote (.xls: the stand-in's XML export of the data set).</summary>
+        /// <summary>The order numbers in a file ReportExport wrote (.xls: SpreadsheetML, the 订单 worksheet's OrderNo column).</summary>
         private static string[] ExportedOrderNos(string file)
         {
-            var ds = new DataSet();
-            ds.ReadXml(file);
-            return OrderNos(ds);
+            XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+            var rows = XDocument.Load(file).Root.Elements(ss + "Worksheet").Single(w => (string)w.Attribute(ss + "Name") == "订单")
+                .Descendants(ss + "Row").Select(r => r.Elements(ss + "Cell").Select(c => c.Value).ToList()).ToList();
+            return rows.Skip(1).Select(r => r[rows[0].IndexOf("OrderNo")]).ToArray();
         }
 
         private FastReport.Report LoadedReport()

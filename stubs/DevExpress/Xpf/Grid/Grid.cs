@@ -215,7 +215,8 @@ namespace DevExpress.Xpf.Grid
     }
 
     /// <summary>
-    /// The header element type that header templates look up as their ancestor.
+    /// The header element type that header templates look up as their ancestor: it holds a column's header,
+    /// shown through the column's HeaderTemplate, and its DataContext is the GridColumn.
     /// </summary>
     public class GridColumnHeader : ContentControl
     {
@@ -264,6 +265,13 @@ namespace DevExpress.Xpf.Grid
                 }
                 SelectedItem = _dataGrid.SelectedItem;
                 CurrentItem = _dataGrid.SelectedItem;
+            };
+            ((INotifyCollectionChanged)_dataGrid.Items).CollectionChanged += (sender, e) =>
+            {
+                if (!_syncing && _dataGrid.SelectedItem == null && _dataGrid.Items.Count > 0)
+                {
+                    CurrentItem = _dataGrid.Items[0];
+                }
             };
             _dataGrid.AutoGeneratingColumn += (sender, e) =>
             {
@@ -400,13 +408,14 @@ namespace DevExpress.Xpf.Grid
             _shownColumns.Clear();
             bool viewAllowsEditing = _view == null || _view.AllowEditing;
             bool viewAllowsSorting = _view == null || _view.AllowSorting;
+            _dataGrid.IsReadOnly = !viewAllowsEditing;
             foreach (var column in Columns)
             {
                 DataGridColumn shown;
                 var binding = string.IsNullOrEmpty(column.FieldName)
                     ? null
                     : new Binding(column.FieldName) { Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
-                if (column.EditSettings is CheckEditSettings)
+                if (column.EditSettings is CheckEditSettings || (column.EditSettings == null && IsBoolField(column.FieldName)))
                 {
                     shown = new DataGridCheckBoxColumn { Binding = binding };
                 }
@@ -432,8 +441,10 @@ namespace DevExpress.Xpf.Grid
                 {
                     shown.Width = new DataGridLength(column.Width);
                 }
-                BindingOperations.SetBinding(shown, DataGridColumn.HeaderProperty, new Binding("Header") { Source = column });
-                BindingOperations.SetBinding(shown, DataGridColumn.HeaderTemplateProperty, new Binding("HeaderTemplate") { Source = column });
+                var header = new GridColumnHeader { DataContext = column };
+                header.SetBinding(ContentProperty, new Binding("Header"));
+                header.SetBinding(ContentTemplateProperty, new Binding("HeaderTemplate"));
+                shown.Header = header;
                 BindingOperations.SetBinding(shown, DataGridColumn.VisibilityProperty,
                     new Binding("Visible") { Source = column, Converter = new BooleanToVisibilityConverter() });
                 if (!column.AllowEditing || !viewAllowsEditing)
@@ -447,6 +458,13 @@ namespace DevExpress.Xpf.Grid
                 _dataGrid.Columns.Add(shown);
                 _shownColumns.Add(shown, column);
             }
+        }
+
+        /// <summary>Whether the rows' field is a bool (or bool?), read off the item properties of the ItemsSource.</summary>
+        private bool IsBoolField(string fieldName)
+        {
+            var property = ((System.ComponentModel.IItemProperties)_dataGrid.Items).ItemProperties?.FirstOrDefault(p => p.Name == fieldName);
+            return property != null && (property.PropertyType == typeof(bool) || property.PropertyType == typeof(bool?));
         }
 
         /// <summary>Shows the view's RowCellMenuCustomizations bar items as the rows' context menu.</summary>
@@ -478,13 +496,18 @@ namespace DevExpress.Xpf.Grid
             try
             {
                 grid._dataGrid.ItemsSource = LookUpEditBase.ToEnumerable(e.NewValue);
+                grid.ShowColumns();
                 grid._dataGrid.SelectedItem = grid.CurrentItem;
             }
             finally
             {
                 grid._syncing = false;
             }
-            if (grid._dataGrid.SelectedItem != grid.CurrentItem)
+            if (grid._dataGrid.SelectedItem == null && grid._dataGrid.Items.Count > 0)
+            {
+                grid.CurrentItem = grid._dataGrid.Items[0];
+            }
+            else if (grid._dataGrid.SelectedItem != grid.CurrentItem)
             {
                 grid.CurrentItem = grid._dataGrid.SelectedItem;
             }
