@@ -27,6 +27,19 @@ namespace FastReport.Export
             if (value is DateTime date) return date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
+
+        /// <summary>Whether a cell value is a number (written as a number cell).</summary>
+        protected static bool IsNumber(object value)
+        {
+            switch (value)
+            {
+                case byte _: case sbyte _: case short _: case ushort _: case int _: case uint _:
+                case long _: case ulong _: case float _: case double _: case decimal _:
+                    return true;
+                default:
+                    return false;
+            }
+        }
     }
 }
 
@@ -123,10 +136,9 @@ namespace FastReport.Export.Xml
             writer.WriteStartElement("Row");
             foreach (object value in values)
             {
-                TypeCode code = Convert.GetTypeCode(value);
                 writer.WriteStartElement("Cell");
                 writer.WriteStartElement("Data");
-                writer.WriteAttributeString("ss", "Type", Ss, code >= TypeCode.SByte && code <= TypeCode.Decimal ? "Number" : "String");
+                writer.WriteAttributeString("ss", "Type", Ss, IsNumber(value) ? "Number" : "String");
                 writer.WriteString(FormatValue(value));
                 writer.WriteEndElement();
                 writer.WriteEndElement();
@@ -204,8 +216,7 @@ namespace FastReport.Export.OoXML
                 case bool b:
                     cell.SetCellValue(b);
                     break;
-                case byte _: case sbyte _: case short _: case ushort _: case int _: case uint _:
-                case long _: case ulong _: case float _: case double _: case decimal _:
+                case object number when IsNumber(number):
                     cell.SetCellValue(Convert.ToDouble(value, CultureInfo.InvariantCulture));
                     break;
                 default:

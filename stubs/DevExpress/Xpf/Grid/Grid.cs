@@ -447,7 +447,7 @@ namespace DevExpress.Xpf.Grid
                 shown.Header = header;
                 BindingOperations.SetBinding(shown, DataGridColumn.VisibilityProperty,
                     new Binding("Visible") { Source = column, Converter = new BooleanToVisibilityConverter() });
-                if (!column.AllowEditing || !viewAllowsEditing)
+                if (!column.AllowEditing)
                 {
                     shown.IsReadOnly = true;
                 }
