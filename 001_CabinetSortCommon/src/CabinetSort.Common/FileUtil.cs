@@ -15,7 +15,7 @@ namespace TELNERIX.MCS.Common.Utils
         public static readonly IntPtr HFILE_ERROR = new IntPtr(-1);
 
         [DllImport("kernel32.dll")]
-        public static extern IntPtr _lopen(string lpPathName, int iReadWrite);
+        public static extern int _lopen(string lpPathName, int iReadWrite);
         [DllImport("kernel32.dll")]
         public static extern bool CloseHandle(IntPtr hObject);
 
@@ -26,7 +26,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <returns></returns>
         public static bool IsFileOccupied(string filePath)
         {
-            IntPtr ptr = _lopen(filePath, OF_READWRITE | OF_SHARE_DENY_NONE);
+            IntPtr ptr = new IntPtr(_lopen(filePath, OF_READWRITE | OF_SHARE_DENY_NONE));
             CloseHandle(ptr);
             return ptr == HFILE_ERROR;
         }
@@ -139,6 +139,7 @@ namespace TELNERIX.MCS.Common.Utils
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
 

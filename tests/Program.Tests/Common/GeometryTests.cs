@@ -71,7 +71,9 @@ namespace Program.Tests.Common
         [Theory]
         [InlineData(2, 0, 2, 5, 5, 1, 3)]                  // vertical line
         [InlineData(0, 0, 1, 1, 0, 2, 1.4142135623730951)] // y = x
-        public void GetMinDistance_IsDistanceToTheLine(double x1, double y1, double x2, double y2, double px, double py, double expected)
+        [InlineData(0, 0, 10, 0, 13, 4, 5)]                // past pt2: to the end point
+        [InlineData(2, 0, 2, 5, 2, -3, 3)]                 // vertical, before pt1
+        public void GetMinDistance_IsDistanceToTheSegment(double x1, double y1, double x2, double y2, double px, double py, double expected)
             => Assert.Equal(expected, MathUtil.GetMinDistance(P(x1, y1), P(x2, y2), P(px, py)), 6);
 
         private static readonly List<Point> LShape = new List<Point> { P(0, 0), P(10, 0), P(10, 5), P(5, 5), P(5, 10), P(0, 10) };

@@ -31,6 +31,15 @@ namespace Program.Tests.Common
         }
 
         [Fact]
+        public void ToTable_ReadsEnumByNameOrNumber()
+        {
+            var json = "{\"CloumnInfos\":[{\"Name\":\"Day\",\"Type\":\"System.DayOfWeek\"}],\"RowDatas\":[[\"Friday\"],[2]]}";
+            var table = json.ToTable();
+            Assert.Equal((int)DayOfWeek.Friday, Convert.ToInt32(table.Rows[0]["Day"]));
+            Assert.Equal((int)DayOfWeek.Tuesday, Convert.ToInt32(table.Rows[1]["Day"]));
+        }
+
+        [Fact]
         public void ToDataTable_ReadsColumnsAndRowsFormat()
         {
             var json = "{\"Columns\":[{\"ColumnName\":\"Key\",\"DataType\":\"System.String\"},{\"ColumnName\":\"Value\",\"DataType\":\"System.Int32\"}],"

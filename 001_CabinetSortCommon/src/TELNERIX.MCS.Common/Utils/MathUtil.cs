@@ -88,6 +88,12 @@ namespace TELNERIX.MCS.Common.Utils
         public static double GetMinDistance(Point pt1, Point pt2, Point pt3)
         {
             double dis;
+            //投影落在线段外时，返回点到较近端点的距离
+            var t = ((pt3.X - pt1.X) * (pt2.X - pt1.X) + (pt3.Y - pt1.Y) * (pt2.Y - pt1.Y)) / ((pt2.X - pt1.X) * (pt2.X - pt1.X) + (pt2.Y - pt1.Y) * (pt2.Y - pt1.Y));
+            if (t < 0)
+                return (pt3 - pt1).Length;
+            if (t > 1)
+                return (pt3 - pt2).Length;
             //首先检查直线是否垂直。如果是，就直接返回点到直线的水平距离
             if (Math.Abs(pt1.X - pt2.X) < 1e-10)
             {

@@ -52,7 +52,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
 
             if (destType.BaseType == typeof(Enum))
             {
-                var enumValue = Enum.ToObject(destType, value);
+                var enumValue = value is string ? Enum.Parse(destType, (string)value) : Enum.ToObject(destType, value);
                 return enumValue;
             }
 
