@@ -31,16 +31,21 @@ namespace Program.Tests.OfficeTool
             var row = sheet.CreateRow(0);
             row.CreateCell(0).SetCellValue("OrderNo");
             row.CreateCell(1).SetCellValue(42.5);
+            row.GetCell(1).CellStyle = book.CreateCellStyle();
+            row.GetCell(1).CellStyle.DataFormat = book.CreateDataFormat().GetFormat("yyyy-mm-dd");
             using (var fs = new FileStream(path, FileMode.Create, FileAccess.Write)) book.Write(fs);
         }
 
-        private static void AssertCells(string path)
+        private static void AssertCells(string path, Type bookType)
         {
             using (var fs = File.OpenRead(path))
             {
-                var sheet = WorkbookFactory.Create(fs).GetSheetAt(0);
+                var book = WorkbookFactory.Create(fs);
+                Assert.IsType(bookType, book);
+                var sheet = book.GetSheet("Orders");
                 Assert.Equal("OrderNo", sheet.GetRow(0).GetCell(0).StringCellValue);
                 Assert.Equal(42.5, sheet.GetRow(0).GetCell(1).NumericCellValue);
+                Assert.Equal("yyyy-mm-dd", sheet.GetRow(0).GetCell(1).CellStyle.GetDataFormatString());
             }
         }
 
@@ -55,8 +60,8 @@ namespace Program.Tests.OfficeTool
             RunMain(Path.Combine(dir, "book.xlsx"), outDir);
             RunMain(Path.Combine(dir, "old.xls"), outDir);
 
-            AssertCells(Path.Combine(outDir, "book.xls"));
-            AssertCells(Path.Combine(outDir, "old.xlsx"));
+            AssertCells(Path.Combine(outDir, "book.xls"), typeof(HSSFWorkbook));
+            AssertCells(Path.Combine(outDir, "old.xlsx"), typeof(XSSFWorkbook));
         }
 
         [Fact]
@@ -66,6 +71,22 @@ namespace Program.Tests.OfficeTool
             WriteBook(new XSSFWorkbook(), Path.Combine(dir, "book.xlsx"));
             RunMain(Path.Combine(dir, "book.xlsx"));
             Assert.Single(Directory.GetFiles(dir));
+        }
+
+        [Fact]
+        public void MissingInput_WritesNothing_AndExitsWithError()
+        {
+            var outDir = NewDir();
+            try
+            {
+                RunMain(Path.Combine(outDir, "missing.xlsx"), outDir);
+                Assert.Equal(1, Environment.ExitCode);
+                Assert.Empty(Directory.GetFiles(outDir));
+            }
+            finally
+            {
+                Environment.ExitCode = 0;
+            }
         }
     }
 }
