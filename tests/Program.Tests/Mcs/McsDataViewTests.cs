@@ -1,9 +1,13 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using TELNERIX.MCS.Common.Utils.Extension;
 using TELNERIX.MCS.UI.Common;
 using TELNERIX.MCS.UI.ViewModels.ViewModel.DownLoadModel;
 using TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel;
+using TELNERIX.MCS.UI.ViewModels.WindowViewModels.MainWindow;
 using Xunit;
 using static Program.Tests.Mcs.McsImport;
 
@@ -75,6 +79,21 @@ namespace Program.Tests.Mcs
             Assert.Equal(1, Count("BoardInfo"));
             Assert.Equal(1, Count("PanelOffset", "PanelID='P3'"));
             Assert.Equal(3, Count("Panel"));
+        }
+
+        [Theory]
+        [InlineData(typeof(PartModel))]
+        [InlineData(typeof(MainModel))]
+        public void ViewModels_EverySetterNotifiesItsOwnName(Type type)
+        {
+            var model = (INotifyPropertyChanged)Activator.CreateInstance(type);
+            var raised = new List<string>();
+            model.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+            var props = type.GetProperties().Where(p => p.CanWrite).ToList();
+
+            props.ForEach(p => p.SetValue(model, Convert.ChangeType(2, p.PropertyType)));
+
+            Assert.Equal(props.Select(p => p.Name), raised);
         }
 
         [Fact]

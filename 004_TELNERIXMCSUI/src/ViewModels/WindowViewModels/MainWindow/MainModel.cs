@@ -32,7 +32,7 @@ namespace TELNERIX.MCS.UI.ViewModels.WindowViewModels.MainWindow
                 if (Math.Abs(this._zoom - value) > 0.0000000001)
                 {
                     this._zoom = value;
-                    this.OnPropertyChanged("ZoomExtents");
+                    this.OnPropertyChanged("Zoom");
                 }
             }
             get { return this._zoom; }

@@ -92,7 +92,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
             }
         }
         private double _ry;
-        public double _RY
+        public double RY
         {
             get { return _ry; }
             set
