@@ -34,6 +34,7 @@ namespace Program.Tests.Mcs
             var order = Row("select * from OrderInfo");
             Assert.Equal(new object[] { OrderNo, BatchNo, "张三", "测试订单" }, new[] { order["OrderNo"], order["BatchNo"], order["Customer"], order["OrderName"] });
             Assert.Equal(1, Count("Cabinet", "Name='O''Brien 地柜' and Length=800"));
+            Assert.Equal(1, Count("Panel", "Id='P1' and EdgeThickThickness='2' and EdgeThinThickness='0.8'"));
             Assert.Equal(1, Count("Metal", "Id='H1-1' and ParentID='H1' and Category='Hardware'"));
             Assert.Equal(1, Count("Part", "ID='PT1-1' and ParentID='PT1' and SubLevel=1"));
             var board1 = Row("select AutoID, BoardIndex from BoardInfo where BoardID='BRD-1'");

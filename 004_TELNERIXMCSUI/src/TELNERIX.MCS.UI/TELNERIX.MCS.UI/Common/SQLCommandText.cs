@@ -977,7 +977,7 @@ namespace TELNERIX.MCS.UI.Common
                 //DoorDirection
                 strSql.AppendFormat("'{0}',", ToSqlText(pe.DoorDirection));
                 //EdgeThickThickness
-                strSql.AppendFormat("'{0}',", ToSqlText(pe.EdgeThinThickness));
+                strSql.AppendFormat("'{0}',", ToSqlText(pe.EdgeThickThickness));
                 //EdgeThinThickness
                 strSql.AppendFormat("'{0}',", ToSqlText(pe.EdgeThinThickness));
                 //Grain

@@ -428,6 +428,12 @@ namespace TELNERIX.MCS.Entity.XML
         /// 板件属性值
         /// </summary>
         [XmlAttribute]
+        public string EdgeThickThickness { get; set; }
+
+        /// <summary>
+        /// 板件属性值
+        /// </summary>
+        [XmlAttribute]
         public string EdgeThinThickness { get; set; }
 
         /// <summary>
