@@ -9,6 +9,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -21,8 +22,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 {
     public partial class PreviewReport : Window
     {
-        private static ReportModel reportModel = new ReportModel();
-        public static Report report;
+        private ReportModel reportModel = new ReportModel();
+        public Report report;
         public PreviewReport(ReportModel selectedReportModel, bool isDesign, ref string msg)
         {
             try
@@ -301,7 +302,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
             Thread thread = new Thread(delegate ()
             {
-                this.Dispatcher.Invoke(() =>
+                this.Dispatcher.Invoke(async () =>
                 {
                     try
                     {
@@ -317,7 +318,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
                         #region 获取数据源
                         string msg = string.Empty;
-                        var dataSource = ReportBusiness.GetDataSource(reportModel, paramValueList, ref msg);
+                        var dataSource = await Task.Run(() => ReportBusiness.GetDataSource(reportModel, paramValueList, ref msg));
                         if (dataSource == null)
                         {
                             MessageDxUtil.ShowTips("报表配置有误：\r\n" + msg);
@@ -373,7 +374,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             LoadGrid.Visibility = Visibility.Visible;
             Thread thread = new Thread(() =>
             {
-                this.Dispatcher.Invoke(() =>
+                this.Dispatcher.Invoke(async () =>
                 {
                     try
                     {
@@ -398,7 +399,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                         {
                             folderName = folderDialog.SelectedPath;
                             #region 获取报表数据
-                            var dataSource = ReportBusiness.GetDataSource(reportModel, paramValueList, ref msg);
+                            var dataSource = await Task.Run(() => ReportBusiness.GetDataSource(reportModel, paramValueList, ref msg));
                             if (dataSource == null)
                             {
                                 MessageDxUtil.ShowError("报表配置有误！\r\n" + msg);
