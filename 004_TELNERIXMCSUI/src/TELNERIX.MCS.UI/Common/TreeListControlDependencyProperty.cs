@@ -23,15 +23,16 @@ namespace TELNERIX.MCS.UI.Common
         public static void SetTreeListControlName(DependencyObject dpo, string value)
         {
             dpo.SetValue(TreeListControlNameProperty, value);
-            if (dpo is DevExpress.Xpf.Grid.TreeListControl && !string.IsNullOrWhiteSpace(value)
-                && !_dicOldColumns.ContainsKey(value))
+            if (dpo is DevExpress.Xpf.Grid.TreeListControl && !string.IsNullOrWhiteSpace(value))
             {
                 var tl = dpo as DevExpress.Xpf.Grid.TreeListControl;
+                bool loaded = false;
                 tl.Loaded += (sender1, e1) =>
                 {
-                    if (!_dicOldColumns.ContainsKey(value))
+                    if (!loaded)
                     {
-                        _dicOldColumns.Add(value, tl.Columns.Select(t => t.Header?.ToString() ?? "").ToList());
+                        loaded = true;
+                        _dicOldColumns[value] = tl.Columns.Select(t => t.Header?.ToString() ?? "").ToList();
                         var dic = TELNERIX.MCS.Common.GridControlSettingManager.Instance.Get(value);
                         if (dic.Count > 0)
                         {

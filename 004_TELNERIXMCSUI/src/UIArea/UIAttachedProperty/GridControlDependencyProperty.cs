@@ -24,15 +24,17 @@ namespace TELNERIX.MCS.UI.Common
         public static void SetGridControlName(DependencyObject dpo, string value)
         {
             dpo.SetValue(GridControlNameProperty, value);
-            if (dpo is GridControl && !string.IsNullOrWhiteSpace(value) && !_dicOldColumns.ContainsKey(value))
+            if (dpo is GridControl && !string.IsNullOrWhiteSpace(value))
             {
                 GridControl gridControl = dpo as GridControl;
 
+                bool loaded = false;
                 gridControl.Loaded += (object sender1, RoutedEventArgs e1) =>
                 {
-                    if (!_dicOldColumns.ContainsKey(value))
+                    if (!loaded)
                     {
-                        _dicOldColumns.Add(value, gridControl.Columns.Select(t => t.Header?.ToString() ?? "").ToList());
+                        loaded = true;
+                        _dicOldColumns[value] = gridControl.Columns.Select(t => t.Header?.ToString() ?? "").ToList();
 
                         Dictionary<int, int> savedDisplayIndexes = GridControlSettingManager.Instance.Get(value);//在表格界面已更改的值 ,显示索引和ID,比如visibleIndexes保存到数据库
 
