@@ -370,7 +370,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             {
                 if (selectedParamterModel != null)
                 {
-                    isRowSelect = true;
+                    isRowSelect = ComboParameterType.EditValue.ToRunTimeStr() != selectedParamterModel.ParamType.ToRunTimeStr();
                     if (ComboParameterType.EditValue == null)
                     {
                         isRowSelect = false;
