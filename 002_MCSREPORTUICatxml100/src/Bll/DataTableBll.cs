@@ -102,8 +102,8 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                             return null;
 
                         }
-                        var sqlStr = item.Substring(item.LastIndexOf('/') + 1);
-                        var tableName = item.Substring(0, item.LastIndexOf('/'));
+                        var sqlStr = item.Substring(item.IndexOf("*/") + 2);
+                        var tableName = item.Substring(0, item.IndexOf("*/"));
 
                         tableName = tableName.Replace("*", "");
                         tableName = tableName.Replace("/", "");

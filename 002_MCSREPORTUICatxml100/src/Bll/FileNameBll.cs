@@ -74,11 +74,11 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
 
             if (fileGroupFieldName.Contains("{Date"))
             {
-                int i = fileGroupFieldName.IndexOf("(", StringComparison.Ordinal) + 1;
-                int j = fileGroupFieldName.IndexOf(")", StringComparison.Ordinal);
-                string time1 = fileGroupFieldName.Substring(i, j - i);
                 try
                 {
+                    int i = fileGroupFieldName.IndexOf("(", StringComparison.Ordinal) + 1;
+                    int j = fileGroupFieldName.IndexOf(")", StringComparison.Ordinal);
+                    string time1 = fileGroupFieldName.Substring(i, j - i);
                     dyname = DateTime.Now.ToString(time1);
                     return dyname;
                 }
@@ -193,7 +193,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             string fileNameRule = "ProductionLine";
             //获取字段配置，
             List<Field> fields = ReportConfigBll.GetConfig().Fields.Where(x => x.Type == "Panel").ToList();
-
+            string dyFileName = fileNameRule;
 
             if (fields.Count > 0)
             {
@@ -201,7 +201,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
 
                 if (modelField != null)
                 {
-                    var dyFileName = string.IsNullOrWhiteSpace(modelField.CustomName) ? modelField.StandardName : modelField.CustomName;
+                    dyFileName = string.IsNullOrWhiteSpace(modelField.CustomName) ? modelField.StandardName : modelField.CustomName;
 
                     if (string.IsNullOrWhiteSpace(dyFileName))
                     {
@@ -217,7 +217,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 }
             }
 
-            reportName = dataTable.Rows[0]["ProductionLine"].ToString();
+            reportName = dataTable.Rows[0][dyFileName].ToString();
 
             return reportName;
         }

@@ -194,14 +194,21 @@ namespace Program.Tests.ReportTool
             Assert.Contains("衣柜", File.ReadAllText(saveDir + "\\" + "DD002.csv"));
         }
 
+        /// <summary>An order whose first cabinet has no OrderNo: a database null in the compared field.</summary>
+        private const string NullOrderNo = "<Root><Cabinet Name=\"吊柜\" /><Cabinet Name=\"地柜\" OrderNo=\"DD003\" /></Root>";
+
         [Theory]
         [InlineData("=", "DD002", true)]
         [InlineData("Contains", "D00", true)]
         [InlineData("StartsWith", "XX", false)]
         [InlineData("EndsWith", "02", true)]
-        public void ExportExcel_WritesOnlyWhenAConditionMatchesARow(string op, string value, bool written)
+        [InlineData("Contains", "D00", true, NullOrderNo)]
+        [InlineData("StartsWith", "DD", true, NullOrderNo)]
+        [InlineData("EndsWith", "03", true, NullOrderNo)]
+        public void ExportExcel_WritesOnlyWhenAConditionMatchesARow(string op, string value, bool written, string order = null)
         {
-            var guid = Import();
+            if (order != null) File.WriteAllText(Path.Combine(_tempDir, "order.xml"), order);
+            var guid = Import(order == null ? "order.xml" : Path.Combine(_tempDir, "order.xml"));
             SetTemplate("csv", "", null, new ReportTemplateReport { DataSourceName = "柜体", FieldName = "OrderNo", Operator = op, Value = value });
             string msg = "", saveDir = Path.Combine(_tempDir, "out");
             Assert.True(ReportManagerBll.ExportExcel(ReportName, guid, "t1", saveDir, ref msg), msg);
@@ -265,6 +272,30 @@ namespace Program.Tests.ReportTool
         }
 
         [Fact]
+        public void GetReportDataSets_OfASelectWithADivision_KeepsTheWholeSelect()
+        {
+            var guid = Import();
+            ReportConfigBll.GetConfig().ReportTemplates = new List<ReportTemplate> { new ReportTemplate { Name = ReportName,
+                Sql = "/*柜体*/SELECT Width/2 AS Half FROM Cabinet where ReportGuid ={ReportGuid} order by OrderNo" } };
+            string msg = "";
+            var table = new SqlTableBll().GetReportDataSets(ReportName, guid, ref msg).Single().Tables["柜体"];
+            Assert.Equal(new[] { "300", "600" }, table.Rows.Cast<DataRow>().Select(r => r["Half"].ToString()));
+        }
+
+        [Theory]
+        [InlineData("OrderNo+{Date(yyyyMMdd)}", "DD001{0:yyyyMMdd}", "")]
+        [InlineData("{Date(yyyy-MM-dd)}+OrderNo", "{0:yyyy-MM-dd}DD001", "")]
+        [InlineData("OrderNo+{Date", ReportName, "日期转换失败")]
+        public void CreateReportFileName_OfARuleWithADate_GivesTheDateAndTheFields(string rule, string expected, string error)
+        {
+            var guid = Import();
+            string msg = "";
+            var template = new ReportTemplate { Name = ReportName, FileNameRule = rule };
+            Assert.Equal(string.Format(expected, DateTime.Now), new SqlTableBll().CreateReportFileName(ReportName, guid, template, ref msg, " and OrderNo='DD001'"));
+            Assert.Contains(error, msg);
+        }
+
+        [Fact]
         public void GetReportDataSets_ByProductionLine_SplitsThePanelsPerLine()
         {
             var guid = Import();
@@ -288,18 +319,20 @@ namespace Program.Tests.ReportTool
         [InlineData("{Date(yyyyMMdd)}+OrderNo", "TODAYDD001", "")]
         [InlineData("ProductionLine", "L1", "")]
         [InlineData("{Date(%)}", "{Date(%)}", "日期转换失败")]
-        public void CreateReportLineGroupFileName_FollowsTheRule(string rule, string expected, string error)
+        [InlineData("{Date}+OrderNo", "{Date}DD001", "日期转换失败")]
+        [InlineData("ProductionLine", "L1", "", "产线")]
+        public void CreateReportLineGroupFileName_FollowsTheRule(string rule, string expected, string error, string lineName = null)
         {
             var template = new ReportTemplate { Name = ReportName, FileNameRule = rule };
             ReportConfigBll.reportConfig = new ReportConfigureXml
             {
                 ReportTemplates = new List<ReportTemplate> { template },
                 Fields = new List<Field> { new Field { Type = "Cabinet", FieldName = "OrderNo", CustomName = "订单号" }, new Field { Type = "Cabinet", FieldName = "CabinetNo" },
-                    new Field { Type = "Panel", FieldName = "ProductionLine" } },
+                    new Field { Type = "Panel", FieldName = "ProductionLine", CustomName = lineName } },
             };
             var ds = new DataSet();
             ds.Tables.Add(new DataTable("柜体") { Columns = { "订单号", "CabinetNo" }, Rows = { { "DD001", "C1" } } });
-            ds.Tables.Add(new DataTable("板件") { Columns = { "ProductionLine" }, Rows = { { "L1" } } });
+            ds.Tables.Add(new DataTable("板件") { Columns = { lineName ?? "ProductionLine" }, Rows = { { "L1" } } });
             string msg = "";
             Assert.Equal(expected.Replace("TODAY", DateTime.Now.ToString("yyyyMMdd")), FileNameBll.CreateReportLineGroupFileName(ReportName, "g1", template, ref msg, ds));
             Assert.Contains(error, msg);

@@ -207,15 +207,15 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             }
             if (sql.Contains("{Date"))
             {
-                var indx1 = sql.IndexOf("{Date", StringComparison.Ordinal);//开始索引
-                var indx2 = sql.IndexOf("}", StringComparison.Ordinal)+1;//结果索引
-                var splitStr = sql.Substring(indx1, indx2 - indx1);
                 try
                 {
+                    var indx1 = sql.IndexOf("{Date", StringComparison.Ordinal);//开始索引
+                    var indx2 = sql.IndexOf("}", StringComparison.Ordinal)+1;//结果索引
+                    var splitStr = sql.Substring(indx1, indx2 - indx1);
                     string formatStr = splitStr.Replace("{Date(","");
                     formatStr = formatStr.Replace(")}","");
                     var dateStr = DateTime.Now.ToString(formatStr);
-                    sql = sql.Replace(splitStr, dateStr);
+                    sql = sql.Replace(splitStr, "'" + dateStr + "'");
                 }
                 catch (Exception ex)
                 {
@@ -240,6 +240,10 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 else if (item.Contains("\\"))
                 {
                     fileNameStr = item;
+                }
+                else if (item.Contains("{Date"))
+                {
+                    fileNameStr = DateTime.Now.ToString(item.Replace("{Date(","").Replace(")}",""));
                 }
                 else 
                 {

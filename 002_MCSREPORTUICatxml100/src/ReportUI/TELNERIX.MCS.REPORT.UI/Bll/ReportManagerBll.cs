@@ -461,7 +461,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                             }
                             if (item.Operator.ToLower() == "contains")
                             {
-                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim()).Contains(item.Value)).ToList();
+                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.Contains(item.Value) == true).ToList();
                                 //根据条件查询
                                 if (findeItems != null && findeItems.Count > 0)
                                 {
@@ -471,7 +471,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                             }
                             if (item.Operator.ToLower() == "startswith")
                             {
-                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim()).StartsWith(item.Value)).ToList();
+                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.StartsWith(item.Value) == true).ToList();
                                 //根据条件查询
                                 if (findeItems != null && findeItems.Count > 0)
                                 {
@@ -481,7 +481,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                             }
                             if (item.Operator.ToLower() == "endswith")
                             {
-                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim()).EndsWith(item.Value)).ToList();
+                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.EndsWith(item.Value) == true).ToList();
                                 //根据条件查询
                                 if (findeItems != null && findeItems.Count > 0)
                                 {
