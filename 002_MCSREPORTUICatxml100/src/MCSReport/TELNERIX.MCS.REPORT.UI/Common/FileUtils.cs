@@ -19,7 +19,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
 
         private static readonly IntPtr HfileError = new IntPtr(-1);
         [DllImport("kernel32.dll")]
-        private static extern IntPtr _lopen(string lpPathName, int iReadWrite);
+        private static extern int _lopen(string lpPathName, int iReadWrite);
         [DllImport("kernel32.dll")]
         private static extern bool CloseHandle(IntPtr hObject);
         /// <summary>
@@ -312,7 +312,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
             {
                 return 0;
             }
-            IntPtr vHandle = _lopen(fileName, OfReadwrite | OfShareDenyNone);
+            IntPtr vHandle = new IntPtr(_lopen(fileName, OfReadwrite | OfShareDenyNone));
             if (vHandle == HfileError) return 2;
             CloseHandle(vHandle);
             return 1;
