@@ -213,9 +213,9 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                         }
                     }
 
-                    UpdateDasaBaseField(configField.Fields);
+                    string errMsg = UpdateDasaBaseField(configField.Fields);
 
-                    string errMsg = ReportConfigBll.SaveConfig(configField);
+                    errMsg += ReportConfigBll.SaveConfig(configField);
                     Refresh();
                     if (!string.IsNullOrEmpty(errMsg))
                     {
@@ -235,11 +235,12 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         /// 根据xml中值 更新数据库表结构
         /// </summary>
         /// <param name="fields">xml中的字段</param>
-        private void UpdateDasaBaseField(List<Entity.Field> fields)
+        /// <returns>错误信息，成功为空</returns>
+        private string UpdateDasaBaseField(List<Entity.Field> fields)
         {
             if (fields == null || fields.Count <= 0)
             {
-                return;
+                return "";
             }
             var fieldsNoTemplate = fields.GroupBy(x => x.Type);
             Dictionary<string, List<string>> addFields = new Dictionary<string, List<string>>();
@@ -296,18 +297,19 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     {
                         db.Rollback(true);
                         errMsg += "更新表结构失败";
-                        return;
+                        return errMsg;
                     }
                 }
 
                 db.Commit(true);
+                return errMsg;
             }
             catch (Exception ex)
             {
                 db.Rollback(true);
 
                 errMsg += "更新表结构失败：" + ex.Message;
-                return;
+                return errMsg;
             }
         }
 
@@ -349,8 +351,12 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                 {
                     return;
                 }
-                UpdateDasaBaseField(configField.Fields);
-
+                string errMsg = UpdateDasaBaseField(configField.Fields);
+                if (!string.IsNullOrEmpty(errMsg))
+                {
+                    MessageDxUtil.ShowError("同步失败：" + errMsg);
+                    return;
+                }
                 MessageDxUtil.ShowTips("同步成功");
             }
             catch (Exception ex)
