@@ -18,12 +18,15 @@ namespace DevExpress.Xpf.Grid
 
     public class CurrentItemChangedEventArgs : RoutedEventArgs
     {
-        public CurrentItemChangedEventArgs(object newItem)
+        public CurrentItemChangedEventArgs(object newItem, object oldItem)
         {
             NewItem = newItem;
+            OldItem = oldItem;
         }
 
         public object NewItem { get; }
+
+        public object OldItem { get; }
     }
 
     public enum AutoGenerateColumnsMode
@@ -529,7 +532,7 @@ namespace DevExpress.Xpf.Grid
                     grid._syncing = false;
                 }
             }
-            grid.CurrentItemChanged?.Invoke(grid, new CurrentItemChangedEventArgs(e.NewValue));
+            grid.CurrentItemChanged?.Invoke(grid, new CurrentItemChangedEventArgs(e.NewValue, e.OldValue));
         }
     }
 

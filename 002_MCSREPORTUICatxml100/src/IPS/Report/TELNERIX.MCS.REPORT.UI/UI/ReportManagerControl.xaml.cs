@@ -284,6 +284,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         {
             try
             {
+                GetParamSettingValue(e.OldItem as ReportManagerModel);
                 var model = e.NewItem as ReportManagerModel;
                 _reportManagerSettingModel.Type = model == null ? 0 : model.Type;
                 _reportManagerSettingModel.Sql = model == null ? "" : model.Sql;
@@ -398,7 +399,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
 
         private void GetParamSettingValue(ReportManagerModel model)
         {
-            var newModel = _reportManagerSettingModel.Reports.FirstOrDefault(x => x.Guid == model.Guid);
+            var newModel = _reportManagerSettingModel.Reports.FirstOrDefault(x => x == model);
             if (newModel == null)
                 return;
             newModel.Type = _reportManagerSettingModel.Type;
@@ -614,7 +615,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     {
                         var fileName = files[i].Substring(files[i].LastIndexOf("\\") + 1).Split('.')[0];
                         ReportTemplate newReport = null;
-                        var guid = string.Empty;
+                        var guid = config.ReportTemplates.FirstOrDefault(x => x.Name == fileName)?.Guid ?? string.Empty;
                         if (filesConfig == null || filesConfig.ReportTemplates == null || filesConfig.ReportTemplates.Count <= 0)
                         {
                             if (!config.ReportTemplates.Exists(x => x.Name == fileName))
@@ -657,7 +658,6 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                                 if (item != null)
                                 {
                                     notReplaces.Add(item);
-                                    guid = item.Guid;
                                 }
                             }
                         }
