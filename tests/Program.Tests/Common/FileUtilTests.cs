@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Program.Tests.Common
 {
-    /// <summary>C2: FileUtil.</summary>
+    /// <summary>C2: FileUtil (and the report tool's copy of it).</summary>
     public class FileUtilTests
     {
         [Fact]
@@ -13,6 +13,7 @@ namespace Program.Tests.Common
         {
             var path = Path.Combine(Path.GetTempPath(), "fileutil_" + Guid.NewGuid().ToString("N"), "a.txt");
             Assert.Throws<DirectoryNotFoundException>(() => FileUtil.WriteFile(path, "内容"));
+            Assert.Throws<DirectoryNotFoundException>(() => TELNERIX.MCS.REPORT.UI.Common.FileUtil.WriteFile(path, "内容"));
         }
     }
 }

@@ -142,6 +142,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
             {
                 LogUtil.WriteLog(e.Message);
                 Console.WriteLine(e.Message);
+                throw;
             }
 
         }
