@@ -134,10 +134,10 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 			if (sender is Path path)
 			{
 				var name = path.Name.Replace("name", "") + "00.json";
-				var couties = this.GetCounties(name);
-				if (couties.Count > 0)
+				var counties = this.GetCounties(name);
+				if (counties.Count > 0)
 				{
-					var points = couties.SelectMany(z => z.Borderlines.SelectMany(t => t)).ToList();
+					var points = counties.SelectMany(z => z.Borderlines.SelectMany(t => t)).ToList();
 					var maxX = points.Max(z => z.X);
 					var minX = points.Min(z => z.X);
 					var maxY = points.Max(z => z.Y);
@@ -155,15 +155,15 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 						z.Y = (z.Y - minY) * scale + addY;
 					}
 					this.MainCanvas.Children.Clear();
-					foreach (var city in couties)
+					foreach (var county in counties)
 					{
-						var cityPath = this.GetcountyPath(city);
-						cityPath.Name = $"name{city.Id}";
-						cityPath.ToolTip = city.Name;
-						cityPath.MouseEnter += this.Path_CountyMouseEnter;
-						cityPath.MouseLeave += this.Path_CountyMouseLeave;
-						this.MainCanvas.Children.Add(cityPath);
-						points = city.Borderlines.SelectMany(t => t).ToList();
+						var countyPath = this.GetCountyPath(county);
+						countyPath.Name = $"name{county.Id}";
+						countyPath.ToolTip = county.Name;
+						countyPath.MouseEnter += this.Path_CountyMouseEnter;
+						countyPath.MouseLeave += this.Path_CountyMouseLeave;
+						this.MainCanvas.Children.Add(countyPath);
+						points = county.Borderlines.SelectMany(t => t).ToList();
 						maxX = points.Max(z => z.X);
 						minX = points.Min(z => z.X);
 						maxY = points.Max(z => z.Y);
@@ -173,8 +173,8 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 							X = maxX / 2 + minX / 2,
 							Y = maxY / 2 + minY / 2
 						};
-						var textBlock = this.GetNameTextBlock(city.Name, cp);
-						textBlock.Name = $"TextBlock{city.Id}";
+						var textBlock = this.GetNameTextBlock(county.Name, cp);
+						textBlock.Name = $"TextBlock{county.Id}";
 						this.MainCanvas.Children.Add(textBlock);
 					}
 				}
@@ -253,7 +253,7 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 
 		#region method
 
-		private TextBlock GetNameTextBlock(string name, PointX provinceCp)
+		private TextBlock GetNameTextBlock(string name, PointX cp)
 		{
 			var textBlock = new TextBlock()
 			{
@@ -271,7 +271,7 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 			bindX.Bindings.Add(bindA);
 			var mbc = new MultiBindingConvert()
 			{
-				BaseNum = provinceCp.X
+				BaseNum = cp.X
 			};
 			bindX.Converter = mbc;
 			textBlock.SetBinding(Canvas.LeftProperty, bindX);
@@ -287,7 +287,7 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 			bindY.Bindings.Add(bindH);
 			mbc = new MultiBindingConvert()
 			{
-				BaseNum = provinceCp.Y,
+				BaseNum = cp.Y,
 				NeedAdd = true
 			};
 			bindY.Converter = mbc;
@@ -339,7 +339,7 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 
 		private List<County> GetCounties(string name)
 		{
-			var cities = new List<County>();
+			var counties = new List<County>();
 			var location = $"{nameof(TELNERIX)}.{nameof(SMART)}.{nameof(MES)}.{nameof(Control)}.{nameof(ChinaMap)}.{"mapdata"}.{"geometryCouties"}.{name}";
 			var json = GetResource(location);
 			if (!string.IsNullOrEmpty(json))
@@ -351,13 +351,13 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 				{
 					foreach (var fis in features)
 					{
-						var city = new County()
+						var county = new County()
 						{
 							Type = fis["type"].ToString()
 						};
 						var pro = fis["properties"];
-						city.Id = (int)(pro["id"]);
-						city.Name = (string)(pro["name"]);
+						county.Id = (int)(pro["id"]);
+						county.Name = (string)(pro["name"]);
 						var geometry = fis["geometry"];
 						var type = geometry["type"].ToString();
 						var coor = (JArray)geometry["coordinates"];
@@ -374,7 +374,7 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 								};
 								lines.Add(point);
 							}
-							city.Borderlines.Add(lines);
+							county.Borderlines.Add(lines);
 						}
 						else if (type == "MultiPolygon")
 						{
@@ -391,17 +391,17 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 									};
 									lines.Add(point);
 								}
-								city.Borderlines.Add(lines);
+								county.Borderlines.Add(lines);
 							}
 						}
-						cities.Add(city);
+						counties.Add(county);
 					}
 				}
 			}
-			return cities;
+			return counties;
 		}
 
-		private Path GetcountyPath(County county)
+		private Path GetCountyPath(County county)
 		{
 			Path path = new Path();
 			PathGeometry pathGeometry = new PathGeometry();
