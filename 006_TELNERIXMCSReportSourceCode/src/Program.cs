@@ -28,17 +28,17 @@ namespace TELNERIX.MCS.Report
                 if (arg.Length > 0)
                 {
                     //重启  0首个参数是"ReStart"
-                    if (arg[0].ToString().Equals("ReStart", StringComparison.OrdinalIgnoreCase))
+                    if (arg[0].Equals("ReStart", StringComparison.OrdinalIgnoreCase))
                     {
                         LogUtil.WriteLog("重启");
                         StartApp();
                     }
-                    else if (arg[0].ToString().Equals("1") && arg.Length > 1)
+                    else if (arg[0].Equals("1") && arg.Length > 1)
                     {
                         LogUtil.WriteLog("调用后台生成报表数据");
                         StartReportApp(arg);
                     }
-                    else if (arg[0].ToString().Equals("2") && arg.Length > 1)
+                    else if (arg[0].Equals("2") && arg.Length > 1)
                     {
                         LogUtil.WriteLog("调用后台生成报表预览图片");
                         StartExportImage(arg);
@@ -65,8 +65,7 @@ namespace TELNERIX.MCS.Report
             catch (Exception ex)
             {
                 LogUtil.WriteErrorLog("Main", ex);
-                LogUtil.WriteLog("Main错误：" + ex?.ToString());
-                ex.ToString();
+                LogUtil.WriteLog("Main错误：" + ex.ToString());
             }
         }
 
