@@ -213,7 +213,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                         }
                     }
 
-                    string errMsg = UpdateDasaBaseField(configField.Fields);
+                    string errMsg = UpdateDatabaseField(configField.Fields);
 
                     errMsg += ReportConfigBll.SaveConfig(configField);
                     Refresh();
@@ -236,21 +236,21 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         /// </summary>
         /// <param name="fields">xml中的字段</param>
         /// <returns>错误信息，成功为空</returns>
-        private string UpdateDasaBaseField(List<Entity.Field> fields)
+        private string UpdateDatabaseField(List<Entity.Field> fields)
         {
             if (fields == null || fields.Count <= 0)
             {
                 return "";
             }
-            var fieldsNoTemplate = fields.GroupBy(x => x.Type);
+            var fieldsByTable = fields.GroupBy(x => x.Type);
             Dictionary<string, List<string>> addFields = new Dictionary<string, List<string>>();
 
             //筛选数据库需要添加的字段
-            foreach (var itemFiled in fieldsNoTemplate)
+            foreach (var tableFields in fieldsByTable)
             {
                 List<string> addColList = new List<string>();
-                List<Entity.Field> paramsList = itemFiled.ToList();
-                var tableName = itemFiled.Key;
+                List<Entity.Field> paramsList = tableFields.ToList();
+                var tableName = tableFields.Key;
                 var colList = DataTableBll.getTableColumns(tableName);
                 colList = colList.Select(x => x.ToLower()).ToList();
                 //筛选出在表里面没有的字段
@@ -317,16 +317,16 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         {
             try
             {
-                System.Windows.Forms.FolderBrowserDialog path = new System.Windows.Forms.FolderBrowserDialog();
-                path.ShowDialog();
-                if (path.SelectedPath != string.Empty)
+                System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
+                dialog.ShowDialog();
+                if (dialog.SelectedPath != string.Empty)
                 {
 
-                    System.IO.File.Copy(ReportConfigBll.path, path.SelectedPath + @"\ReportSettingXml.xml", true);
+                    System.IO.File.Copy(ReportConfigBll.path, dialog.SelectedPath + @"\ReportSettingXml.xml", true);
                     MessageDxUtil.ShowTips("导出成功");
-                    if (Directory.Exists(path.SelectedPath))
+                    if (Directory.Exists(dialog.SelectedPath))
                     {
-                        Process.Start(path.SelectedPath, @"C:\window");
+                        Process.Start(dialog.SelectedPath, @"C:\window");
                     }
                 }
             }
@@ -351,7 +351,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                 {
                     return;
                 }
-                string errMsg = UpdateDasaBaseField(configField.Fields);
+                string errMsg = UpdateDatabaseField(configField.Fields);
                 if (!string.IsNullOrEmpty(errMsg))
                 {
                     MessageDxUtil.ShowError("同步失败：" + errMsg);

@@ -18,10 +18,10 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         {
             InitializeComponent();
             _updateLogModelSetting = (UpdateLogModelSetting)DataContext;
-            SettingConente();
+            SettingContent();
         }
 
-        private void SettingConente()
+        private void SettingContent()
         {
             var updateLogModelList = new List<UpdateLogModel>
             {
