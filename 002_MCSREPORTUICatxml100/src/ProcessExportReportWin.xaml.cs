@@ -124,11 +124,11 @@ namespace TELNERIX.MCS.REPORT.UI
 
                                 LogUtil.WriteLog($"报表数量：{reportTemplateList.Count}");
                                 var step = Math.Floor(new Decimal(100) / reportTemplateList.Count);
-                                var waittime = 0m;
+                                var progress = 0m;
                                 foreach (ReportTemplate reportTemplate in reportTemplateList)
                                 {
                                     LogUtil.WriteLog("开始准备输出报表" + reportTemplate.Name);
-                                    waittime += step;
+                                    progress += step;
                                     err = "";
                                     flag=ReportManagerBll.ExportExcel(reportTemplate.Name, dataFileName,reportTemplate.Guid,_saveDic,ref err);
                                     LogUtil.WriteLog("输出结果" + flag.ToString());
@@ -136,7 +136,7 @@ namespace TELNERIX.MCS.REPORT.UI
                                     {
                                         LogUtil.WriteLog("导出报表" + reportTemplate.Name + "失败：" + err);
                                     }
-                                    ShowNestingInfo((int)waittime, "正在导出报表："+ reportTemplate.Name);
+                                    ShowNestingInfo((int)progress, "正在导出报表："+ reportTemplate.Name);
                                 }
 
                                 Thread.Sleep(1000);

@@ -30,8 +30,8 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 return new List<DataSet> { ds };
             }
 
-            DataSet dataSet1=new DataSet();
-            DataSet dataSet2=new DataSet();
+            DataSet lineDataSet=new DataSet();
+            DataSet commonDataSet=new DataSet();
             foreach (DataTable dataTable1 in ds.Tables)
             {
 
@@ -44,39 +44,39 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
 
                 if (list.Contains("ProductionLine"))
                 {
-                    dataSet1.Tables.Add(dataTable1.Copy());
+                    lineDataSet.Tables.Add(dataTable1.Copy());
                 }
                 else
                 {
-                    dataSet2.Tables.Add(dataTable1.Copy());
+                    commonDataSet.Tables.Add(dataTable1.Copy());
                 }
 
             }
 
 
-            if (dataSet1.Tables != null && dataSet1.Tables.Count>0)
+            if (lineDataSet.Tables != null && lineDataSet.Tables.Count>0)
             {
                 List<DataSet> list=new List<DataSet>();
                 for (int i = 0; i < dataTable.Rows.Count; i++)
                 {
-                    DataSet ds1 = dataSet2.Copy();
+                    DataSet ds1 = commonDataSet.Copy();
 
                     string name = dataTable.Rows[i]["ProductionLine"].ToString();
                  
-                    for (var ii = 0; ii <dataSet1.Tables.Count; ii++)
+                    for (var ii = 0; ii <lineDataSet.Tables.Count; ii++)
                     {
-                        var newTable = dataSet1.Tables[ii];
+                        var newTable = lineDataSet.Tables[ii];
                         DataRow[] dataRows1 = newTable.Select("  ProductionLine = '"+name.Replace("'", "''")+"'");
 
 
                         if (dataRows1.Length!=0)
                         {
-                            var dataTable12 = newTable.Clone();
+                            var lineTable = newTable.Clone();
                             foreach (DataRow dataRow in dataRows1)
                             {
-                                dataTable12.Rows.Add(dataRow.ItemArray);
+                                lineTable.Rows.Add(dataRow.ItemArray);
                             }
-                            ds1.Tables.Add(dataTable12.Copy());
+                            ds1.Tables.Add(lineTable.Copy());
                         }
                     }
 

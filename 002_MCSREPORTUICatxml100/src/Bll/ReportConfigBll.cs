@@ -266,7 +266,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             return reslut;
         }
 
-        public static ReportTemplate getReortConfigureByName(string reportName)
+        public static ReportTemplate getReportConfigureByName(string reportName)
         {
             string errMsg = "";
             ReportConfigureXml config = GetConfig();

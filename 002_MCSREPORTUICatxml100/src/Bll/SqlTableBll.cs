@@ -31,7 +31,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             {
                 return null;
             }
-            var report = ReportConfigBll.getReortConfigureByName(reportName);
+            var report = ReportConfigBll.getReportConfigureByName(reportName);
             if (report == null)
             {
                 return new List<DataSet>();

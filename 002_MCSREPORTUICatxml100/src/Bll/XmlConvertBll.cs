@@ -322,7 +322,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
 
             int.TryParse(SQLiteHelper.ExecuteScalar(existSql, new SQLiteParameter[] { new SQLiteParameter("@name", tableName) }).ToString(), out var ret);
 
-            List<string> alertColumnSqlList = new List<string>();
+            List<string> alterColumnSqlList = new List<string>();
             string createSql = string.Empty;
             if (ret <= 0)
             {
@@ -330,7 +330,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             }
             else
             {
-                alertColumnSqlList = getUpdateTableColumnSql(tableName, tableColumns);
+                alterColumnSqlList = getUpdateTableColumnSql(tableName, tableColumns);
             }
             try
             {
@@ -338,7 +338,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 {
                     sqLiteHelper.ExecuteScalar(createSql);
                 }
-                foreach (var item in alertColumnSqlList)
+                foreach (var item in alterColumnSqlList)
                 {
                     sqLiteHelper.ExecuteSQL(item);
                 }
@@ -394,9 +394,9 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             for (int i = 0; i < xmlNode.Attributes.Count; i++)
             {
                 var attributesKey = xmlNode.Attributes[i].Name.Trim();
-                var value0Lower = xmlNode.Attributes[i].Name.Trim().ToLower();
+                var attributesKeyLower = xmlNode.Attributes[i].Name.Trim().ToLower();
                 //栏位是否存在
-                if (!fields.Exists(x => x.FieldName.ToLower() == value0Lower) && !notExistsFields.Exists(x => x.ToLower() == value0Lower))
+                if (!fields.Exists(x => x.FieldName.ToLower() == attributesKeyLower) && !notExistsFields.Exists(x => x.ToLower() == attributesKeyLower))
                 {
                     notExistsFields.Add(attributesKey);
                 }
@@ -840,10 +840,10 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                     {
                         tableOrderGuid = dicOrderNo[tableOrderNo];
                     }
-                    XmlNodeList tablBoardeNodeList = xmlNodeItem.SelectNodes("table/TableBoard");
-                    if (tablBoardeNodeList != null && tablBoardeNodeList.Count > 0)
+                    XmlNodeList tableBoardNodeList = xmlNodeItem.SelectNodes("table/TableBoard");
+                    if (tableBoardNodeList != null && tableBoardNodeList.Count > 0)
                     {
-                        foreach (XmlNode xmlTableNodeItem in tablBoardeNodeList)
+                        foreach (XmlNode xmlTableNodeItem in tableBoardNodeList)
                         {
                             XmlNode tableNode = xmlTableNodeItem.SelectSingleNode("Table");
                             string tableGuid = Guid.NewGuid().ToString("N");
