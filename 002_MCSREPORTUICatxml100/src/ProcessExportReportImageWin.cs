@@ -60,7 +60,7 @@ namespace TELNERIX.MCS.REPORT.UI
         {
             try
             {
-                Task task = new Task((Action)(() =>
+                Task task = new Task(() =>
                 {
                     try
                     {
@@ -144,7 +144,7 @@ namespace TELNERIX.MCS.REPORT.UI
                         LogUtil.WriteLog("程序执行完毕");
                         Application.Current.Dispatcher.Invoke(new Action(this.Close));
                     }
-                }), TaskCreationOptions.LongRunning);
+                }, TaskCreationOptions.LongRunning);
                 task.Start();
             }
             catch (Exception ex)

@@ -29,8 +29,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             
             foreach (KeyValuePair<string, string> pair in dicSql)
             {
-                DataTable datatable = new DataTable();
-                 datatable= SQLiteHelper.SelectDataTable(pair.Value, new SQLiteParameter[0]);
+                DataTable datatable = SQLiteHelper.SelectDataTable(pair.Value, new SQLiteParameter[0]);
                 if (datatable != null)
                 {
                     datatable.TableName = pair.Key.Trim();

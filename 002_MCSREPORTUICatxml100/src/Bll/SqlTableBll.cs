@@ -447,12 +447,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
         {
             DataTableBll bll = new DataTableBll();
 
-            var ds = bll.GetReportDataSet(reportName, guid, ref msg);
-            if (ds==null)
-            {
-                return null;
-            }
-            return ds;
+            return bll.GetReportDataSet(reportName, guid, ref msg);
 
         }
 

@@ -259,19 +259,19 @@ namespace TELNERIX.MCS.REPORT.UI.Common
                 }
                 else if (f < 7)
                 {
-                    size = Math.Round(Convert.ToDouble((double)fsize / 1024), 2) + "KB";
+                    size = Math.Round((double)fsize / 1024, 2) + "KB";
                 }
                 else if (f < 10)
                 {
-                    size = Math.Round(Convert.ToDouble((double)fsize / (1024 * 1024)), 2) + "MB";
+                    size = Math.Round((double)fsize / (1024 * 1024), 2) + "MB";
                 }
                 else if (f < 13)
                 {
-                    size = Math.Round(Convert.ToDouble((double)fsize / (1024 * 1024 * 1024)), 2) + "GB";
+                    size = Math.Round((double)fsize / (1024 * 1024 * 1024), 2) + "GB";
                 }
                 else
                 {
-                    size = Math.Round(Convert.ToDouble((double)fsize / (1024d * 1024 * 1024 * 1024)), 2) + "TB";
+                    size = Math.Round((double)fsize / (1024d * 1024 * 1024 * 1024), 2) + "TB";
                 }
                 return size;
             }

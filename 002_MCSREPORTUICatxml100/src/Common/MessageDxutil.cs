@@ -13,8 +13,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <returns></returns>
         public static MessageBoxResult ShowTips(string message)
         {
-            MessageBoxResult result = DXMessageBox.Show(message, "提示信息", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-            return result;
+            return DXMessageBox.Show(message, "提示信息", MessageBoxButton.OK, MessageBoxImage.Asterisk);
         }
         /// <summary>
         /// 警告
@@ -23,8 +22,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <returns></returns>
         public static MessageBoxResult ShowWarning(string message)
         {
-            MessageBoxResult result = DXMessageBox.Show(message, "警告信息", MessageBoxButton.OK, MessageBoxImage.Exclamation);
-            return result;
+            return DXMessageBox.Show(message, "警告信息", MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
         /// <summary>
@@ -33,8 +31,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <param name="message"></param>
         public static MessageBoxResult ShowError(string message)
         {
-            MessageBoxResult result = DXMessageBox.Show(message, "错误信息", MessageBoxButton.OK, MessageBoxImage.Hand);
-            return result;
+            return DXMessageBox.Show(message, "错误信息", MessageBoxButton.OK, MessageBoxImage.Hand);
         }
 
         /// <summary>
@@ -44,8 +41,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <returns></returns>
         public static MessageBoxResult ShowYesNoAndError(string message)
         {
-            MessageBoxResult result = DXMessageBox.Show(message, "错误信息", MessageBoxButton.YesNo, MessageBoxImage.Hand);
-            return result;
+            return DXMessageBox.Show(message, "错误信息", MessageBoxButton.YesNo, MessageBoxImage.Hand);
         }
 
         /// <summary>
@@ -55,8 +51,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <returns></returns>
         public static MessageBoxResult ShowYesNoAndTips(string message)
         {
-            MessageBoxResult result = DXMessageBox.Show(message, "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
-            return result;
+            return DXMessageBox.Show(message, "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
         }
 
         /// <summary>
@@ -66,8 +61,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <returns></returns>
         public static MessageBoxResult ShowYesNoAndWarning(string message)
         {
-            MessageBoxResult result = DXMessageBox.Show(message, "警告信息", MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
-            return result;
+            return DXMessageBox.Show(message, "警告信息", MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
         }
 
 
@@ -78,8 +72,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <returns></returns>
         public static MessageBoxResult ShowYesNoCancelAndTips(string message)
         {
-            MessageBoxResult result = DXMessageBox.Show(message, "提示信息", MessageBoxButton.YesNoCancel, MessageBoxImage.Asterisk);
-            return result;
+            return DXMessageBox.Show(message, "提示信息", MessageBoxButton.YesNoCancel, MessageBoxImage.Asterisk);
         }
 
         /// <summary>
