@@ -169,10 +169,10 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             return columnsReport;
         }
 
-        public static List<string> getTableColumns(string tabelName)
+        public static List<string> getTableColumns(string tableName)
         {
             
-          DataTable  dataTable1 = SQLiteHelper.SelectDataTable( "select * from \""+ (tabelName ?? "").Replace("\"", "\"\"")+"\" limit 1", null);
+          DataTable  dataTable1 = SQLiteHelper.SelectDataTable( "select * from \""+ (tableName ?? "").Replace("\"", "\"\"")+"\" limit 1", null);
             
 
             List<string> columnsReport=new List<string>();

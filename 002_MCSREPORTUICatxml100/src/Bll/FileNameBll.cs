@@ -78,8 +78,8 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 {
                     int i = fileGroupFieldName.IndexOf("(", StringComparison.Ordinal) + 1;
                     int j = fileGroupFieldName.IndexOf(")", StringComparison.Ordinal);
-                    string time1 = fileGroupFieldName.Substring(i, j - i);
-                    dyname = DateTime.Now.ToString(time1);
+                    string dateFormat = fileGroupFieldName.Substring(i, j - i);
+                    dyname = DateTime.Now.ToString(dateFormat);
                     return dyname;
                 }
                 catch (Exception)
