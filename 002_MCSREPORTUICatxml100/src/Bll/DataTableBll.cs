@@ -29,8 +29,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             
             foreach (KeyValuePair<string, string> pair in dicSql)
             {
-                DataTable datatable = new DataTable();
-                 datatable= SQLiteHelper.SelectDataTable(pair.Value, new SQLiteParameter[0]);
+                DataTable datatable = SQLiteHelper.SelectDataTable(pair.Value, new SQLiteParameter[0]);
                 if (datatable != null)
                 {
                     datatable.TableName = pair.Key.Trim();
@@ -170,10 +169,10 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             return columnsReport;
         }
 
-        public static List<string> getTableColumns(string tabelName)
+        public static List<string> getTableColumns(string tableName)
         {
             
-          DataTable  dataTable1 = SQLiteHelper.SelectDataTable( "select * from \""+ (tabelName ?? "").Replace("\"", "\"\"")+"\" limit 1", null);
+          DataTable  dataTable1 = SQLiteHelper.SelectDataTable( "select * from \""+ (tableName ?? "").Replace("\"", "\"\"")+"\" limit 1", null);
             
 
             List<string> columnsReport=new List<string>();
