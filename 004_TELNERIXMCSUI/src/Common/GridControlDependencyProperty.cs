@@ -40,7 +40,7 @@ namespace TELNERIX.MCS.UI.Common
 
                         if (savedDisplayIndexes.Count > 0)
                         {
-                            var gridColumns = new GridColumn[gridControl.Columns.Count]; ;
+                            var gridColumns = new GridColumn[gridControl.Columns.Count];
                             foreach (var item in savedDisplayIndexes)
                             {
                                 gridColumns[item.Value] = gridControl.Columns[item.Key];

@@ -25,52 +25,52 @@ namespace TELNERIX.MCS.UI.Common
             dpo.SetValue(TreeListControlNameProperty, value);
             if (dpo is DevExpress.Xpf.Grid.TreeListControl && !string.IsNullOrWhiteSpace(value))
             {
-                var tl = dpo as DevExpress.Xpf.Grid.TreeListControl;
+                var treeList = dpo as DevExpress.Xpf.Grid.TreeListControl;
                 bool loaded = false;
-                tl.Loaded += (sender1, e1) =>
+                treeList.Loaded += (sender1, e1) =>
                 {
                     if (!loaded)
                     {
                         loaded = true;
-                        _dicOldColumns[value] = tl.Columns.Select(t => t.Header?.ToString() ?? "").ToList();
-                        var dic = TELNERIX.MCS.Common.GridControlSettingManager.Instance.Get(value);
-                        if (dic.Count > 0)
+                        _dicOldColumns[value] = treeList.Columns.Select(t => t.Header?.ToString() ?? "").ToList();
+                        var savedDisplayIndexes = TELNERIX.MCS.Common.GridControlSettingManager.Instance.Get(value);
+                        if (savedDisplayIndexes.Count > 0)
                         {
-                            var cc = new DevExpress.Xpf.Grid.TreeListColumn[tl.Columns.Count];
-                            foreach (var it in dic)
+                            var treeListColumns = new DevExpress.Xpf.Grid.TreeListColumn[treeList.Columns.Count];
+                            foreach (var item in savedDisplayIndexes)
                             {
-                                cc[it.Value] = tl.Columns[it.Key];
+                                treeListColumns[item.Value] = treeList.Columns[item.Key];
                             }
-                            int index2 = 0;
-                            foreach (var it in cc)
+                            int idx = 0;
+                            foreach (var item in treeListColumns)
                             {
-                                tl.View.MoveColumnTo(it, index2++);
+                                treeList.View.MoveColumnTo(item, idx++);
                             }
                         }
-                        var ss = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(DevExpress.Xpf.Grid.
+                        var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(DevExpress.Xpf.Grid.
                             GridColumn.VisibleIndexProperty, typeof(DevExpress.Xpf.Grid.GridColumn));
-                        foreach (var it in tl.Columns)
+                        foreach (var column in treeList.Columns)
                         {
-                            ss.AddValueChanged(it, (sender, e) =>
+                            dpd.AddValueChanged(column, (sender, e) =>
                             {
-                                tl.Dispatcher.BeginInvoke(new Action(() =>
+                                treeList.Dispatcher.BeginInvoke(new Action(() =>
                                 {
                                     var oldColumns = _dicOldColumns[value];
-                                    var dd = new Dictionary<int, int>();
-                                    var newColumns = tl.View.VisibleColumns.Select(t => t.Header?.ToString())
+                                    var displayIndexes = new Dictionary<int, int>();
+                                    var newColumns = treeList.View.VisibleColumns.Select(t => t.Header?.ToString())
                                         .Where(t => !string.IsNullOrWhiteSpace(t)).ToList();
 
                                     for (int i1 = 0, i2 = 0; i2 < oldColumns.Count; i2++)
                                         if (newColumns.Contains(oldColumns[i2]))
                                         {
                                             //因为 repositoryItem 为grid控件共享，Header 方式无法获得列的顺序。使用 oldcolumns 中保留的原始顺序列
-                                            string jj = newColumns[i1++];
-                                            int cc = oldColumns.IndexOf(jj);
-                                            dd.Add(cc, i2);
+                                            string columnHeader = newColumns[i1++];
+                                            int index = oldColumns.IndexOf(columnHeader);
+                                            displayIndexes.Add(index, i2);
                                         }
                                         else
-                                            dd.Add(i2, i2);
-                                    TELNERIX.MCS.Common.GridControlSettingManager.Instance.AddOrUpdate(value, dd);
+                                            displayIndexes.Add(i2, i2);
+                                    TELNERIX.MCS.Common.GridControlSettingManager.Instance.AddOrUpdate(value, displayIndexes);
                                 }), System.Windows.Threading.DispatcherPriority.Background);
                             });
                         }
