@@ -44,8 +44,7 @@ namespace TELNERIX.MCS.UI.Common
             {
                 foreach (DataRow dr in dt.Rows)
                 {
-                    string BoardID = dr["BoardID"].ToString();
-                    st.Append(BoardID + ",");
+                    st.Append(dr["BoardID"] + ",");
                 }
             }
             string result = st.ToString();
@@ -115,8 +114,8 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from [Sliding] where OrderNo='{0}' And uid='{1}' And CabinetID='{2}'", ToSqlText(cab.OrderNo), ToSqlText(sliding.uid), ToSqlText(cab.uid)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from [Sliding] where OrderNo='{0}' And uid='{1}' And CabinetID='{2}'", ToSqlText(cab.OrderNo), ToSqlText(sliding.uid), ToSqlText(cab.uid)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Sliding(");
                 strSql.Append("AutoID,");
@@ -665,8 +664,8 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from [baseLine] where OrderNo='{0}' And Name='{1}'", ToSqlText(bline.OrderNo), ToSqlText(bline.name)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from [baseLine] where OrderNo='{0}' And Name='{1}'", ToSqlText(bline.OrderNo), ToSqlText(bline.name)));
+            if (!exists)
             {
 
                 strSql.Append("INSERT INTO baseLine(");
@@ -729,8 +728,8 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from [Handle] where BatchNo='{0}' And OrderNo='{1}' And CabinetID='{2}' And PanelID='{3}'", ToSqlText(cab.BatchNo), ToSqlText(cab.OrderNo), ToSqlText(cab.uid), ToSqlText(pe.uid)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from [Handle] where BatchNo='{0}' And OrderNo='{1}' And CabinetID='{2}' And PanelID='{3}'", ToSqlText(cab.BatchNo), ToSqlText(cab.OrderNo), ToSqlText(cab.uid), ToSqlText(pe.uid)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Handle(");
                 strSql.Append("AutoID,");
@@ -773,8 +772,8 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from [Tables] where OrderNo='{0}' And name='{1}'", ToSqlText(tb.OrderNo), ToSqlText(tb.name)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from [Tables] where OrderNo='{0}' And name='{1}'", ToSqlText(tb.OrderNo), ToSqlText(tb.name)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Tables(");
                 strSql.Append("AutoID,");
@@ -833,8 +832,8 @@ namespace TELNERIX.MCS.UI.Common
             string batchno = cab.BatchNo;
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from [Part] where OrderNo='{0}' and BatchNo='{1}' AND CabinetID='{2}' And ID='{3}'", ToSqlText(orderno), ToSqlText(batchno), ToSqlText(cab.uid), ToSqlText(part.ID)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from [Part] where OrderNo='{0}' and BatchNo='{1}' AND CabinetID='{2}' And ID='{3}'", ToSqlText(orderno), ToSqlText(batchno), ToSqlText(cab.uid), ToSqlText(part.ID)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Part(");
                 strSql.Append("AutoID,");
@@ -920,8 +919,8 @@ namespace TELNERIX.MCS.UI.Common
 
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from Panel where uid='{0}' and OrderNo='{1}' and BatchNo='{2}' and CabinetID='{3}'", ToSqlText(pe.uid), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(cabuid)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from Panel where uid='{0}' and OrderNo='{1}' and BatchNo='{2}' and CabinetID='{3}'", ToSqlText(pe.uid), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(cabuid)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Panel(");
                 strSql.Append("AutoID,");
@@ -1051,8 +1050,8 @@ namespace TELNERIX.MCS.UI.Common
             string batchno = cab.BatchNo;
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from Line where LineID='{0}' and OrderNo='{1}' and BatchNo='{2}' and PanelID='{3}' And MachiningID='{4}'", ToSqlText(line.LineID), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(pe.uid), ToSqlText(mac.ID)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from Line where LineID='{0}' and OrderNo='{1}' and BatchNo='{2}' and PanelID='{3}' And MachiningID='{4}'", ToSqlText(line.LineID), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(pe.uid), ToSqlText(mac.ID)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Line(");
                 strSql.Append("AutoID,");
@@ -1104,12 +1103,11 @@ namespace TELNERIX.MCS.UI.Common
         {
             string orderno = cab.OrderNo;
             string batchno = cab.BatchNo;
-            string cabuid = (string.IsNullOrWhiteSpace(cab.uid) ? cab.Uid : cab.uid);
 
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from Machining where ID='{0}' and OrderNo='{1}' and BatchNo='{2}' and PanelID='{3}'", ToSqlText(mac.ID), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(pe.uid)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from Machining where ID='{0}' and OrderNo='{1}' and BatchNo='{2}' and PanelID='{3}'", ToSqlText(mac.ID), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(pe.uid)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Machining(");
                 strSql.Append("AutoID,");
@@ -1188,13 +1186,12 @@ namespace TELNERIX.MCS.UI.Common
         {
             string orderno = cab.OrderNo;
             string batchno = cab.BatchNo;
-            string cabuid = (string.IsNullOrWhiteSpace(cab.uid) ? cab.Uid : cab.uid);
 
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
 
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from Edge where LindID='{0}' and OrderNo='{1}' and BatchNo='{2}' and PanelID='{3}'", ToSqlText(edge.LindID), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(pe.uid)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from Edge where LindID='{0}' and OrderNo='{1}' and BatchNo='{2}' and PanelID='{3}'", ToSqlText(edge.LindID), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(pe.uid)));
+            if (!exists)
             {
 
                 strSql.Append("INSERT INTO Edge(");
@@ -1257,8 +1254,8 @@ namespace TELNERIX.MCS.UI.Common
             string batchno = cab.BatchNo;
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from [Cabinet] where OrderNo='{0}' and BatchNo='{1}' AND uid='{2}'", ToSqlText(orderno), ToSqlText(batchno), ToSqlText(cab.uid)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from [Cabinet] where OrderNo='{0}' and BatchNo='{1}' AND uid='{2}'", ToSqlText(orderno), ToSqlText(batchno), ToSqlText(cab.uid)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Cabinet(");
                 strSql.Append("AutoID,");
@@ -1373,8 +1370,8 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*)  from OrderInfo where OrderNo='{0}'and BatchNo='{1}'", ToSqlText(model.OrderNo), ToSqlText(model.BatchNo)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*)  from OrderInfo where OrderNo='{0}'and BatchNo='{1}'", ToSqlText(model.OrderNo), ToSqlText(model.BatchNo)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO OrderInfo(");
                 strSql.Append("AutoID,");
@@ -1435,8 +1432,8 @@ namespace TELNERIX.MCS.UI.Common
 
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from Metal where Id='{0}' AND CabinetID='{1}' AND OrderNo='{2}' and BatchNo='{3}' And Category='{4}'", ToSqlText(metal.Id), ToSqlText(cab.uid), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(category)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from Metal where Id='{0}' AND CabinetID='{1}' AND OrderNo='{2}' and BatchNo='{3}' And Category='{4}'", ToSqlText(metal.Id), ToSqlText(cab.uid), ToSqlText(orderno), ToSqlText(batchno), ToSqlText(category)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO Metal(");
                 strSql.Append("AutoID,");
@@ -1494,8 +1491,8 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from BoardInfo where BoardID='{0}'", ToSqlText(board.BoardID)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from BoardInfo where BoardID='{0}'", ToSqlText(board.BoardID)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO BoardInfo(");
                 strSql.Append("AutoID,");
@@ -1565,8 +1562,8 @@ namespace TELNERIX.MCS.UI.Common
         {
             ArrayList list = new ArrayList();
             StringBuilder strSql = new StringBuilder();
-            bool exclude = SQLiteHelper.Exists(string.Format(" select count(*) from PanelOffset where PanelID='{0}' and OrderNo='{2}' and BatchNo='{3}'", ToSqlText(pe.PanelID), ToSqlText(boardid), ToSqlText(cab.OrderNo), ToSqlText(cab.BatchNo)));
-            if (!exclude)
+            bool exists = SQLiteHelper.Exists(string.Format(" select count(*) from PanelOffset where PanelID='{0}' and OrderNo='{2}' and BatchNo='{3}'", ToSqlText(pe.PanelID), ToSqlText(boardid), ToSqlText(cab.OrderNo), ToSqlText(cab.BatchNo)));
+            if (!exists)
             {
                 strSql.Append("INSERT INTO PanelOffset(");
                 strSql.Append("AutoID,");
