@@ -18,14 +18,14 @@ namespace TELNERIX.MCS.UI.Common
         {
             ObservableCollection<EnumSelectItem> enumList = new ObservableCollection<EnumSelectItem>();
 
-            Array ary = Enum.GetValues(enumType);
+            Array enumValues = Enum.GetValues(enumType);
 
-            foreach (var enu1 in ary)
+            foreach (var enumValue in enumValues)
             {
                 EnumConvertUtil.EnumSelectItem enumSelectItem = new EnumConvertUtil.EnumSelectItem();
-                enumSelectItem.Id = Convert.ToInt32(enu1); 
-                enumSelectItem.Name = enu1.ToString();
-                object[] objDescs = enu1.GetType().GetField(enu1.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), true);
+                enumSelectItem.Id = Convert.ToInt32(enumValue); 
+                enumSelectItem.Name = enumValue.ToString();
+                object[] objDescs = enumValue.GetType().GetField(enumValue.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), true);
 
                 if (objDescs != null && objDescs.Length != 0)
                 {
