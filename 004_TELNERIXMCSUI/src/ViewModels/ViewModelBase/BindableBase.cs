@@ -10,12 +10,12 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModelBase
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected bool UpdateProper<T>(ref T properValue, T newValue, [CallerMemberName] string properName = "")
+        protected bool UpdateProperty<T>(ref T propertyValue, T newValue, [CallerMemberName] string propertyName = "")
         {
-            if (Equals(properValue, newValue))
+            if (Equals(propertyValue, newValue))
                 return false;
-            properValue = newValue;
-            OnPropertyChanged(properName);
+            propertyValue = newValue;
+            OnPropertyChanged(propertyName);
             return true;
         }
 

@@ -26,12 +26,12 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
         public string Type
         {
             get {
-                string _type1 = string.Empty;
-                if (_type == "1") _type1 = "水平孔";
-                else if (_type == "2") _type1 = "垂直孔";
-                else if (_type == "3") _type1 = "槽";
+                string typeName = string.Empty;
+                if (_type == "1") typeName = "水平孔";
+                else if (_type == "2") typeName = "垂直孔";
+                else if (_type == "3") typeName = "槽";
 
-                return _type1; }
+                return typeName; }
             set
             {
                 _type = value;
@@ -46,15 +46,15 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
         public string Face
         {
             get {
-                string _face1 = string.Empty; 
-                if(_face == "1") _face1 = "上侧面";
-                else if (_face == "2") _face1 = "下侧面";
-                else if (_face == "3") _face1 = "右侧面";
-                else if (_face == "4") _face1 = "左侧面";
-                else if (_face == "5") _face1 = "正面";
-                else if (_face == "6") _face1 = "反面";
+                string faceName = string.Empty; 
+                if(_face == "1") faceName = "上侧面";
+                else if (_face == "2") faceName = "下侧面";
+                else if (_face == "3") faceName = "右侧面";
+                else if (_face == "4") faceName = "左侧面";
+                else if (_face == "5") faceName = "正面";
+                else if (_face == "6") faceName = "反面";
 
-                return _face1; }
+                return faceName; }
             set
             {
                 _face = value;

@@ -137,8 +137,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
                 }
                 else
                 {
-                    var style= Length.ToString("0.00") + "*" + Width.ToString("0.00") + "*" + Height.ToString("0.00");
-                    return style;
+                    return Length.ToString("0.00") + "*" + Width.ToString("0.00") + "*" + Height.ToString("0.00");
                 }
             }
             set

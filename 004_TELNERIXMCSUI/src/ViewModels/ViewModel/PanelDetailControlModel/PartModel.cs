@@ -91,14 +91,14 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
 
             }
         }
-        private double _ry;
+        private double _RY;
         public double RY
         {
-            get { return _ry; }
+            get { return _RY; }
             set
             {
 
-                _ry = value;
+                _RY = value;
                 this.OnPropertyChanged("RY");
 
             }

@@ -27,10 +27,10 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
         {
             get
             {
-                string _type1 = string.Empty;
-                if (_type == "3") _type1 = "槽";
+                string typeName = string.Empty;
+                if (_type == "3") typeName = "槽";
 
-                return _type1;
+                return typeName;
             }
             set
             {
@@ -47,10 +47,10 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
         {
             get
             {
-                string _face1 = string.Empty;
-                if (_face == "5") _face1 = "正面";
-                else if (_face == "6") _face1 = "反面";
-                return _face1;
+                string faceName = string.Empty;
+                if (_face == "5") faceName = "正面";
+                else if (_face == "6") faceName = "反面";
+                return faceName;
             }
             set
             {

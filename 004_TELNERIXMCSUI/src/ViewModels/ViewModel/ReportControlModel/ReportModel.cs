@@ -574,16 +574,16 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.ReportControlModel
 
     public class ReportSettingModel : BaseModel
     {
-        private ObservableCollection<ReportModel> _reportModelLis;
+        private ObservableCollection<ReportModel> _reportModelList;
         public ObservableCollection<ReportModel> ReportModelList
         {
             get
             {
-                return _reportModelLis;
+                return _reportModelList;
             }
             set
             {
-                this._reportModelLis = value;
+                this._reportModelList = value;
                 OnPropertyChanged("ReportModelList");
             }
         }

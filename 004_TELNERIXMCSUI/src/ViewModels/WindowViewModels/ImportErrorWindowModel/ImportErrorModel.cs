@@ -26,7 +26,7 @@ namespace TELNERIX.MCS.UI.ViewModels.WindowViewModels.ImportErrorWindowModel
         }
     }
 
-    public class ImportErrorDeltailModel : BaseModel
+    public class ImportErrorDetailModel : BaseModel
     {
         private ObservableCollection<IDLocationModel> _idLocationModels = new ObservableCollection<IDLocationModel>();
         public ObservableCollection<IDLocationModel> IdLocationModels
@@ -55,15 +55,15 @@ namespace TELNERIX.MCS.UI.ViewModels.WindowViewModels.ImportErrorWindowModel
     /// </summary>
     public class ImportErrorModel : BaseModel
     {
-        private ObservableCollection<ImportErrorDeltailModel> _importErrorDeltailModels = new ObservableCollection<ImportErrorDeltailModel>();
+        private ObservableCollection<ImportErrorDetailModel> _importErrorDetailModels = new ObservableCollection<ImportErrorDetailModel>();
 
-        public ObservableCollection<ImportErrorDeltailModel> ImportErrorDeltailModels
+        public ObservableCollection<ImportErrorDetailModel> ImportErrorDetailModels
         {
-            get { return _importErrorDeltailModels; }
+            get { return _importErrorDetailModels; }
             set
             {
-                this._importErrorDeltailModels = value;
-                OnPropertyChanged("ImportErrorDeltailModels");
+                this._importErrorDetailModels = value;
+                OnPropertyChanged("ImportErrorDetailModels");
             }
         }
     }
