@@ -5,21 +5,21 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.DownLoadModel
 {
     public class SaleOrderModel : BaseModel
     {
-        string _orderNo { get; set; }
-        string _orderName { get; set; }
-        string _diyOrderNo { get; set; }
-        string _customer { get; set; }
-        string _tel { get; set; }
-        string _orderDate { get; set; }
-        string _disOrderNickName { get; set; }
-        string _craftMark { get; set; }
-        string _customAddress { get; set; }
-        string _contactAddress { get; set; }
-        string _address { get; set; }
-        string _contactWay { get; set; }
-        string _contactRealName { get; set; }
-        string _comment { get; set; }
-        string _deliveryDate { get; set; }
+        string _orderNo;
+        string _orderName;
+        string _diyOrderNo;
+        string _customer;
+        string _tel;
+        string _orderDate;
+        string _disOrderNickName;
+        string _craftMark;
+        string _customAddress;
+        string _contactAddress;
+        string _address;
+        string _contactWay;
+        string _contactRealName;
+        string _comment;
+        string _deliveryDate;
         public string DeliveryDate
         {
             get { return _deliveryDate; }
@@ -84,9 +84,9 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.DownLoadModel
             }
         }
 
-        bool isSelect { get; set; }
-        string _batchNo { get; set; }
-        DateTime _addDate { get; set; }
+        bool isSelect;
+        string _batchNo;
+        DateTime _addDate;
 
         public DateTime AddDate
         {
