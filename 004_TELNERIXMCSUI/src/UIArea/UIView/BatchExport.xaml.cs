@@ -84,7 +84,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             if (mainCount > 0)
             {
                 int index = 0;
-                int rowCount = int.Parse(Math.Ceiling((double)mainCount / (double)count).ToString());
+                int rowCount = int.Parse(Math.Ceiling((double)mainCount / count).ToString());
                 for (int i = 0; i < count; i++)
                 {
                     ColumnDefinition c1 = new ColumnDefinition();
@@ -136,7 +136,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             break;
                         case "MutiText":
                             MemoEdit ucMemoEdit = new MemoEdit();
-                            ucMemoEdit.Name = name; ;
+                            ucMemoEdit.Name = name;
                             ucMemoEdit.VerticalAlignment = VerticalAlignment.Stretch;
                             ucMemoEdit.Margin = new Thickness(0, 4, 0, 4);
                             ucMemoEdit.SetValue(Grid.RowProperty, rowIndex);

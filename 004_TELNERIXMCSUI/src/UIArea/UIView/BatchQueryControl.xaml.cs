@@ -134,7 +134,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             mutiDropDown.ItemsSource = dt;
                             mutiDropDown.ValueMember = valueMember;
                             mutiDropDown.DisplayMember = displayMember;
-                            mutiDropDown.EditValue = (List<object>)TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
+                            mutiDropDown.EditValue = TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
                             this.queryGrid.Children.Add(mutiDropDown);
                             break;
                         case "SingleLookUp":
@@ -175,7 +175,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             mutiLookUp.ItemsSource = dt;
                             mutiLookUp.ValueMember = valueMember;
                             mutiLookUp.DisplayMember = displayMember;
-                            mutiLookUp.EditValue = (List<object>)TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
+                            mutiLookUp.EditValue = TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
                             this.queryGrid.Children.Add(mutiLookUp);
                             break;
                         default:

@@ -339,7 +339,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             }
             catch (Exception ex)
             {
-                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message.ToString());
+                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message);
             }
         }
 
@@ -372,7 +372,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             }
             catch (Exception ex)
             {
-                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message.ToString());
+                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message);
             }
         }
     }

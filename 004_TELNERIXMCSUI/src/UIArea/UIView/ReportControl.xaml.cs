@@ -199,7 +199,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView {
         /// <param name="e"></param>
         private void GridTemplate_MouseDoubleClick(object sender, MouseButtonEventArgs e) {
             var senderControl = (GridControl) sender;
-            var point = e.GetPosition((GridControl) sender);
+            var point = e.GetPosition(senderControl);
             UIElement uiElement = senderControl.InputHitTest(point) as UIElement;
             if (uiElement is DXBorder || uiElement is Rectangle || uiElement is Grid) {
                 return;

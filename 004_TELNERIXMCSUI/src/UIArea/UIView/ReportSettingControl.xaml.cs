@@ -184,7 +184,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         private void GridTemplate_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             var grid = (DevExpress.Xpf.Grid.GridControl)sender;
-            var pt = e.GetPosition((DevExpress.Xpf.Grid.GridControl)sender);
+            var pt = e.GetPosition(grid);
             System.Windows.UIElement element = grid.InputHitTest(pt) as UIElement;
 
             if (element != null)
@@ -430,7 +430,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             try
             {
                 var grid = (DevExpress.Xpf.Grid.GridControl)sender;
-                var pt = e.GetPosition((DevExpress.Xpf.Grid.GridControl)sender);
+                var pt = e.GetPosition(grid);
                 System.Windows.UIElement element = grid.InputHitTest(pt) as UIElement;
 
                 if (element != null)
@@ -1207,24 +1207,24 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             switch (ComboParameterType)
             {
                 case "SingleText":
-                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr();
                     break;
                 case "MutiText":
-                    DefaultValue = MemoEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = MemoEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = MemoEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = MemoEditDesignValue.EditValue.ToRunTimeStr();
                     break;
                 case "DateSelect":
-                    DefaultValue = DateEditDefaultValue.EditValue.ToShortDateString(); ;
-                    DesignValue = DateEditDesignValue.EditValue.ToShortDateString(); ;
+                    DefaultValue = DateEditDefaultValue.EditValue.ToShortDateString();
+                    DesignValue = DateEditDesignValue.EditValue.ToShortDateString();
                     break;
                 case "TimeSelect":
                     DefaultValue = DateTimeEditDefaultValue.EditValue.ToDateTimeString();
                     DesignValue = DateTimeEditDesignValue.EditValue.ToDateTimeString();
                     break;
                 case "SingleDropDown":
-                    DefaultValue = ComboBoxEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = ComboBoxEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = ComboBoxEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = ComboBoxEditDesignValue.EditValue.ToRunTimeStr();
                     break;
                 case "MutiDropDown":
                     DefaultValue = MutiDropDefaultValue.EditValue.ListToString();
@@ -1239,8 +1239,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     DesignValue = MutiSelectDesignValue.EditValue.ListToString();
                     break;
                 default:
-                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr();
                     break;
             }
         }

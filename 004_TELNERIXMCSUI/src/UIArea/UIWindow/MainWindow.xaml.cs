@@ -417,7 +417,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 }
                 catch (Exception ex)
                 {
-                    MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息："+ex.Message.ToString());
+                    MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息："+ex.Message);
                     return;
                 }
             }

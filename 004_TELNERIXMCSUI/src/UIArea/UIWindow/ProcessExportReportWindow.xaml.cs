@@ -49,11 +49,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 LogUtil.WriteLog("导入文件大小："+ fileNames.Length);
                 if (fileNames.Length > 2)
                 {
-                    reportSavePath = fileNames[1].ToString();
+                    reportSavePath = fileNames[1];
                     LogUtil.WriteLog("报表存入目录：" + reportSavePath);
                     if (fileNames[2] != null)
                     {
-                        string fileStr = fileNames[2].ToString();
+                        string fileStr = fileNames[2];
                         FileNameList = fileStr.Split('|');
                     }
                 }
@@ -379,7 +379,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 }
                 catch (Exception err)
                 {
-                    LogUtil.WriteLog("数据删除失败! 数据删除过程发生异常！异常信息：" + err.Message.ToString(), err);
+                    LogUtil.WriteLog("数据删除失败! 数据删除过程发生异常！异常信息：" + err.Message, err);
                     throw err;
                 }
             }
@@ -417,8 +417,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 }
                 catch (Exception ex)
                 {
-                    LogUtil.WriteLog("解析文件出错：" + ex.Message.ToString());
-                    MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息：" + ex.Message.ToString()); //提示出错
+                    LogUtil.WriteLog("解析文件出错：" + ex.Message);
+                    MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息：" + ex.Message); //提示出错
                     throw ex;
                 }
             }
@@ -566,7 +566,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 }
                 catch (Exception err)
                 {
-                    LogUtil.WriteLog("数据导入失败! 数据导入过程发生异常！异常信息：" + err.Message.ToString(), err);
+                    LogUtil.WriteLog("数据导入失败! 数据导入过程发生异常！异常信息：" + err.Message, err);
                     throw err;
                 }
             }
