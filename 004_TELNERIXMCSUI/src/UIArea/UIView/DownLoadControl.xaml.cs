@@ -218,7 +218,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 MessageDxUtil.ShowTips("数据导入成功！");
                 //打开列表界面
                 MainWindow.SetControlData(typeof(ImportDataDetailControl), null, true);
-                var control = MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
+                MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
             }
             catch (Exception)
             {

@@ -267,7 +267,6 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 return ;
 
             ArrayList sqlStringList = new ArrayList();
-            StringBuilder strSQL = new StringBuilder();
 
             if (_panelDetailModel.Title == "订单")
             {
@@ -335,7 +334,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 UI.UIArea.UIWindow.MainWindow.CloseUserControl(typeof(ImportDataDetailControl), true);
                 UI.UIArea.UIWindow.MainWindow.SetControlData(typeof(ImportDataDetailControl), null, true);
 
-                ImportDataDetailControl dataControl = UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
+                UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
             }
             catch (Exception ex)
             {
@@ -368,7 +367,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 UI.UIArea.UIWindow.MainWindow.CloseUserControl(typeof(ImportDataDetailControl), true);
                 UI.UIArea.UIWindow.MainWindow.SetControlData(typeof(ImportDataDetailControl), null, true);
 
-                ImportDataDetailControl dataControl = UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
+                UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
             }
             catch (Exception ex)
             {

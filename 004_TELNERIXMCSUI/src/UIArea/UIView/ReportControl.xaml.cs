@@ -62,7 +62,6 @@ namespace TELNERIX.MCS.UI.UIArea.UIView {
         /// 绑定数据
         /// </summary>
         private void LoadData() {
-            string msg = string.Empty;
             _standardConfigs = ReportConfigBusiness.GetStandardConfig(ReportFilePath.DefaultReportConfigPath);
 
             var reportConfigs = ReportConfigBusiness.GetReportModelConfig(ReportFilePath.DefaultReportConfigPath)

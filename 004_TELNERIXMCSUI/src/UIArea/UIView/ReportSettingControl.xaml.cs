@@ -84,7 +84,6 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// </summary>
         private void LoadData()
         {
-            var msg = string.Empty;
             _standardConfigs = ReportConfigBusiness.GetStandardConfig(ReportFilePath.DefaultReportConfigPath);
             _reportSettingModel.ReportModelList = new System.Collections.ObjectModel.ObservableCollection<ReportModel>(ReportConfigBusiness.GetReportModelConfig(ReportFilePath.DefaultReportConfigPath));
             if (!string.IsNullOrWhiteSpace(_reportSettingModel.SQL))
@@ -1309,8 +1308,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// <returns>返回结果</returns>
         private static DataTable UpdateDataColumnDataType(DataTable argDataTable)
         {
-            DataTable dtResult = new DataTable();
-            dtResult = argDataTable.Clone();
+            DataTable dtResult = argDataTable.Clone();
             foreach (DataColumn drColumn in dtResult.Columns)
             {
                 if (drColumn.DataType.FullName == typeof(int).FullName)

@@ -216,7 +216,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void PrintModel_OnItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(ReportControl),null,true);
-            var reportControl = InsertUserControl<ReportControl>(null, Manager1.Name);
+            InsertUserControl<ReportControl>(null, Manager1.Name);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void barBtWebImport_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(DownLoadControl),null,true);
-            var downLoadControl = InsertUserControl<DownLoadControl>(null, Manager1.Name);
+            InsertUserControl<DownLoadControl>(null, Manager1.Name);
         }
 
         /// <summary>
@@ -251,14 +251,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         /// <param name="fileNames"></param>
         public void InitialFiles(string[] fileNames)
         {
-            string[] filePath = fileNames;
             List<BoardInfo> boardInfos = new List<BoardInfo>();
             List<TELNERIX.MCS.Entity.XML.Cabinet> cabinets = new List<TELNERIX.MCS.Entity.XML.Cabinet>();
             List<tables> tableList = new List<tables>();
             List<BaseLine> baseLineList = new List<BaseLine>();
-            for (int i = 0; i < filePath.Length; i++)
+            for (int i = 0; i < fileNames.Length; i++)
             {
-                var pathName = filePath[i];
+                var pathName = fileNames[i];
                 string suffix = pathName.Substring(pathName.LastIndexOf("."));
                 if (".mcs" == suffix.ToLower())
                 {
@@ -428,7 +427,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
             }
 
             SetControlData(typeof(ImportDataDetailControl), null, true);
-            var importDataDetailControl = InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
+            InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
         }
         
         /// <summary>
@@ -439,13 +438,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void barBtReportSet_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(ReportSettingControl),null,true);
-            var reportSettingControl = InsertUserControl<ReportSettingControl>(null, Manager1.Name);
+            InsertUserControl<ReportSettingControl>(null, Manager1.Name);
         }
 
         private void barBtView_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(ImportDataDetailControl),null,true);
-            var importDataDetailControl = InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
+            InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
         }
         
         /// <summary>
@@ -463,7 +462,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void barBtAiMesImport_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(AiMesDownLoadControl),null,true);
-            var aiMesDownLoadControl = InsertUserControl<AiMesDownLoadControl>(null, Manager1.Name);
+            InsertUserControl<AiMesDownLoadControl>(null, Manager1.Name);
         }
         public static IBaseControl SetControlData(string location, object[] args,bool isClick = false)
         {
@@ -484,8 +483,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                                 {
                                     if (barBtItem is BarButtonItem btItem && btItem.Content.ToString() == locations[2])
                                     {
-                                        var result = InsertUserControl(btItem, isClick, args) as IBaseControl;
-                                        return result;
+                                        return InsertUserControl(btItem, isClick, args) as IBaseControl;
                                     }
                                         
                                 }
