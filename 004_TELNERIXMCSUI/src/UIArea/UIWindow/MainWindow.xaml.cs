@@ -129,8 +129,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         /// </summary>
         private void MainWindow_OnDrop(object sender, System.Windows.DragEventArgs e)
         {
-            var string_ = ((System.String[])e.Data.GetData(System.Windows.DataFormats.FileDrop));
-            InitialFiles(string_);
+            var fileNames = ((System.String[])e.Data.GetData(System.Windows.DataFormats.FileDrop));
+            InitialFiles(fileNames);
         }
 
         private void MainWindow_OnLoaded(object sender, RoutedEventArgs e)
@@ -188,12 +188,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                             .Where(c=>c.Count>1)
                             .Count() / reportModelConfig.Count();
                         var errInfo = string.Empty;
-                        var BatchExport = new BatchExport(reportModelConfig, false, ref errInfo);
-                        BatchExport.Width = reportModelConfig.Count * 250;
-                        BatchExport.Height = 180 + maxRowcount * 30;
-                        BatchExport.MaxWidth = SystemParameters.WorkArea.Size.Width;
-                        BatchExport.MaxHeight = SystemParameters.WorkArea.Size.Height;
-                        BatchExport.ShowDialog();
+                        var batchExport = new BatchExport(reportModelConfig, false, ref errInfo);
+                        batchExport.Width = reportModelConfig.Count * 250;
+                        batchExport.Height = 180 + maxRowcount * 30;
+                        batchExport.MaxWidth = SystemParameters.WorkArea.Size.Width;
+                        batchExport.MaxHeight = SystemParameters.WorkArea.Size.Height;
+                        batchExport.ShowDialog();
                         if (!string.IsNullOrWhiteSpace(errInfo))
                         {
                             MessageDxUtil.ShowError(errInfo);
@@ -325,27 +325,27 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                             sql.AddRange(SQLCommandText.CreatePanelSql(panel, cabinet, panelId));
                             if (panel.HandleEntityList != null)
                             {
-                                foreach (var HandleEntity in panel.HandleEntityList)
+                                foreach (var handleEntity in panel.HandleEntityList)
                                 {
-                                    string HandleID = Guid.NewGuid().ToString("N");
-                                    sql.AddRange(SQLCommandText.CreateHandleSql(HandleEntity, panel, cabinet, HandleID));
+                                    string handleId = Guid.NewGuid().ToString("N");
+                                    sql.AddRange(SQLCommandText.CreateHandleSql(handleEntity, panel, cabinet, handleId));
                                 }
                             }
                         }
 
                         //CADining数据信息
-                        foreach (var dining in cabinet.PartEntitys)
+                        foreach (var part in cabinet.PartEntitys)
                         {
-                            string diningId = Guid.NewGuid().ToString("N");
+                            string partId = Guid.NewGuid().ToString("N");
                             string parentID = "";
-                            dining.SubLevel = 0;
-                            sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining, diningId, parentID));
-                            foreach (var dining2 in dining.PartChildEntitys)
+                            part.SubLevel = 0;
+                            sql.AddRange(SQLCommandText.CreatePartSql(cabinet, part, partId, parentID));
+                            foreach (var childPart in part.PartChildEntitys)
                             {
-                                diningId = Guid.NewGuid().ToString("N");
-                                parentID = dining.ID;
-                                dining2.SubLevel = 1;
-                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining2, diningId, parentID));
+                                partId = Guid.NewGuid().ToString("N");
+                                parentID = part.ID;
+                                childPart.SubLevel = 1;
+                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, childPart, partId, parentID));
                             }
 
                         }

@@ -191,26 +191,26 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
             if (modelList.Count > 0)
             {
                 int total = modelList.Count;
-                string ss = string.Format("开始生成导出报表文件：共{0}个报表配置", total);
-                LogUtil.WriteLog(ss);
-                ShowNestingInfo(0, ss);
+                string progressMsg = string.Format("开始生成导出报表文件：共{0}个报表配置", total);
+                LogUtil.WriteLog(progressMsg);
+                ShowNestingInfo(0, progressMsg);
 
                 int count = 1;
                 double recordPer = 100 / total;
                 int result = 0;
                 StringBuilder succMsg = new StringBuilder();
                 StringBuilder failureMsg = new StringBuilder();
-                bool bl = true;
+                bool isAllSuccess = true;
                 LogUtil.WriteLog("开始生成报表");
                 foreach (var model in modelList)
                 {
                     Report report = new Report();
-                    ReportBusiness.LoadReportTemplate(report, model.Id, false, ref ss);
-                    ss = string.Format("正在生成报表【{0}/{1}】 报表配置名称：{2}", count, total, model.Name);
-                    LogUtil.WriteLog(ss);
+                    ReportBusiness.LoadReportTemplate(report, model.Id, false, ref progressMsg);
+                    progressMsg = string.Format("正在生成报表【{0}/{1}】 报表配置名称：{2}", count, total, model.Name);
+                    LogUtil.WriteLog(progressMsg);
                     result = Convert.ToInt32(recordPer * count);
-                    ShowNestingInfo(result, ss);
-                    string OrderNo = "";
+                    ShowNestingInfo(result, progressMsg);
+                    string filterSql = "";
                     string liSQL = model.SQL;
                     StringBuilder sbSQL = new StringBuilder();
                     sbSQL.Append(liSQL);
@@ -228,11 +228,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                             int j = 1;
                             foreach (string str in orderNoList)
                             {
-                                OrderNo = " And o.OrderNo='" + (str ?? "").Replace("'", "''") + "'";
+                                filterSql = " And o.OrderNo='" + (str ?? "").Replace("'", "''") + "'";
                                 string orderModelSQL = model.SQL;
                                 StringBuilder sbOrderModelSQL = new StringBuilder();
                                 sbOrderModelSQL.Append(orderModelSQL);
-                                sbOrderModelSQL.Replace("{OrderNo}", OrderNo);
+                                sbOrderModelSQL.Replace("{OrderNo}", filterSql);
                                 string orderNo = str;
                                 if (string.IsNullOrEmpty(orderNo))
                                     orderNo= DateTime.Now.ToString("yyyyMMddHHmmssfff");
@@ -244,12 +244,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                                 LogUtil.WriteLog("报表导出信息:" + successMsg);
                                 if (!isSuccess)
                                 {
-                                    failureMsg.Append(ss);
-                                    bl = false;
+                                    failureMsg.Append(progressMsg);
+                                    isAllSuccess = false;
                                 }
                                 else
                                 {
-                                    succMsg.Append(ss);
+                                    succMsg.Append(progressMsg);
                                 }
                                 j++;
                             }
@@ -260,11 +260,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                             int j = 1;
                             foreach (string str in batchNoList)
                             {
-                                OrderNo = " And o.batchNo='" + (str ?? "").Replace("'", "''") + "'";
+                                filterSql = " And o.batchNo='" + (str ?? "").Replace("'", "''") + "'";
                                 string orderModelSQL = model.SQL;
                                 StringBuilder sbOrderModelSQL = new StringBuilder();
                                 sbOrderModelSQL.Append(orderModelSQL);
-                                sbOrderModelSQL.Replace("{OrderNo}", OrderNo);
+                                sbOrderModelSQL.Replace("{OrderNo}", filterSql);
                                 var batchNo = str;
                                 if (string.IsNullOrEmpty(batchNo))
                                     batchNo = DateTime.Now.ToString("yyyyMMddHHmmssfff");
@@ -276,12 +276,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                                 LogUtil.WriteLog("报表导出信息:" + successMsg);
                                 if (!isSuccess)
                                 {
-                                    failureMsg.Append(ss);
-                                    bl = false;
+                                    failureMsg.Append(progressMsg);
+                                    isAllSuccess = false;
                                 }
                                 else
                                 {
-                                    succMsg.Append(ss);
+                                    succMsg.Append(progressMsg);
                                 }
                                 j++;
                             }
@@ -302,7 +302,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                         if (!isSuccess)
                         {
                             failureMsg.Append(successMsg);
-                            bl = false;
+                            isAllSuccess = false;
                         }
                         else
                         {
@@ -312,7 +312,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                     LogUtil.WriteLog("生成报表结束");
                     count++;
                 }
-                if (!bl)
+                if (!isAllSuccess)
                 {
                     LogUtil.WriteLog("报表生成导出失败：" + failureMsg.ToString());
                     this.Dispatcher.Invoke(new Action(() =>
@@ -320,9 +320,9 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                         MessageDxUtil.ShowError("报表生成导出失败：" + failureMsg.ToString());
                     }));
                 }
-                ss = string.Format("报表生成导出完成");
-                LogUtil.WriteLog(ss);
-                ShowNestingInfo(result, ss);
+                progressMsg = string.Format("报表生成导出完成");
+                LogUtil.WriteLog(progressMsg);
+                ShowNestingInfo(result, progressMsg);
             }
         }
 
@@ -492,16 +492,16 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                         //零件
                         foreach (var part in cabinet.PartEntitys)
                         {
-                            var panelRID = Guid.NewGuid().ToString("N");
+                            var partRID = Guid.NewGuid().ToString("N");
                             var parentID = "";
                             part.SubLevel = 0;
-                            sql.AddRange(SQLCommandText.CreatePartSql(cabinet, part, panelRID, parentID));
+                            sql.AddRange(SQLCommandText.CreatePartSql(cabinet, part, partRID, parentID));
                             foreach (var sonPart in part.PartChildEntitys)
                             {
-                                panelRID = Guid.NewGuid().ToString("N");
+                                partRID = Guid.NewGuid().ToString("N");
                                 parentID = part.ID;
                                 sonPart.SubLevel = 1;
-                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, sonPart, panelRID, parentID));
+                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, sonPart, partRID, parentID));
                             }
                         }
                     }
@@ -510,12 +510,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
             if (boardList.Count > 0)
             {
                 //大板
-                foreach (var part in boardList)
+                foreach (var board in boardList)
                 {
                     var boardTotal = boardList.Count;
                     var boardInfoID = Guid.NewGuid().ToString("N");
-                    sql.AddRange(SQLCommandText.CreateBoardInfoSql(part, boardInfoID, boardTotal));
-                    foreach (var panel in part.PanelList)
+                    sql.AddRange(SQLCommandText.CreateBoardInfoSql(board, boardInfoID, boardTotal));
+                    foreach (var panel in board.PanelList)
                     {
                         var panelOffsetRID = Guid.NewGuid().ToString("N");
                         var cabinet = SQLCommandText.GetCabinetByPanelID(cabinetList, panel.PanelID);
