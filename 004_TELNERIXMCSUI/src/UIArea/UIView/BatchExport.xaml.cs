@@ -72,13 +72,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 }
             }
             //同参数归类
-            var WriteList = new List<ParamterModel>();
+            var allParams = new List<ParamterModel>();
             foreach (var item in ReportModels)
             {
-                WriteList.AddRange(item.ParamterModelList);
+                allParams.AddRange(item.ParamterModelList);
             }
-            paramterModels = WriteList.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).ToList();
-            var group = WriteList.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).Select(a => new { a.ParamType, a.ParamSql, a.ParamSource, a.ParamSourceType })
+            paramterModels = allParams.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).ToList();
+            var group = allParams.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).Select(a => new { a.ParamType, a.ParamSql, a.ParamSource, a.ParamSourceType })
                  .GroupBy(a => new { a.ParamType, a.ParamSql, a.ParamSource, a.ParamSourceType }).Select(b => new { Key = b.Key, Count = b.Count() }).Where(c => c.Count > 1).OrderByDescending(d => d.Count);
             int mainCount = group.Count();
             if (mainCount > 0)
@@ -102,7 +102,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 }
                 foreach (var paramGroup in group)
                 {
-                    ParamterModel paramterModel = WriteList.Where(x =>
+                    ParamterModel paramterModel = allParams.Where(x =>
                     (string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()) &&
                  x.ParamType == paramGroup.Key.ParamType && x.ParamSql == paramGroup.Key.ParamSql && x.ParamSource == paramGroup.Key.ParamSource && x.ParamSourceType == paramGroup.Key.ParamSourceType).FirstOrDefault();
 

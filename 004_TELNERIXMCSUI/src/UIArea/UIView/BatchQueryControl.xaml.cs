@@ -203,19 +203,19 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             string showMsg = "\r\n报表【" + this.batchQueryReportModel.Name + "】";
             try
             {
-                string tag = string.Empty;
+                string errorMsg = string.Empty;
 
                 System.Collections.Generic.Dictionary<string, string> condition = new System.Collections.Generic.Dictionary<string, string>();
-                if (!ReportBusiness.GetReportParamValueList(this.batchQueryReportModel, this.queryGrid, ref condition, ref tag))
+                if (!ReportBusiness.GetReportParamValueList(this.batchQueryReportModel, this.queryGrid, ref condition, ref errorMsg))
                 {
-                    msg += showMsg + tag;
+                    msg += showMsg + errorMsg;
                     return false;
                 }
-                tag = string.Empty;
-                System.Data.DataSet rptSet = ReportBusiness.GetDataSource(this.batchQueryReportModel, condition, ref tag);
+                errorMsg = string.Empty;
+                System.Data.DataSet rptSet = ReportBusiness.GetDataSource(this.batchQueryReportModel, condition, ref errorMsg);
                 if (rptSet == null)
                 {
-                    msg += showMsg + "配置有误：" + tag;
+                    msg += showMsg + "配置有误：" + errorMsg;
                     return false;
                 }
                 if (rptSet.Tables.Count > 0)

@@ -167,8 +167,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                                                         //循环子节点
                                                         if (tb.TableBoard.Table != null)
                                                         {
-                                                            var childTable = Guid.NewGuid().ToString("N");
-                                                            sqlArray.AddRange(SQLCommandText.CreateTablesSql(tb.TableBoard.Table, childTable));
+                                                            var tableId = Guid.NewGuid().ToString("N");
+                                                            sqlArray.AddRange(SQLCommandText.CreateTablesSql(tb.TableBoard.Table, tableId));
                                                         }
                                                     }
                                                 });
@@ -177,12 +177,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                                     }
                                     if (baseLine.Count > 0)
                                     {
-                                        foreach (var item2 in baseLine)
+                                        foreach (var line in baseLine)
                                         {
-                                            foreach (var item3 in item2.LinesEntitys)
+                                            foreach (var lineEntity in line.LinesEntitys)
                                             {
-                                                var childTable = Guid.NewGuid().ToString("N");
-                                                sqlArray.AddRange(SQLCommandText.CreatebaseLineSql(item3, childTable));
+                                                var lineId = Guid.NewGuid().ToString("N");
+                                                sqlArray.AddRange(SQLCommandText.CreatebaseLineSql(lineEntity, lineId));
                                             }
                                         }
                                     }
@@ -237,7 +237,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// </summary>
         public void Loading()
         {
-            var i = 0;
+            var orderCount = 0;
             if (System.IO.Directory.Exists(_folderPath))
             {
                 List<SaleOrderModel> saleOrderModels = new List<SaleOrderModel>();
@@ -258,12 +258,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                         }
                     }
                 }
-                i = saleOrderModels.Count;
+                orderCount = saleOrderModels.Count;
                 _downLoadModel.SaleOrders.Clear();
                 _downLoadModel.SaleOrders.AddRange(saleOrderModels.OrderByDescending(t => t.OrderDate));
             }
 
-            MainWindow.MainWindowForm.lblTaskInfo.Content = "订单总数：" + i;
+            MainWindow.MainWindowForm.lblTaskInfo.Content = "订单总数：" + orderCount;
         }
 
         private void downLoadBtn_ItemClick(object sender, ItemClickEventArgs e)

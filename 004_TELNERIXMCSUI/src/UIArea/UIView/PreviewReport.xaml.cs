@@ -37,7 +37,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
                 if (parmCount > 0)
                 {
-                    int colCount = 0;//固定4列
+                    int paramIndex = 0;//固定4列
                     int rowCount = Int32.Parse(Math.Ceiling(((double)parmCount + 1) / 4).ToString());
                     previewGrid.RowDefinitions[0].Height = new GridLength(rowCount * 31, GridUnitType.Pixel);
 
@@ -51,8 +51,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     foreach (var item in selectedReportModel.ParamterModelList
                         .Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).OrderBy(x => x.ParamOrder))
                     {
-                        int row = colCount / 4;
-                        int col = (colCount * 2) - (row * 8);
+                        int row = paramIndex / 4;
+                        int col = (paramIndex * 2) - (row * 8);
 
                         Label lab = new Label();
                         lab.Content = item.ParamName + "：";
@@ -239,7 +239,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                                 #endregion
                                 break;
                         }
-                        colCount += 1;
+                        paramIndex += 1;
                     }
 
                     #region 按钮
@@ -250,7 +250,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     queryBtn.Margin = new Thickness(0, 4, 0, 4);
                     queryBtn.HorizontalAlignment = HorizontalAlignment.Left;
                     queryBtn.VerticalAlignment = VerticalAlignment.Stretch;
-                    int colBtn = (colCount * 2) % 8 + 1;
+                    int colBtn = (paramIndex * 2) % 8 + 1;
                     queryBtn.SetValue(Grid.RowProperty, rowCount - 1);
                     queryBtn.SetValue(Grid.ColumnProperty, colBtn);
                     queryBtn.Click += new RoutedEventHandler(btnQuery_Click);
@@ -428,12 +428,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                                 return;
                             }
                             #endregion
-                            string fileName = folderName + "\\Contoso报表导出数据\\" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_报表导出\\";
-                            bool resultExport = ReportBusiness.ExportExcel2007(report, reportModel.Id, reportModel.Name, fileName, ref msg, dataSource);
+                            string exportDir = folderName + "\\Contoso报表导出数据\\" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_报表导出\\";
+                            bool resultExport = ReportBusiness.ExportExcel2007(report, reportModel.Id, reportModel.Name, exportDir, ref msg, dataSource);
                             if (resultExport)
                             {
                                 MessageDxUtil.ShowTips("导出成功！");
-                                Process.Start(fileName);
+                                Process.Start(exportDir);
                             }
                             else
                             {

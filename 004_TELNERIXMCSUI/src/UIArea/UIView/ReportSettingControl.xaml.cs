@@ -1201,9 +1201,9 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             }
         }
 
-        private void GetSwitchControlValue(string ComboParameterType, ref string DefaultValue, ref string DesignValue)
+        private void GetSwitchControlValue(string paramType, ref string DefaultValue, ref string DesignValue)
         {
-            switch (ComboParameterType)
+            switch (paramType)
             {
                 case "SingleText":
                     DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr();
@@ -1592,12 +1592,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 }
 
                 newReport.ParamterModelList = paramters;
-                string sourceReportPaht = ReportFilePath.DefaultReportTemplateDir + "\\" + reports[0].Id + ".frx";
+                string sourceReportPath = ReportFilePath.DefaultReportTemplateDir + "\\" + reports[0].Id + ".frx";
                 string targetFileReportFile = ReportFilePath.DefaultReportTemplateDir + "\\" + newReport.Id + ".frx";
                 _reportSettingModel.ReportModelList.Insert(0, newReport);
-                if (File.Exists(sourceReportPaht))
+                if (File.Exists(sourceReportPath))
                 {
-                    File.Copy(sourceReportPaht, targetFileReportFile);
+                    File.Copy(sourceReportPath, targetFileReportFile);
                 }
             }
             catch (Exception ex)
@@ -1696,14 +1696,14 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                                                         }).Where(c => c.Count > 1).Count() / selectReports.Count;
 
                     var msg = string.Empty;
-                    BatchExport preview = new BatchExport(selectReports, true, ref msg)
+                    BatchExport batchExport = new BatchExport(selectReports, true, ref msg)
                     {
                         Width = selectReports.Count * 400,
                         Height = 180 + max * 30,
                         MaxWidth = SystemParameters.WorkArea.Size.Width,
                         MaxHeight = SystemParameters.WorkArea.Size.Height,
                     };
-                    preview.ShowDialog();
+                    batchExport.ShowDialog();
 
                     if (!string.IsNullOrWhiteSpace(msg))
                     {
