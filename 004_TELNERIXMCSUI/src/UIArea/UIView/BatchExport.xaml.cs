@@ -72,19 +72,19 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 }
             }
             //同参数归类
-            var WriteList = new List<ParamterModel>();
+            var allParams = new List<ParamterModel>();
             foreach (var item in ReportModels)
             {
-                WriteList.AddRange(item.ParamterModelList);
+                allParams.AddRange(item.ParamterModelList);
             }
-            paramterModels = WriteList.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).ToList();
-            var group = WriteList.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).Select(a => new { a.ParamType, a.ParamSql, a.ParamSource, a.ParamSourceType })
+            paramterModels = allParams.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).ToList();
+            var group = allParams.Where(x => string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()).Select(a => new { a.ParamType, a.ParamSql, a.ParamSource, a.ParamSourceType })
                  .GroupBy(a => new { a.ParamType, a.ParamSql, a.ParamSource, a.ParamSourceType }).Select(b => new { Key = b.Key, Count = b.Count() }).Where(c => c.Count > 1).OrderByDescending(d => d.Count);
             int mainCount = group.Count();
             if (mainCount > 0)
             {
                 int index = 0;
-                int rowCount = int.Parse(Math.Ceiling((double)mainCount / (double)count).ToString());
+                int rowCount = int.Parse(Math.Ceiling((double)mainCount / count).ToString());
                 for (int i = 0; i < count; i++)
                 {
                     ColumnDefinition c1 = new ColumnDefinition();
@@ -102,7 +102,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 }
                 foreach (var paramGroup in group)
                 {
-                    ParamterModel paramterModel = WriteList.Where(x =>
+                    ParamterModel paramterModel = allParams.Where(x =>
                     (string.IsNullOrWhiteSpace(x.ParamState) || x.ParamState == ParamStateEnum.Enable.ToString()) &&
                  x.ParamType == paramGroup.Key.ParamType && x.ParamSql == paramGroup.Key.ParamSql && x.ParamSource == paramGroup.Key.ParamSource && x.ParamSourceType == paramGroup.Key.ParamSourceType).FirstOrDefault();
 
@@ -136,7 +136,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             break;
                         case "MutiText":
                             MemoEdit ucMemoEdit = new MemoEdit();
-                            ucMemoEdit.Name = name; ;
+                            ucMemoEdit.Name = name;
                             ucMemoEdit.VerticalAlignment = VerticalAlignment.Stretch;
                             ucMemoEdit.Margin = new Thickness(0, 4, 0, 4);
                             ucMemoEdit.SetValue(Grid.RowProperty, rowIndex);

@@ -134,7 +134,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             mutiDropDown.ItemsSource = dt;
                             mutiDropDown.ValueMember = valueMember;
                             mutiDropDown.DisplayMember = displayMember;
-                            mutiDropDown.EditValue = (List<object>)TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
+                            mutiDropDown.EditValue = TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
                             this.queryGrid.Children.Add(mutiDropDown);
                             break;
                         case "SingleLookUp":
@@ -175,7 +175,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             mutiLookUp.ItemsSource = dt;
                             mutiLookUp.ValueMember = valueMember;
                             mutiLookUp.DisplayMember = displayMember;
-                            mutiLookUp.EditValue = (List<object>)TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
+                            mutiLookUp.EditValue = TELNERIX.MCS.Common.Utils.CommonUtil.StringToList(paramter.DefaultValue);
                             this.queryGrid.Children.Add(mutiLookUp);
                             break;
                         default:
@@ -203,19 +203,19 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             string showMsg = "\r\n报表【" + this.batchQueryReportModel.Name + "】";
             try
             {
-                string tag = string.Empty;
+                string errorMsg = string.Empty;
 
                 System.Collections.Generic.Dictionary<string, string> condition = new System.Collections.Generic.Dictionary<string, string>();
-                if (!ReportBusiness.GetReportParamValueList(this.batchQueryReportModel, this.queryGrid, ref condition, ref tag))
+                if (!ReportBusiness.GetReportParamValueList(this.batchQueryReportModel, this.queryGrid, ref condition, ref errorMsg))
                 {
-                    msg += showMsg + tag;
+                    msg += showMsg + errorMsg;
                     return false;
                 }
-                tag = string.Empty;
-                System.Data.DataSet rptSet = ReportBusiness.GetDataSource(this.batchQueryReportModel, condition, ref tag);
+                errorMsg = string.Empty;
+                System.Data.DataSet rptSet = ReportBusiness.GetDataSource(this.batchQueryReportModel, condition, ref errorMsg);
                 if (rptSet == null)
                 {
-                    msg += showMsg + "配置有误：" + tag;
+                    msg += showMsg + "配置有误：" + errorMsg;
                     return false;
                 }
                 if (rptSet.Tables.Count > 0)

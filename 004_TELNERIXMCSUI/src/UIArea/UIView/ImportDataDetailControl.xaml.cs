@@ -267,7 +267,6 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 return ;
 
             ArrayList sqlStringList = new ArrayList();
-            StringBuilder strSQL = new StringBuilder();
 
             if (_panelDetailModel.Title == "订单")
             {
@@ -335,11 +334,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 UI.UIArea.UIWindow.MainWindow.CloseUserControl(typeof(ImportDataDetailControl), true);
                 UI.UIArea.UIWindow.MainWindow.SetControlData(typeof(ImportDataDetailControl), null, true);
 
-                ImportDataDetailControl dataControl = UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
+                UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
             }
             catch (Exception ex)
             {
-                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message.ToString());
+                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message);
             }
         }
 
@@ -368,11 +367,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 UI.UIArea.UIWindow.MainWindow.CloseUserControl(typeof(ImportDataDetailControl), true);
                 UI.UIArea.UIWindow.MainWindow.SetControlData(typeof(ImportDataDetailControl), null, true);
 
-                ImportDataDetailControl dataControl = UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
+                UI.UIArea.UIWindow.MainWindow.InsertUserControl<ImportDataDetailControl>(null, "Manager1");
             }
             catch (Exception ex)
             {
-                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message.ToString());
+                MessageDxUtil.ShowError("数据删除失败! 数据删除过程发生异常！异常信息：" + ex.Message);
             }
         }
     }

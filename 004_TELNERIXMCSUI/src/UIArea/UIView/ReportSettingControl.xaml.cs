@@ -84,7 +84,6 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// </summary>
         private void LoadData()
         {
-            var msg = string.Empty;
             _standardConfigs = ReportConfigBusiness.GetStandardConfig(ReportFilePath.DefaultReportConfigPath);
             _reportSettingModel.ReportModelList = new System.Collections.ObjectModel.ObservableCollection<ReportModel>(ReportConfigBusiness.GetReportModelConfig(ReportFilePath.DefaultReportConfigPath));
             if (!string.IsNullOrWhiteSpace(_reportSettingModel.SQL))
@@ -184,7 +183,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         private void GridTemplate_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             var grid = (DevExpress.Xpf.Grid.GridControl)sender;
-            var pt = e.GetPosition((DevExpress.Xpf.Grid.GridControl)sender);
+            var pt = e.GetPosition(grid);
             System.Windows.UIElement element = grid.InputHitTest(pt) as UIElement;
 
             if (element != null)
@@ -430,7 +429,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             try
             {
                 var grid = (DevExpress.Xpf.Grid.GridControl)sender;
-                var pt = e.GetPosition((DevExpress.Xpf.Grid.GridControl)sender);
+                var pt = e.GetPosition(grid);
                 System.Windows.UIElement element = grid.InputHitTest(pt) as UIElement;
 
                 if (element != null)
@@ -1202,29 +1201,29 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             }
         }
 
-        private void GetSwitchControlValue(string ComboParameterType, ref string DefaultValue, ref string DesignValue)
+        private void GetSwitchControlValue(string paramType, ref string DefaultValue, ref string DesignValue)
         {
-            switch (ComboParameterType)
+            switch (paramType)
             {
                 case "SingleText":
-                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr();
                     break;
                 case "MutiText":
-                    DefaultValue = MemoEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = MemoEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = MemoEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = MemoEditDesignValue.EditValue.ToRunTimeStr();
                     break;
                 case "DateSelect":
-                    DefaultValue = DateEditDefaultValue.EditValue.ToShortDateString(); ;
-                    DesignValue = DateEditDesignValue.EditValue.ToShortDateString(); ;
+                    DefaultValue = DateEditDefaultValue.EditValue.ToShortDateString();
+                    DesignValue = DateEditDesignValue.EditValue.ToShortDateString();
                     break;
                 case "TimeSelect":
                     DefaultValue = DateTimeEditDefaultValue.EditValue.ToDateTimeString();
                     DesignValue = DateTimeEditDesignValue.EditValue.ToDateTimeString();
                     break;
                 case "SingleDropDown":
-                    DefaultValue = ComboBoxEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = ComboBoxEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = ComboBoxEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = ComboBoxEditDesignValue.EditValue.ToRunTimeStr();
                     break;
                 case "MutiDropDown":
                     DefaultValue = MutiDropDefaultValue.EditValue.ListToString();
@@ -1239,8 +1238,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     DesignValue = MutiSelectDesignValue.EditValue.ListToString();
                     break;
                 default:
-                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr(); ;
-                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr(); ;
+                    DefaultValue = TextEditDefaultValue.EditValue.ToRunTimeStr();
+                    DesignValue = TextEditDesignValue.EditValue.ToRunTimeStr();
                     break;
             }
         }
@@ -1309,8 +1308,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// <returns>返回结果</returns>
         private static DataTable UpdateDataColumnDataType(DataTable argDataTable)
         {
-            DataTable dtResult = new DataTable();
-            dtResult = argDataTable.Clone();
+            DataTable dtResult = argDataTable.Clone();
             foreach (DataColumn drColumn in dtResult.Columns)
             {
                 if (drColumn.DataType.FullName == typeof(int).FullName)
@@ -1594,12 +1592,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 }
 
                 newReport.ParamterModelList = paramters;
-                string sourceReportPaht = ReportFilePath.DefaultReportTemplateDir + "\\" + reports[0].Id + ".frx";
+                string sourceReportPath = ReportFilePath.DefaultReportTemplateDir + "\\" + reports[0].Id + ".frx";
                 string targetFileReportFile = ReportFilePath.DefaultReportTemplateDir + "\\" + newReport.Id + ".frx";
                 _reportSettingModel.ReportModelList.Insert(0, newReport);
-                if (File.Exists(sourceReportPaht))
+                if (File.Exists(sourceReportPath))
                 {
-                    File.Copy(sourceReportPaht, targetFileReportFile);
+                    File.Copy(sourceReportPath, targetFileReportFile);
                 }
             }
             catch (Exception ex)
@@ -1698,14 +1696,14 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                                                         }).Where(c => c.Count > 1).Count() / selectReports.Count;
 
                     var msg = string.Empty;
-                    BatchExport preview = new BatchExport(selectReports, true, ref msg)
+                    BatchExport batchExport = new BatchExport(selectReports, true, ref msg)
                     {
                         Width = selectReports.Count * 400,
                         Height = 180 + max * 30,
                         MaxWidth = SystemParameters.WorkArea.Size.Width,
                         MaxHeight = SystemParameters.WorkArea.Size.Height,
                     };
-                    preview.ShowDialog();
+                    batchExport.ShowDialog();
 
                     if (!string.IsNullOrWhiteSpace(msg))
                     {

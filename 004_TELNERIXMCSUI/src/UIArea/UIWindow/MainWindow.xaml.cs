@@ -129,8 +129,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         /// </summary>
         private void MainWindow_OnDrop(object sender, System.Windows.DragEventArgs e)
         {
-            var string_ = ((System.String[])e.Data.GetData(System.Windows.DataFormats.FileDrop));
-            InitialFiles(string_);
+            var fileNames = ((System.String[])e.Data.GetData(System.Windows.DataFormats.FileDrop));
+            InitialFiles(fileNames);
         }
 
         private void MainWindow_OnLoaded(object sender, RoutedEventArgs e)
@@ -188,12 +188,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                             .Where(c=>c.Count>1)
                             .Count() / reportModelConfig.Count();
                         var errInfo = string.Empty;
-                        var BatchExport = new BatchExport(reportModelConfig, false, ref errInfo);
-                        BatchExport.Width = reportModelConfig.Count * 250;
-                        BatchExport.Height = 180 + maxRowcount * 30;
-                        BatchExport.MaxWidth = SystemParameters.WorkArea.Size.Width;
-                        BatchExport.MaxHeight = SystemParameters.WorkArea.Size.Height;
-                        BatchExport.ShowDialog();
+                        var batchExport = new BatchExport(reportModelConfig, false, ref errInfo);
+                        batchExport.Width = reportModelConfig.Count * 250;
+                        batchExport.Height = 180 + maxRowcount * 30;
+                        batchExport.MaxWidth = SystemParameters.WorkArea.Size.Width;
+                        batchExport.MaxHeight = SystemParameters.WorkArea.Size.Height;
+                        batchExport.ShowDialog();
                         if (!string.IsNullOrWhiteSpace(errInfo))
                         {
                             MessageDxUtil.ShowError(errInfo);
@@ -216,7 +216,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void PrintModel_OnItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(ReportControl),null,true);
-            var reportControl = InsertUserControl<ReportControl>(null, Manager1.Name);
+            InsertUserControl<ReportControl>(null, Manager1.Name);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void barBtWebImport_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(DownLoadControl),null,true);
-            var downLoadControl = InsertUserControl<DownLoadControl>(null, Manager1.Name);
+            InsertUserControl<DownLoadControl>(null, Manager1.Name);
         }
 
         /// <summary>
@@ -251,14 +251,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         /// <param name="fileNames"></param>
         public void InitialFiles(string[] fileNames)
         {
-            string[] filePath = fileNames;
             List<BoardInfo> boardInfos = new List<BoardInfo>();
             List<TELNERIX.MCS.Entity.XML.Cabinet> cabinets = new List<TELNERIX.MCS.Entity.XML.Cabinet>();
             List<tables> tableList = new List<tables>();
             List<BaseLine> baseLineList = new List<BaseLine>();
-            for (int i = 0; i < filePath.Length; i++)
+            for (int i = 0; i < fileNames.Length; i++)
             {
-                var pathName = filePath[i];
+                var pathName = fileNames[i];
                 string suffix = pathName.Substring(pathName.LastIndexOf("."));
                 if (".mcs" == suffix.ToLower())
                 {
@@ -326,27 +325,27 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                             sql.AddRange(SQLCommandText.CreatePanelSql(panel, cabinet, panelId));
                             if (panel.HandleEntityList != null)
                             {
-                                foreach (var HandleEntity in panel.HandleEntityList)
+                                foreach (var handleEntity in panel.HandleEntityList)
                                 {
-                                    string HandleID = Guid.NewGuid().ToString("N");
-                                    sql.AddRange(SQLCommandText.CreateHandleSql(HandleEntity, panel, cabinet, HandleID));
+                                    string handleId = Guid.NewGuid().ToString("N");
+                                    sql.AddRange(SQLCommandText.CreateHandleSql(handleEntity, panel, cabinet, handleId));
                                 }
                             }
                         }
 
                         //CADining数据信息
-                        foreach (var dining in cabinet.PartEntitys)
+                        foreach (var part in cabinet.PartEntitys)
                         {
-                            string diningId = Guid.NewGuid().ToString("N");
+                            string partId = Guid.NewGuid().ToString("N");
                             string parentID = "";
-                            dining.SubLevel = 0;
-                            sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining, diningId, parentID));
-                            foreach (var dining2 in dining.PartChildEntitys)
+                            part.SubLevel = 0;
+                            sql.AddRange(SQLCommandText.CreatePartSql(cabinet, part, partId, parentID));
+                            foreach (var childPart in part.PartChildEntitys)
                             {
-                                diningId = Guid.NewGuid().ToString("N");
-                                parentID = dining.ID;
-                                dining2.SubLevel = 1;
-                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, dining2, diningId, parentID));
+                                partId = Guid.NewGuid().ToString("N");
+                                parentID = part.ID;
+                                childPart.SubLevel = 1;
+                                sql.AddRange(SQLCommandText.CreatePartSql(cabinet, childPart, partId, parentID));
                             }
 
                         }
@@ -417,7 +416,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 }
                 catch (Exception ex)
                 {
-                    MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息："+ex.Message.ToString());
+                    MessageDxUtil.ShowError("数据导入失败! 数据导入过程发生异常！异常信息："+ex.Message);
                     return;
                 }
             }
@@ -428,7 +427,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
             }
 
             SetControlData(typeof(ImportDataDetailControl), null, true);
-            var importDataDetailControl = InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
+            InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
         }
         
         /// <summary>
@@ -439,13 +438,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void barBtReportSet_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(ReportSettingControl),null,true);
-            var reportSettingControl = InsertUserControl<ReportSettingControl>(null, Manager1.Name);
+            InsertUserControl<ReportSettingControl>(null, Manager1.Name);
         }
 
         private void barBtView_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(ImportDataDetailControl),null,true);
-            var importDataDetailControl = InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
+            InsertUserControl<ImportDataDetailControl>(null, Manager1.Name);
         }
         
         /// <summary>
@@ -463,7 +462,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
         private void barBtAiMesImport_ItemClick(object sender, ItemClickEventArgs e)
         {
             SetControlData(typeof(AiMesDownLoadControl),null,true);
-            var aiMesDownLoadControl = InsertUserControl<AiMesDownLoadControl>(null, Manager1.Name);
+            InsertUserControl<AiMesDownLoadControl>(null, Manager1.Name);
         }
         public static IBaseControl SetControlData(string location, object[] args,bool isClick = false)
         {
@@ -484,8 +483,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                                 {
                                     if (barBtItem is BarButtonItem btItem && btItem.Content.ToString() == locations[2])
                                     {
-                                        var result = InsertUserControl(btItem, isClick, args) as IBaseControl;
-                                        return result;
+                                        return InsertUserControl(btItem, isClick, args) as IBaseControl;
                                     }
                                         
                                 }
