@@ -1,33 +1,50 @@
-using System;
+using System.Collections.Generic;
 using System.Xml.Serialization;
-using System.Reflection;
+
 namespace TELNERIX.MCS.Entity.XML
 {
-    [Serializable] 
-    public class HandleEntity
+    public class HardwareEntity
     {
-        public HandleEntity()
-        {
-            PropertyInfo[] pros = this.GetType().GetProperties();
-            foreach (PropertyInfo pro in pros)
-            {
-                if (pro.PropertyType == typeof(string))
-                {
-                    pro.SetValue(this, string.Empty, null);
-                }
-            }
-        }
         [XmlAttribute]
-        public string handleDirection { get; set; }
+        public string Id { get; set; }
         [XmlAttribute]
-        public string name { get; set; }
+        public string Name { get; set; }
         [XmlAttribute]
-        public string uid { get; set; }
+        public string PartNumber { get; set; }
         [XmlAttribute]
-        public string partNumber { get; set; }
+        public double length { get; set; }
+        [XmlAttribute]
+        public double width { get; set; }
+        [XmlAttribute]
+        public double height { get; set; }
+        [XmlAttribute]
+        public string Num { get; set; }
         [XmlAttribute]
         public string type { get; set; }
         [XmlAttribute]
-        public string id { get; set; }
+        public string subType { get; set; }
+        [XmlAttribute]
+        public string Style { get; set; }
+        [XmlAttribute]
+        public string Unit { get; set; }
+        [XmlAttribute]
+        public string FXFA { get; set; }
+        [XmlAttribute]
+        public bool IsTrack { get; set; }
+        [XmlAttribute]
+        public bool IsBar { get; set; }
+        [XmlAttribute]
+        public string relatedMaterial { get; set; }
+        [XmlAttribute]
+        public string CraftMark { get; set; }
+
+        [XmlElement("Hardware")]
+        public List<HardwareEntity> Hardwares { get; set; }
+
+        [XmlIgnore]
+        [XmlAttribute]
+        public string OrderNo { get; set; }
+        [XmlAttribute]
+        public string CabinetUid { get; set; }
     }
 }
