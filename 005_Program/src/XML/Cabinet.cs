@@ -1,4 +1,3 @@
-using TELNERIX.MCS.Entity.XML;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

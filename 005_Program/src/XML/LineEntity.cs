@@ -29,7 +29,7 @@ namespace TELNERIX.MCS.Entity.XML
                 if (bulge == 0)
                 {
                     if (Angle != 0)
-                        bulge = Math.Tan(Convert.ToDouble(Angle) / 4 / 180 * Math.PI);
+                        bulge = Math.Tan(Angle / 4 / 180 * Math.PI);
                 }
                 return bulge;
             }

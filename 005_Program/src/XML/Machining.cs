@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System. Text;
+using System.Text;
 using System.Xml.Serialization;
 
 namespace TELNERIX.MCS.Entity.XML
