@@ -72,8 +72,6 @@ namespace TELNERIX.PROD.OfficeTool
                 Console.Error.WriteLine(e.Message);
                 Environment.ExitCode = 1;
             }
-
-            new XSSFWorkbook();
         }
     }
 }
