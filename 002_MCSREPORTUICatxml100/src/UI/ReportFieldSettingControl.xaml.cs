@@ -176,7 +176,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnExport_OnClick(object sender, RoutedEventArgs e)
+        private void BtnImport_OnClick(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -313,7 +313,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
             }
         }
 
-        private void BtnImport_OnClick(object sender, RoutedEventArgs e)
+        private void BtnExport_OnClick(object sender, RoutedEventArgs e)
         {
             try
             {
