@@ -26,7 +26,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// <summary>
         /// 面板详细数据模型
         /// </summary>
-        public ImportDataDetailModel _panelDetailModel = new ImportDataDetailModel();
+        public ImportDataDetailModel _importDataDetailModel = new ImportDataDetailModel();
         #endregion
 
         #region 构造函数
@@ -34,9 +34,9 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         {
             InitializeComponent();
 
-            _panelDetailModel = (ImportDataDetailModel)this.DataContext;
-            _panelDetailModel.IsBatchShow = true;
-            _panelDetailModel.IsOrderShow = false;
+            _importDataDetailModel = (ImportDataDetailModel)this.DataContext;
+            _importDataDetailModel.IsBatchShow = true;
+            _importDataDetailModel.IsOrderShow = false;
 
             this.LoadData();
         }
@@ -50,9 +50,9 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         {
             InitializeComponent();
 
-            _panelDetailModel = (ImportDataDetailModel)this.DataContext;
-            _panelDetailModel.IsBatchShow = true;
-            _panelDetailModel.IsOrderShow = false;
+            _importDataDetailModel = (ImportDataDetailModel)this.DataContext;
+            _importDataDetailModel.IsBatchShow = true;
+            _importDataDetailModel.IsOrderShow = false;
 
             this.LoadData();
         }
@@ -76,29 +76,29 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             DataTable dtAccount = SQLiteHelper.Query(strSQl).Tables[0];
             if (dtAccount.Rows.Count > 0)
             {
-                if (_panelDetailModel.SaleOrderModels == null)
-                    _panelDetailModel.SaleOrderModels = new System.Collections.Generic.List<SaleOrderModel>();
+                if (_importDataDetailModel.SaleOrderModels == null)
+                    _importDataDetailModel.SaleOrderModels = new System.Collections.Generic.List<SaleOrderModel>();
                 else
-                    _panelDetailModel.SaleOrderModels.Clear();
-                _panelDetailModel.SaleOrderModels.AddRange(dtAccount.ToObject<SaleOrderModel>());
+                    _importDataDetailModel.SaleOrderModels.Clear();
+                _importDataDetailModel.SaleOrderModels.AddRange(dtAccount.ToObject<SaleOrderModel>());
             }
             ListControl.RefreshData();
         }
 
         private void Batch_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _panelDetailModel.Title = "批次";
-            _panelDetailModel.IsBatchShow = true;
-            _panelDetailModel.IsOrderShow = false;
+            _importDataDetailModel.Title = "批次";
+            _importDataDetailModel.IsBatchShow = true;
+            _importDataDetailModel.IsOrderShow = false;
 
             this.LoadData();
         }
 
         private void Order_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _panelDetailModel.Title = "订单";
-            _panelDetailModel.IsBatchShow = false;
-            _panelDetailModel.IsOrderShow = true;
+            _importDataDetailModel.Title = "订单";
+            _importDataDetailModel.IsBatchShow = false;
+            _importDataDetailModel.IsOrderShow = true;
             this.LoadData("OrderNo");
         }
 
@@ -115,20 +115,20 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             {
                 string strWhere = string.Format(" AND BatchNo='{0}'", SqlValue(saleOrderModel.BatchNo));
                 
-                if (_panelDetailModel.Title =="订单")
+                if (_importDataDetailModel.Title =="订单")
                 {
                     strWhere = string.Format(" AND OrderNo='{0}'", SqlValue(saleOrderModel.OrderNo));
                 }
                 //柜体信息
                 string strSQlCab = string.Format("Select * from Cabinet Where 1=1 {0} order by AddDate desc", strWhere);
                 DataTable dtAccountCab = SQLiteHelper.Query(strSQlCab).Tables[0];
-                if (_panelDetailModel.CabinetModels == null)
-                    _panelDetailModel.CabinetModels = new System.Collections.Generic.List<CabinetModel>();
+                if (_importDataDetailModel.CabinetModels == null)
+                    _importDataDetailModel.CabinetModels = new System.Collections.Generic.List<CabinetModel>();
                 else
-                    _panelDetailModel.CabinetModels.Clear();
+                    _importDataDetailModel.CabinetModels.Clear();
                 if (dtAccountCab.Rows.Count > 0)
                 {
-                    _panelDetailModel.CabinetModels.AddRange(dtAccountCab.ToObject<CabinetModel>());
+                    _importDataDetailModel.CabinetModels.AddRange(dtAccountCab.ToObject<CabinetModel>());
                 }
 
                 CabinetGridControl.RefreshData();
@@ -136,26 +136,26 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 //板件信息
                 string strPanelSQl = string.Format("Select * from Panel Where 1=1 {0} order by AddDate desc", strWhere);
                 DataTable dtAccountPanel = SQLiteHelper.Query(strPanelSQl).Tables[0];
-                if (_panelDetailModel.PanelModels == null)
-                    _panelDetailModel.PanelModels = new System.Collections.Generic.List<PanelModel>();
+                if (_importDataDetailModel.PanelModels == null)
+                    _importDataDetailModel.PanelModels = new System.Collections.Generic.List<PanelModel>();
                 else
-                    _panelDetailModel.PanelModels.Clear();
+                    _importDataDetailModel.PanelModels.Clear();
                 if (dtAccountPanel.Rows.Count > 0)
                 {
-                    _panelDetailModel.PanelModels.AddRange(dtAccountPanel.ToObject<PanelModel>());
+                    _importDataDetailModel.PanelModels.AddRange(dtAccountPanel.ToObject<PanelModel>());
                 }
 
                 PanelGridControl.RefreshData();
                 //五金
                 string strMetalSQl = string.Format("Select * from Metal Where 1=1 {0} order by AddDate desc", strWhere);
                 DataTable dtAccountMetal = SQLiteHelper.Query(strMetalSQl).Tables[0];
-                if (_panelDetailModel.MetalModels == null)
-                    _panelDetailModel.MetalModels = new System.Collections.Generic.List<MetalModel>();
+                if (_importDataDetailModel.MetalModels == null)
+                    _importDataDetailModel.MetalModels = new System.Collections.Generic.List<MetalModel>();
                 else
-                    _panelDetailModel.MetalModels.Clear();
+                    _importDataDetailModel.MetalModels.Clear();
                 if (dtAccountMetal.Rows.Count > 0)
                 {
-                    _panelDetailModel.MetalModels.AddRange(dtAccountMetal.ToObject<MetalModel>());
+                    _importDataDetailModel.MetalModels.AddRange(dtAccountMetal.ToObject<MetalModel>());
                 }
 
                 MetalGridControl.RefreshData();
@@ -163,19 +163,19 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 //大板
                 string strwherePanel = string.Format(" AND p.BatchNo='{0}'", SqlValue(saleOrderModel.BatchNo));
 
-                if (_panelDetailModel.Title == "订单")
+                if (_importDataDetailModel.Title == "订单")
                 {
                     strwherePanel = string.Format(" AND p.OrderNo='{0}'", SqlValue(saleOrderModel.OrderNo));
                 }
                 string strBoardSQL = string.Format(" Select b.* from BoardInfo b where b.AutoID in(select p.BoardID from PanelOffset p where 1=1 {0})", strwherePanel);
                 DataTable dtAccountBoard = SQLiteHelper.Query(strBoardSQL).Tables[0];
-                if (_panelDetailModel.BoardInfoModels == null)
-                    _panelDetailModel.BoardInfoModels = new System.Collections.Generic.List<BoardInfoModel>();
+                if (_importDataDetailModel.BoardInfoModels == null)
+                    _importDataDetailModel.BoardInfoModels = new System.Collections.Generic.List<BoardInfoModel>();
                 else
-                    _panelDetailModel.BoardInfoModels.Clear();
+                    _importDataDetailModel.BoardInfoModels.Clear();
                 if (dtAccountBoard.Rows.Count > 0)
                 {
-                    _panelDetailModel.BoardInfoModels.AddRange(dtAccountBoard.ToObject<BoardInfoModel>());
+                    _importDataDetailModel.BoardInfoModels.AddRange(dtAccountBoard.ToObject<BoardInfoModel>());
                 }
 
                 BoardGridControl.RefreshData();
@@ -183,13 +183,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 //趟门
                 string strSlidingSQl = string.Format(" Select * from Sliding Where 1=1 {0} order by AddDate desc", strWhere);
                 DataTable dtAccountSliding = SQLiteHelper.Query(strSlidingSQl).Tables[0];
-                if (_panelDetailModel.SlidingModels == null)
-                    _panelDetailModel.SlidingModels = new System.Collections.Generic.List<SlidingModel>();
+                if (_importDataDetailModel.SlidingModels == null)
+                    _importDataDetailModel.SlidingModels = new System.Collections.Generic.List<SlidingModel>();
                 else
-                    _panelDetailModel.SlidingModels.Clear();
+                    _importDataDetailModel.SlidingModels.Clear();
                 if (dtAccountSliding.Rows.Count > 0)
                 {
-                    _panelDetailModel.SlidingModels.AddRange(dtAccountSliding.ToObject<SlidingModel>());
+                    _importDataDetailModel.SlidingModels.AddRange(dtAccountSliding.ToObject<SlidingModel>());
                 }
 
                 PartGridControl.RefreshData();
@@ -197,13 +197,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 //台面
                 string strTableSQl = string.Format(" Select * from Tables Where 1=1 {0} order by AddDate desc", strWhere);
                 DataTable dtAccountTable = SQLiteHelper.Query(strTableSQl).Tables[0];
-                if (_panelDetailModel.TableModels == null)
-                    _panelDetailModel.TableModels = new System.Collections.Generic.List<TableModel>();
+                if (_importDataDetailModel.TableModels == null)
+                    _importDataDetailModel.TableModels = new System.Collections.Generic.List<TableModel>();
                 else
-                    _panelDetailModel.TableModels.Clear();
+                    _importDataDetailModel.TableModels.Clear();
                 if (dtAccountTable.Rows.Count > 0)
                 {
-                    _panelDetailModel.TableModels.AddRange(dtAccountTable.ToObject<TableModel>());
+                    _importDataDetailModel.TableModels.AddRange(dtAccountTable.ToObject<TableModel>());
                 }
 
                 TablesGridControl.RefreshData();
@@ -211,18 +211,18 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 //线条
                 string strBaseLineSQl = string.Format(" Select * from baseLine Where 1=1 {0} order by AddDate desc", strWhere);
                 DataTable dtAccountBaseLine = SQLiteHelper.Query(strBaseLineSQl).Tables[0];
-                if (_panelDetailModel.BaseLineModels == null)
-                    _panelDetailModel.BaseLineModels = new System.Collections.Generic.List<BaseLineModel>();
+                if (_importDataDetailModel.BaseLineModels == null)
+                    _importDataDetailModel.BaseLineModels = new System.Collections.Generic.List<BaseLineModel>();
                 else
-                    _panelDetailModel.BaseLineModels.Clear();
+                    _importDataDetailModel.BaseLineModels.Clear();
                 if (dtAccountBaseLine.Rows.Count > 0)
                 {
-                    _panelDetailModel.BaseLineModels.AddRange(dtAccountBaseLine.ToObject<BaseLineModel>());
+                    _importDataDetailModel.BaseLineModels.AddRange(dtAccountBaseLine.ToObject<BaseLineModel>());
                 }
 
                 BaseLineGridControl.RefreshData();
 
-                if (_panelDetailModel.Title == "订单")
+                if (_importDataDetailModel.Title == "订单")
                 {
                     UI.UIArea.UIWindow.MainWindow.MainWindowForm.lblTaskInfo.Content = string.Format("批次总数：【{0}】  订单总数：【{1}】  选中订单：【{2}】   订单柜体总数：【{3}】   订单大板总数：【{4}】  订单板件总数：【{5}】  订单五金总数：【{6}】 订单趟门总数：【{7}】 订单台面总数：【{8}】  订单线条总数：【{9}】", GetCount("BatchNo"), GetCount("OrderNo"), saleOrderModel.OrderNo, dtAccountCab.Rows.Count, dtAccountBoard.Rows.Count, dtAccountPanel.Rows.Count, dtAccountMetal.Rows.Count, dtAccountSliding.Rows.Count, dtAccountTable.Rows.Count, dtAccountBaseLine.Rows.Count);
                 }
@@ -268,7 +268,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
             ArrayList sqlStringList = new ArrayList();
 
-            if (_panelDetailModel.Title == "订单")
+            if (_importDataDetailModel.Title == "订单")
             {
                 bool booldel= MessageDxUtil.DelDialogResult(string.Format("确定删除订单【{0}】?", saleOrderModel.OrderNo));
                 if (!booldel)
