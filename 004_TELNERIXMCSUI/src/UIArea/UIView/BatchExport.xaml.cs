@@ -129,9 +129,9 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             ucTextEdit.Margin = new Thickness(0, 4, 0, 4);
                             ucTextEdit.SetValue(Grid.RowProperty, rowIndex);
                             ucTextEdit.SetValue(Grid.ColumnProperty, colindex + 1);
-                            ucTextEdit.GotFocus += btnBatchExport_GotFocus;
-                            ucTextEdit.LostFocus += btnBatchExport_LostFocus;
-                            ucTextEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            ucTextEdit.GotFocus += paramEditor_GotFocus;
+                            ucTextEdit.LostFocus += paramEditor_LostFocus;
+                            ucTextEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(ucTextEdit);
                             break;
                         case "MutiText":
@@ -143,10 +143,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             ucMemoEdit.SetValue(Grid.ColumnProperty, colindex + 1);
                             ucMemoEdit.ShowIcon = false;
                             ucMemoEdit.NullText = "请以逗号或换行分割";
-                            ucMemoEdit.GotFocus += btnBatchExport_GotFocus;
-                            ucMemoEdit.LostFocus += btnBatchExport_LostFocus;
-                            ucMemoEdit.PopupOpened += btnBatchExport_GotFocus;
-                            ucMemoEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            ucMemoEdit.GotFocus += paramEditor_GotFocus;
+                            ucMemoEdit.LostFocus += paramEditor_LostFocus;
+                            ucMemoEdit.PopupOpened += paramEditor_GotFocus;
+                            ucMemoEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(ucMemoEdit);
                             break;
                         case "DateSelect":
@@ -160,10 +160,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             ucDateEdit.Mask = "yyyy-MM-dd";
                             ucDateEdit.MaskType = MaskType.DateTimeAdvancingCaret;
                             ucDateEdit.MaskUseAsDisplayFormat = true;
-                            ucDateEdit.GotFocus += btnBatchExport_GotFocus;
-                            ucDateEdit.LostFocus += btnBatchExport_LostFocus;
-                            ucDateEdit.PopupOpened += btnBatchExport_GotFocus;
-                            ucDateEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            ucDateEdit.GotFocus += paramEditor_GotFocus;
+                            ucDateEdit.LostFocus += paramEditor_LostFocus;
+                            ucDateEdit.PopupOpened += paramEditor_GotFocus;
+                            ucDateEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(ucDateEdit);
                             break;
                         case "TimeSelect":
@@ -178,10 +178,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             ucTimeEdit.MaskUseAsDisplayFormat = true;
                             ucTimeEdit.MaskType = MaskType.DateTime;
                             ucTimeEdit.Mask = "yyyy-MM-dd HH:mm:ss";
-                            ucTimeEdit.GotFocus += btnBatchExport_GotFocus;
-                            ucTimeEdit.LostFocus += btnBatchExport_LostFocus;
-                            ucTimeEdit.PopupOpened += btnBatchExport_GotFocus;
-                            ucTimeEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            ucTimeEdit.GotFocus += paramEditor_GotFocus;
+                            ucTimeEdit.LostFocus += paramEditor_LostFocus;
+                            ucTimeEdit.PopupOpened += paramEditor_GotFocus;
+                            ucTimeEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(ucTimeEdit);
                             break;
                         case "SingleDropDown":
@@ -195,10 +195,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             singleDropDownEdit.ItemsSource = dt;
                             singleDropDownEdit.ValueMember = valueMember;
                             singleDropDownEdit.DisplayMember = displayMember;
-                            singleDropDownEdit.GotFocus += btnBatchExport_GotFocus;
-                            singleDropDownEdit.LostFocus += btnBatchExport_LostFocus;
-                            singleDropDownEdit.PopupOpened += btnBatchExport_GotFocus;
-                            singleDropDownEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            singleDropDownEdit.GotFocus += paramEditor_GotFocus;
+                            singleDropDownEdit.LostFocus += paramEditor_LostFocus;
+                            singleDropDownEdit.PopupOpened += paramEditor_GotFocus;
+                            singleDropDownEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(singleDropDownEdit);
                             break;
                         case "MutiDropDown":
@@ -215,10 +215,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             mutiDropDownEdit.ItemsSource = dt;
                             mutiDropDownEdit.ValueMember = valueMember;
                             mutiDropDownEdit.DisplayMember = displayMember;
-                            mutiDropDownEdit.GotFocus += btnBatchExport_GotFocus;
-                            mutiDropDownEdit.LostFocus += btnBatchExport_LostFocus;
-                            mutiDropDownEdit.PopupOpened += btnBatchExport_GotFocus;
-                            mutiDropDownEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            mutiDropDownEdit.GotFocus += paramEditor_GotFocus;
+                            mutiDropDownEdit.LostFocus += paramEditor_LostFocus;
+                            mutiDropDownEdit.PopupOpened += paramEditor_GotFocus;
+                            mutiDropDownEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(mutiDropDownEdit);
                             break;
                         case "SingleLookUp":
@@ -237,10 +237,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             singleLookUpEdit.ItemsSource = dt;
                             singleLookUpEdit.ValueMember = valueMember;
                             singleLookUpEdit.DisplayMember = displayMember;
-                            singleLookUpEdit.GotFocus += btnBatchExport_GotFocus;
-                            singleLookUpEdit.LostFocus += btnBatchExport_LostFocus;
-                            singleLookUpEdit.PopupOpened += btnBatchExport_GotFocus;
-                            singleLookUpEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            singleLookUpEdit.GotFocus += paramEditor_GotFocus;
+                            singleLookUpEdit.LostFocus += paramEditor_LostFocus;
+                            singleLookUpEdit.PopupOpened += paramEditor_GotFocus;
+                            singleLookUpEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(singleLookUpEdit);
                             break;
                         case "MutiLookUp":
@@ -262,11 +262,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             mutiLookUpEdit.ItemsSource = dt;
                             mutiLookUpEdit.ValueMember = valueMember;
                             mutiLookUpEdit.DisplayMember = displayMember;
-                            mutiLookUpEdit.GotFocus += btnBatchExport_GotFocus;
-                            mutiLookUpEdit.LostFocus += btnBatchExport_LostFocus;
-                            mutiLookUpEdit.PopupOpened += btnBatchExport_GotFocus;
-                            mutiLookUpEdit.PopupContentSelectionChanged += btnBatchExport_GotFocus;
-                            mutiLookUpEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            mutiLookUpEdit.GotFocus += paramEditor_GotFocus;
+                            mutiLookUpEdit.LostFocus += paramEditor_LostFocus;
+                            mutiLookUpEdit.PopupOpened += paramEditor_GotFocus;
+                            mutiLookUpEdit.PopupContentSelectionChanged += paramEditor_GotFocus;
+                            mutiLookUpEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(mutiLookUpEdit);
                             break;
                         default:
@@ -276,9 +276,9 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                             defaultTextEdit.Margin = new Thickness(0, 4, 0, 4);
                             defaultTextEdit.SetValue(Grid.RowProperty, rowIndex);
                             defaultTextEdit.SetValue(Grid.ColumnProperty, colindex + 1);
-                            defaultTextEdit.GotFocus += btnBatchExport_GotFocus;
-                            defaultTextEdit.LostFocus += btnBatchExport_LostFocus;
-                            defaultTextEdit.EditValueChanged += btnBatchExport_EditValueChanged;
+                            defaultTextEdit.GotFocus += paramEditor_GotFocus;
+                            defaultTextEdit.LostFocus += paramEditor_LostFocus;
+                            defaultTextEdit.EditValueChanged += paramEditor_EditValueChanged;
                             SameParamGrid.Children.Add(defaultTextEdit);
                             break;
                     }
@@ -360,7 +360,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnBatchExport_GotFocus(Object sender, RoutedEventArgs e)
+        private void paramEditor_GotFocus(Object sender, RoutedEventArgs e)
         {
             try
             {
@@ -374,13 +374,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     foreach (var ucQuery in BatchExportGrid.Children)
                     {
                         BatchQueryControl batchQueryControl = ucQuery as BatchQueryControl;
-                        foreach (var grid in batchQueryControl.queryGrid.Children)
+                        foreach (var child in batchQueryControl.queryGrid.Children)
                         {
                             var CustomColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFF00"));//获取焦点的背景色
-                            if (grid is Label || grid is Button) { }
-                            else if (grid is BaseEdit)
+                            if (child is Label || child is Button) { }
+                            else if (child is BaseEdit)
                             {
-                                var tempEditor = grid as BaseEdit;
+                                var tempEditor = child as BaseEdit;
                                 if (tempEditor.Name == name)
                                 {
                                     tempEditor.Background = CustomColor;
@@ -401,7 +401,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnBatchExport_LostFocus(Object sender, RoutedEventArgs e)
+        private void paramEditor_LostFocus(Object sender, RoutedEventArgs e)
         {
             try
             {
@@ -415,13 +415,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     foreach (var ucQuery in BatchExportGrid.Children)
                     {
                         BatchQueryControl batchQueryControl = ucQuery as BatchQueryControl;
-                        foreach (var grid in batchQueryControl.queryGrid.Children)
+                        foreach (var child in batchQueryControl.queryGrid.Children)
                         {
                             var CustomColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF"));//失去焦点的背景色
-                            if (grid is Label || grid is Button) { }
-                            else if (grid is BaseEdit)
+                            if (child is Label || child is Button) { }
+                            else if (child is BaseEdit)
                             {
-                                var tempEditor = grid as BaseEdit;
+                                var tempEditor = child as BaseEdit;
                                 if (tempEditor.Name == name)
                                 {
                                     tempEditor.Background = CustomColor;
@@ -442,7 +442,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnBatchExport_EditValueChanged(Object sender, RoutedEventArgs e)
+        private void paramEditor_EditValueChanged(Object sender, RoutedEventArgs e)
         {
             try
             {
@@ -456,12 +456,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     foreach (var ucQuery in BatchExportGrid.Children)
                     {
                         BatchQueryControl batchQueryControl = ucQuery as BatchQueryControl;
-                        foreach (var grid in batchQueryControl.queryGrid.Children)
+                        foreach (var child in batchQueryControl.queryGrid.Children)
                         {
-                            if (grid is Label || grid is Button) { }
-                            else if (grid is BaseEdit)
+                            if (child is Label || child is Button) { }
+                            else if (child is BaseEdit)
                             {
-                                var tempEditor = grid as BaseEdit;
+                                var tempEditor = child as BaseEdit;
                                 if (tempEditor.Name == name)
                                 {
                                     tempEditor.EditValue = baseEdit.EditValue;
