@@ -23,7 +23,7 @@ namespace TELNERIX.MCS.Common.Utils
             double x = Math.Abs(endPoint.X - startPoint.X);
             double y = Math.Abs(endPoint.Y - startPoint.Y);
 
-            distanceXY = Math.Sqrt((double)(x * x + y * y));
+            distanceXY = Math.Sqrt(x * x + y * y);
 
             return distanceXY;
         }
@@ -143,26 +143,26 @@ namespace TELNERIX.MCS.Common.Utils
             for (int i = 0, j = count - 1; i < count; j = i, i++)
             {
                 //多边形的点的坐标
-                Point ptJ = polygonPoints[i];
-                Point ptI = polygonPoints[j];
+                Point ptI = polygonPoints[i];
+                Point ptJ = polygonPoints[j];
 
                 //点的射线走向在两点的之间
-                if (checkPoint.Y < ptI.Y)
+                if (checkPoint.Y < ptJ.Y)
                 {
                     //点在两线段的中间
-                    if (ptJ.Y <= checkPoint.Y)
+                    if (ptI.Y <= checkPoint.Y)
                     {
                         //根据y的线性比值，推出两个相邻点的x值 小于这个点 点在内部
 
-                        if ((checkPoint.Y - ptJ.Y) * (ptI.X - ptJ.X) > (checkPoint.X - ptJ.X) * (ptI.Y - ptJ.Y))
+                        if ((checkPoint.Y - ptI.Y) * (ptJ.X - ptI.X) > (checkPoint.X - ptI.X) * (ptJ.Y - ptI.Y))
                         {
                             inside = !inside;
                         }
                     }
                 }
-                else if (checkPoint.Y < ptJ.Y)
+                else if (checkPoint.Y < ptI.Y)
                 {
-                    if ((checkPoint.Y - ptJ.Y) * (ptI.X - ptJ.X) < (checkPoint.X - ptJ.X) * (ptI.Y - ptJ.Y))
+                    if ((checkPoint.Y - ptI.Y) * (ptJ.X - ptI.X) < (checkPoint.X - ptI.X) * (ptJ.Y - ptI.Y))
                     {
                         inside = !inside;
                     }
@@ -222,13 +222,13 @@ namespace TELNERIX.MCS.Common.Utils
             //计算目标夹角
             double angle = 4 * Math.Atan(Math.Abs(Bugle));
 
-            if (-0.000001 < angle && angle < MathUtil.RESOLUTION) throw new Exception("弧度不能等于0");
+            if (-MathUtil.RESOLUTION < angle && angle < MathUtil.RESOLUTION) throw new Exception("弧度不能等于0");
 
             //计算目标半径
             double Edge = Math.Sqrt(Math.Pow((StartX - EndX), 2) + Math.Pow((StartY - EndY), 2));
             double Radiu = 0.5 * Edge / Math.Sin(0.5 * angle);
 
-            if (-0.000001 < Radiu && Radiu < MathUtil.RESOLUTION) throw new Exception("半径必须大于0");
+            if (-MathUtil.RESOLUTION < Radiu && Radiu < MathUtil.RESOLUTION) throw new Exception("半径必须大于0");
 
             //定义目标的圆心坐标
             double TheCenterX;
@@ -239,7 +239,7 @@ namespace TELNERIX.MCS.Common.Utils
             double CenterY = 0.5 * (StartY + EndY);
 
             //当弧度位1的时候，该圆弧会是以两点距离为直径的圆
-            if (-0.000001 < Bugle - 1 && Bugle - 1 < MathUtil.RESOLUTION)
+            if (-MathUtil.RESOLUTION < Bugle - 1 && Bugle - 1 < MathUtil.RESOLUTION)
             {
                 Param.CenterX = CenterX;
                 Param.CenterY = CenterY;
@@ -275,23 +275,23 @@ namespace TELNERIX.MCS.Common.Utils
             double Result = Math.Sqrt(Radiu * Radiu - Edge * Edge / 4);
 
             //圆心不是两个坐标的中心点，就不涉及到除以0的分母问题，下面四个判断的计算结果是一样的
-            if (-0.000001 < MyAngle - 0 && MyAngle - 0 < MathUtil.RESOLUTION)
+            if (-MathUtil.RESOLUTION < MyAngle - 0 && MyAngle - 0 < MathUtil.RESOLUTION)
             {
                 TheCenterX = CenterX + Result;
                 TheCenterY = CenterY;
             }
-            else if (-0.000001 < MyAngle - Math.PI / 2 && MyAngle - Math.PI / 2 < MathUtil.RESOLUTION)
+            else if (-MathUtil.RESOLUTION < MyAngle - Math.PI / 2 && MyAngle - Math.PI / 2 < MathUtil.RESOLUTION)
             {
                 TheCenterX = CenterX;
                 TheCenterY = CenterY + Result;
             }
-            else if (-0.000001 < MyAngle - Math.PI && MyAngle - Math.PI < MathUtil.RESOLUTION)
+            else if (-MathUtil.RESOLUTION < MyAngle - Math.PI && MyAngle - Math.PI < MathUtil.RESOLUTION)
             {
                 TheCenterX = CenterX - Result;
                 TheCenterY = CenterY;
 
             }
-            else if (-0.000001 < MyAngle - 3 * Math.PI / 2 && MyAngle - 3 * Math.PI / 2 < MathUtil.RESOLUTION)
+            else if (-MathUtil.RESOLUTION < MyAngle - 3 * Math.PI / 2 && MyAngle - 3 * Math.PI / 2 < MathUtil.RESOLUTION)
             {
                 TheCenterX = CenterX;
                 TheCenterY = CenterY - Result;
@@ -417,11 +417,11 @@ namespace TELNERIX.MCS.Common.Utils
             // x = xp+(y2-y1)*(deltah/d)
             double x2 = p_x + (dy * kouji2);
             // y = yp-(x2-x1)*(deltah/d)
-            double Y2 = p_y - (dx * kouji2);
+            double y2 = p_y - (dx * kouji2);
 
             List<Point> pList = new List<Point>();
             pList.Add(new Point(x1, y1));
-            pList.Add(new Point(x2, Y2));
+            pList.Add(new Point(x2, y2));
             return pList;
         }
 
@@ -601,8 +601,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <returns></returns>
         public static double Dot(Vector _pointA, Vector _pointB)
         {
-            var result = _pointA.X * _pointB.X + _pointA.Y * _pointB.Y;
-            return result;
+            return _pointA.X * _pointB.X + _pointA.Y * _pointB.Y;
         }
         /// <summary>
         /// 求两个向量之间的夹角
@@ -772,10 +771,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <returns></returns>
         public static double CountBugle(double centerAngle)
         {
-            var bugle = 0.1;
-
-            bugle = Math.Tan(((centerAngle / 4) / 180)*Math.PI);
-            return bugle;
+            return Math.Tan(((centerAngle / 4) / 180)*Math.PI);
         }
         /// <summary>
         /// 判断线条的斜率是否在误差范围内
