@@ -432,7 +432,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <param name="line"></param>
         /// <param name="circle"></param>
         /// <returns></returns>
-        public static List<Point> lineCircleIntersection(Line line, Circle circle)
+        public static List<Point> LineCircleIntersection(Line line, Circle circle)
         {
             var error = 0.001;
             // 精度
@@ -780,7 +780,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <param name="k2">斜率2</param>
         /// <param name="error">误差</param>
         /// <returns></returns>
-        public static bool lineKEqualEroor(double k1, double k2, double error = 0.0017453292519943296)
+        public static bool LineKEqualError(double k1, double k2, double error = 0.0017453292519943296)
         {
             var angle1 = Math.Atan(k1);
             var angle2 = Math.Atan(k2);
@@ -808,7 +808,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <param name="pointA"></param>
         /// <param name="pointB"></param>
         /// <returns></returns>
-        public static double lineK(Point pointA, Point pointB)
+        public static double LineK(Point pointA, Point pointB)
         {
             return (pointA.Y - pointB.Y) / (pointA.X - pointB.X);
         }

@@ -123,7 +123,7 @@ namespace Program.Tests.Common
         [InlineData(1, 0, -7, 7, 1, 7, 1)]    // tangent x = 7
         public void LineCircleIntersection_WithCircleAt2_1Radius5(double a, double b, double c, double x1, double y1, double x2, double y2)
         {
-            var points = MathUtil.lineCircleIntersection(new Line { a = a, b = b, c = c }, new Circle(2, 1, 5));
+            var points = MathUtil.LineCircleIntersection(new Line { a = a, b = b, c = c }, new Circle(2, 1, 5));
             AssertPoint(x1, y1, points[0]);
             AssertPoint(x2, y2, points[1]);
         }
@@ -132,7 +132,7 @@ namespace Program.Tests.Common
         [InlineData(0, 1, -7)] // horizontal y = 7, above the circle
         [InlineData(1, 0, -8)] // vertical x = 8, right of it
         public void LineCircleIntersection_Missing_GivesNull(double a, double b, double c)
-            => Assert.Null(MathUtil.lineCircleIntersection(new Line { a = a, b = b, c = c }, new Circle(2, 1, 5)));
+            => Assert.Null(MathUtil.LineCircleIntersection(new Line { a = a, b = b, c = c }, new Circle(2, 1, 5)));
 
         [Fact]
         public void CircleArclToCentre_PositiveBulgeIsCounterClockwise()
@@ -153,6 +153,6 @@ namespace Program.Tests.Common
         [InlineData(0, 0.01, false)]           // 0.57° apart, over the 0.1° default
         [InlineData(1e6, -1e6, true)]          // both nearly vertical, across ±π/2
         public void LineKEqualError_ComparesSlopeAngles(double k1, double k2, bool expected)
-            => Assert.Equal(expected, MathUtil.lineKEqualEroor(k1, k2));
+            => Assert.Equal(expected, MathUtil.LineKEqualError(k1, k2));
     }
 }
