@@ -80,10 +80,10 @@ namespace TELNERIX.MCS.Common.Utils
             if (ErrorDictionary.ContainsKey(ErrorCode))
             {
                 ErrorStack.Add(ErrorCode);
-                string function = ErrorDictionary[ErrorCode];
-                if (LogError.IsErrorEnabled && !string.IsNullOrEmpty(function))
+                string errorMessage = ErrorDictionary[ErrorCode];
+                if (LogError.IsErrorEnabled && !string.IsNullOrEmpty(errorMessage))
                 {
-                    LogError.Error("__" + function + ":  " + remarks);
+                    LogError.Error("__" + errorMessage + ":  " + remarks);
                 }
             }
         }
@@ -116,7 +116,7 @@ namespace TELNERIX.MCS.Common.Utils
                 int count = FunctionStack.Count - 1;
                 while (count >= 0)
                 {
-                    if (FunctionStack[count].FuncionName == flag)
+                    if (FunctionStack[count].FunctionName == flag)
                     {
                         AccessTime = FunctionStack[count].AccessTime;
                         FunctionStack.RemoveRange(count, FunctionStack.Count - count);
@@ -159,12 +159,12 @@ namespace TELNERIX.MCS.Common.Utils
     {
         public FunctionData(string name, DateTime time)
         {
-            this.FuncionName = name;
+            this.FunctionName = name;
             this.AccessTime = time;
         }
 
 
-        public string FuncionName { get; set; }
+        public string FunctionName { get; set; }
 
         public DateTime AccessTime { get; set; }
     }
