@@ -40,7 +40,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
         ///     XML字符串解析为对象实体
         /// </summary>
         /// <param name="xml">XML字符串</param>
-        public static T FormXml<T>(this string xml)
+        public static T FromXml<T>(this string xml)
         {
             var xmlSerializer = new XmlSerializer(typeof(T));
             var reader = new StringReader(xml);
