@@ -130,8 +130,7 @@ namespace TELNERIX.MCS.Common.Utils
             try
             {
                 var fileStream = new FileStream(filePath, FileMode.Create);
-                var encoding = Encoding; //文件编码 
-                var bte = encoding.GetBytes(content);
+                var bte = Encoding.GetBytes(content); //文件编码 
                 fileStream.Write(bte, 0, bte.Length);
                 fileStream.Flush();
                 fileStream.Close();
@@ -282,15 +281,15 @@ namespace TELNERIX.MCS.Common.Utils
                     size = bytelength + "byte";
                 //如果文件大小介于1024byte - 1048576byte 之间，则以KB为单位
                 else if (length < 7)
-                    size = Math.Round(Convert.ToDouble((bytelength) / 1024.0), 2) + "KB";
+                    size = Math.Round(bytelength / 1024.0, 2) + "KB";
                 //如果文件大小介于1048576byte - 1073741824byte之间，则以MB为单位
                 else if (length < 10)
-                    size = Math.Round(Convert.ToDouble((bytelength) / 1024.0 / 1024), 2) + "MB";
+                    size = Math.Round(bytelength / 1024.0 / 1024, 2) + "MB";
                 //如果文件大小介于1073741824byte - 1099511627776byte之间，则以GB为单位
                 else if (length < 13)
-                    size = Math.Round(Convert.ToDouble((bytelength / 1024.0 / 1024 / 1024)), 2) + "GB";
+                    size = Math.Round(bytelength / 1024.0 / 1024 / 1024, 2) + "GB";
                 else
-                    size = Math.Round(Convert.ToDouble((bytelength / 1024.0 / 1024 / 1024 / 1024)), 2) + "TB";
+                    size = Math.Round(bytelength / 1024.0 / 1024 / 1024 / 1024, 2) + "TB";
                 return size;
             }
             else

@@ -111,9 +111,8 @@ namespace TELNERIX.MCS.Common.Utils.Extension
                         }
                     }
                 }
-                catch (Exception t)
+                catch (Exception)
                 {
-                    var a = t;
                 }
             }
 

@@ -69,8 +69,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
         /// <returns></returns>
         public static string ToStr(this object value, string format = "")
         {
-            var result = (format == "" ? value.ToString() : String.Format("{0:" + format + "}", value));
-            return result;
+            return format == "" ? value.ToString() : String.Format("{0:" + format + "}", value);
         }
         #endregion
     }

@@ -52,8 +52,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
 
             if (destType.BaseType == typeof(Enum))
             {
-                var enumValue = value is string ? Enum.Parse(destType, (string)value) : Enum.ToObject(destType, value);
-                return enumValue;
+                return value is string ? Enum.Parse(destType, (string)value) : Enum.ToObject(destType, value);
             }
 
             var converter = TypeDescriptor.GetConverter(destType);
@@ -66,9 +65,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
                 throw new InvalidOperationException("无法转换成类型：" + value + "==>" + destType);
             try
             {
-                var result = isConverter ? converter.ConvertFrom(null, null, value) : converter.ConvertTo(null, null, value, destType);
-
-                return result;
+                return isConverter ? converter.ConvertFrom(null, null, value) : converter.ConvertTo(null, null, value, destType);
             }
             catch (Exception ex)
             {
