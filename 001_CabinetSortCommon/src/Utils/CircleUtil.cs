@@ -12,7 +12,7 @@ namespace TELNERIX.MCS.Common.Utils
         public static ArcParam GetArc(double StartX, double StartY, double EndX, double EndY, double Bugle)
         {
 
-            ArcParam arcGetSize = new ArcParam { StartX = StartX, StartY = StartY, EndX = EndX, EndY = EndY };
+            ArcParam arcParam = new ArcParam { StartX = StartX, StartY = StartY, EndX = EndX, EndY = EndY };
             double hudu = 4 * Math.Atan(Math.Abs(Bugle));
             if (-Resolution < hudu && hudu < Resolution)
             {
@@ -31,10 +31,10 @@ namespace TELNERIX.MCS.Common.Utils
             var my = (StartY + EndY) * 0.5;
             if (-Resolution < Bugle - 1 && Bugle - 1 < Resolution)
             {
-                arcGetSize.CenterX = mx;
-                arcGetSize.CenterY = my;
-                arcGetSize.Radiu = r;
-                return arcGetSize;
+                arcParam.CenterX = mx;
+                arcParam.CenterY = my;
+                arcParam.Radiu = r;
+                return arcParam;
             }
             // 已知起点和终点来确定方向b，, 即顺时针方向为b-正，逆时针为负
             var b = Math.Acos((EndX - StartX) / Math.Sqrt(Math.Pow(EndX - StartX, 2) + Math.Pow(EndY - StartY, 2)));
@@ -104,10 +104,10 @@ namespace TELNERIX.MCS.Common.Utils
                 x = mx + stepX;
                 y = my + stepY;
             }
-            arcGetSize.CenterX = x;
-            arcGetSize.CenterY = y;
-            arcGetSize.Radiu = r;
-            return arcGetSize;
+            arcParam.CenterX = x;
+            arcParam.CenterY = y;
+            arcParam.Radiu = r;
+            return arcParam;
         }
     }
 
