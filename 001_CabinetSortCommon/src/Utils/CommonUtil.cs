@@ -422,8 +422,7 @@ namespace TELNERIX.MCS.Common.Utils
         {
             if (value == null || value == DBNull.Value)
                 return 0;
-            decimal result;
-            result = 0;
+            decimal result = 0;
             try
             {
                 result = decimal.Parse(value.ToString());
