@@ -38,7 +38,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <typeparam name="T">指定的类，泛型</typeparam>
         /// <param name="xml">XML格式的字符</param>
         /// <returns>指定的类</returns>
-        public static T FormXml<T>(this string xml)
+        public static T FromXml<T>(this string xml)
         {
             XmlSerializer xs = new XmlSerializer(typeof(T));
             StringReader sr = new StringReader(xml);
