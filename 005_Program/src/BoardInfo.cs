@@ -76,7 +76,7 @@ namespace TELNERIX.MCS.Entity
                 {
                     foreach (PanelOffset item in PanelList)
                     {
-                        MachiningEnity result = item.Panel.Machines.FirstOrDefault(m => m.Face == "6");
+                        MachiningEntity result = item.Panel.Machines.FirstOrDefault(m => m.Face == "6");
                         if (result != null)
                         {
                             return true;

@@ -1044,7 +1044,7 @@ namespace TELNERIX.MCS.UI.Common
         /// <param name="line"></param>
         /// <param name="autoid"></param>
         /// <returns></returns>
-        public static ArrayList CreateLineSql(PanelEntity pe, Cabinet cab, MachiningEnity mac, LineEntity line, string autoid)
+        public static ArrayList CreateLineSql(PanelEntity pe, Cabinet cab, MachiningEntity mac, LineEntity line, string autoid)
         {
             string orderno = cab.OrderNo;
             string batchno = cab.BatchNo;
@@ -1099,7 +1099,7 @@ namespace TELNERIX.MCS.UI.Common
         /// <param name="mac"></param>
         /// <param name="autoid"></param>
         /// <returns></returns>
-        public static ArrayList CreateMachiningSql(PanelEntity pe, Cabinet cab, MachiningEnity mac, string autoid)
+        public static ArrayList CreateMachiningSql(PanelEntity pe, Cabinet cab, MachiningEntity mac, string autoid)
         {
             string orderno = cab.OrderNo;
             string batchno = cab.BatchNo;

@@ -273,7 +273,7 @@ namespace TELNERIX.MCS.Entity.XML
         /// </summary>
         [XmlArray("Machines")]
         [XmlArrayItem("Machining")]
-        public List<MachiningEnity> Machines { get; set; }
+        public List<MachiningEntity> Machines { get; set; }
 
         /// <summary>
         /// 生产属性值

@@ -8,7 +8,7 @@ namespace TELNERIX.MCS.Entity.XML
 {
     [Serializable]
     [XmlType(TypeName = "Machining")]
-    public class MachiningEnity
+    public class MachiningEntity
     {
         private int _holeType = 0;
         [XmlIgnore]
