@@ -97,15 +97,15 @@ namespace TELNERIX.MCS.Common.Utils
         /// <summary>
         /// 记录一个函数的开始执行时间
         /// </summary>
-        /// <param name="flag">函数名</param>
-        public static void BeginLog(string flag)
+        /// <param name="functionName">函数名</param>
+        public static void BeginLog(string functionName)
         {
-            FunctionData Data = new FunctionData(flag, DateTime.Now);
+            FunctionData Data = new FunctionData(functionName, DateTime.Now);
             FunctionStack.Add(Data);
         }
 
 
-        public static void EndLog(string flag, string info = "")
+        public static void EndLog(string functionName, string info = "")
         {
             try
             {
@@ -116,7 +116,7 @@ namespace TELNERIX.MCS.Common.Utils
                 int count = FunctionStack.Count - 1;
                 while (count >= 0)
                 {
-                    if (FunctionStack[count].FunctionName == flag)
+                    if (FunctionStack[count].FunctionName == functionName)
                     {
                         AccessTime = FunctionStack[count].AccessTime;
                         FunctionStack.RemoveRange(count, FunctionStack.Count - count);
@@ -139,7 +139,7 @@ namespace TELNERIX.MCS.Common.Utils
                 {
                     if (LogInfo.IsInfoEnabled)
                     {
-                        LogInfo.Info(msec.ToString("0.00") + "__" + flag + ":  " +
+                        LogInfo.Info(msec.ToString("0.00") + "__" + functionName + ":  " +
                                      AccessTime.ToString("yyyy-MM-dd HH:mm:ss:fff") + "   " +
                                      ResponseTime.ToString("yyyy-MM-dd HH:mm:ss:fff") + " \n    " + info);
                     }
