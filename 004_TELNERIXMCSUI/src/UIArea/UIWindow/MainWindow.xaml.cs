@@ -274,10 +274,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
             ArrayList sql = new ArrayList();
             if (cabinets.Count() > 0)
             {
-                var result1 = cabinets.GroupBy(c => c.OrderNo);
-                foreach (var r in result1)
+                var cabinetOrders = cabinets.GroupBy(c => c.OrderNo);
+                foreach (var order in cabinetOrders)
                 {
-                    var cabinetlist = r.ToList();
+                    var cabinetlist = order.ToList();
                     string orderId = Guid.NewGuid().ToString("N");
                     if (cabinetlist.Count > 0)
                     {
