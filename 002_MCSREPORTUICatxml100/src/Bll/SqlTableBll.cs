@@ -26,8 +26,8 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
         /// <returns></returns>
         public List<DataSet> GetReportDataSets(string reportName,string guid,ref string msg)
         {
-            var dt = GetReportDataSet(reportName,guid, ref msg);
-            if (dt == null)
+            var ds = GetReportDataSet(reportName,guid, ref msg);
+            if (ds == null)
             {
                 return null;
             }
@@ -39,7 +39,7 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
             var reportDss = new List<DataSet>();
             if (report.GroupBySql?.Contains("ProductionLine") == true)
             {
-                reportDss = LineFileGroupBll.getLineReportData(guid, report, dt);
+                reportDss = LineFileGroupBll.getLineReportData(guid, report, ds);
             }
             else
             {
@@ -51,13 +51,13 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                         var conditionDt1 = conditionDt.Copy();
                         conditionDt1.Rows.Clear();
                         conditionDt1.ImportRow(conditionDt.Rows[i]);
-                        var reportDs = GetDataSetByGroupBy(dt, conditionDt1);
+                        var reportDs = GetDataSetByGroupBy(ds, conditionDt1);
                         reportDss.Add(reportDs);
                     }
                 }
                 else
                 {
-                    reportDss.Add(dt);
+                    reportDss.Add(ds);
                 }
             }
             reportDss = SettingChineseColumn(reportDss);
