@@ -79,13 +79,13 @@ namespace TELNERIX.MCS.Common.Utils
             return true;
         }
 
-        public static List<string> GetFileName(string dir, string fileExtsions)
+        public static List<string> GetFileName(string dir, string fileExtensions)
         {
             var result = new List<string>();
             try
             {
                 DirectoryInfo TheFolder = new DirectoryInfo(dir);
-                foreach (FileInfo NextFile in TheFolder.GetFiles("*." + fileExtsions))
+                foreach (FileInfo NextFile in TheFolder.GetFiles("*." + fileExtensions))
                 {
                     result.Add(Path.GetFileNameWithoutExtension(NextFile.FullName));
                 }
@@ -102,13 +102,13 @@ namespace TELNERIX.MCS.Common.Utils
         /// </summary>
         /// <param name="dir"></param>
         /// <param name="list"></param>
-        /// <param name="fileExtsions"></param>
-        public static void GetFiles(string dir, List<string> list, List<string> fileExtsions)
+        /// <param name="fileExtensions"></param>
+        public static void GetFiles(string dir, List<string> list, List<string> fileExtensions)
         {
             var files = Directory.GetFiles(dir);
-            if (fileExtsions.Count > 0)
+            if (fileExtensions.Count > 0)
             {
-                list.AddRange(from file in files select new { file, extension = Path.GetExtension(file) } into a where fileExtsions.Contains(a.extension) select a.file);
+                list.AddRange(from file in files select new { file, extension = Path.GetExtension(file) } into a where fileExtensions.Contains(a.extension) select a.file);
             }
             else
             {
@@ -117,7 +117,7 @@ namespace TELNERIX.MCS.Common.Utils
             var directories = new DirectoryInfo(dir).GetDirectories();
             foreach (var directory in directories)
             {
-                GetFiles(directory.FullName, list, fileExtsions);
+                GetFiles(directory.FullName, list, fileExtensions);
             }
         }
         /// <summary>
