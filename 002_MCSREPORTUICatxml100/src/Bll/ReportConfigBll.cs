@@ -226,44 +226,44 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
 
         public static string ChineseConvertType(string name)
         {
-            string reslut = "";
+            string result = "";
             switch (name)
             {
                 case "柜体":
-                    reslut = "Cabinet";
+                    result = "Cabinet";
                     break;
                 case "板件":
-                    reslut = "Panel";
+                    result = "Panel";
                     break;
                 case "封边":
-                    reslut = "Edge";
+                    result = "Edge";
                     break;
                 case "五金":
-                    reslut = "Metal";
+                    result = "Metal";
                     break;
                 case "层级五金":
-                    reslut = "Hardware";
+                    result = "Hardware";
                     break;
                 case "线条":
-                    reslut = "BaseLine";
+                    result = "BaseLine";
                     break;
                 case "趟门":
-                    reslut = "Sliding";
+                    result = "Sliding";
                     break;
                 case "趟门门扇":
-                    reslut = "SlidingDoor";
+                    result = "SlidingDoor";
                     break;
                 case "趟门门扇部件":
-                    reslut = "SlidingDoorPart";
+                    result = "SlidingDoorPart";
                     break;
                 case "优化大板":
-                    reslut = "BoardInfo";
+                    result = "BoardInfo";
                     break;
                 case "优化大板下小板":
-                    reslut = "PanelOffset";
+                    result = "PanelOffset";
                     break;
             }
-            return reslut;
+            return result;
         }
 
         public static ReportTemplate getReportConfigureByName(string reportName)

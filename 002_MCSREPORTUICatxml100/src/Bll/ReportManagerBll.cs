@@ -451,9 +451,9 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                         {
                             if (item.Operator == "=")
                             {
-                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim()) == item.Value).ToList();
+                                var foundItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim()) == item.Value).ToList();
                                 //根据条件查询
-                                if (findeItems != null && findeItems.Count > 0)
+                                if (foundItems != null && foundItems.Count > 0)
                                 {
                                     isRes = true;
                                     return isRes;
@@ -461,9 +461,9 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                             }
                             if (item.Operator.ToLower() == "contains")
                             {
-                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.Contains(item.Value) == true).ToList();
+                                var foundItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.Contains(item.Value) == true).ToList();
                                 //根据条件查询
-                                if (findeItems != null && findeItems.Count > 0)
+                                if (foundItems != null && foundItems.Count > 0)
                                 {
                                     isRes = true;
                                     return isRes;
@@ -471,9 +471,9 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                             }
                             if (item.Operator.ToLower() == "startswith")
                             {
-                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.StartsWith(item.Value) == true).ToList();
+                                var foundItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.StartsWith(item.Value) == true).ToList();
                                 //根据条件查询
-                                if (findeItems != null && findeItems.Count > 0)
+                                if (foundItems != null && foundItems.Count > 0)
                                 {
                                     isRes = true;
                                     return isRes;
@@ -481,9 +481,9 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                             }
                             if (item.Operator.ToLower() == "endswith")
                             {
-                                var findeItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.EndsWith(item.Value) == true).ToList();
+                                var foundItems = itemDt.Rows.Cast<DataRow>().Where(row => row.Field<string>(item.FieldName.Trim())?.EndsWith(item.Value) == true).ToList();
                                 //根据条件查询
-                                if (findeItems != null && findeItems.Count > 0)
+                                if (foundItems != null && foundItems.Count > 0)
                                 {
                                     isRes = true;
                                     return isRes;

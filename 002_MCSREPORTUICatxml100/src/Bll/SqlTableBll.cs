@@ -186,20 +186,20 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                 return reportName;
             }
              var fileNameRuleList = fileNameRule.Split('+').ToList();
-            string fileds = "";
+            string fields = "";
             foreach (var item in fileNameRuleList)
             {
                 if (!item.Contains("{ReportName}")&&!string.IsNullOrWhiteSpace(item)&&!item.Contains("\\"))
                 {
-                    fileds += item + ",";
+                    fields += item + ",";
                 }
             }
-            if (string.IsNullOrEmpty(fileds))
+            if (string.IsNullOrEmpty(fields))
             {
                 return reportName;
             }
-            fileds = fileds.TrimEnd(',');
-            var sql = "select " + fileds + " from Cabinet where ReportGuid='" + EscapeQuote(reportGuid) + "'" + whereName+" group by "+fileds;
+            fields = fields.TrimEnd(',');
+            var sql = "select " + fields + " from Cabinet where ReportGuid='" + EscapeQuote(reportGuid) + "'" + whereName+" group by "+fields;
             //替换Date()
             if (sql.Contains("{ReportName}"))
             {
@@ -299,12 +299,12 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                     var field = fields.FirstOrDefault(x => x.FieldName.ToLower().Trim() == item.ToLower().Trim());
                     if (field != null)
                     {
-                        var displyName = string.IsNullOrWhiteSpace(field.CustomName) ? field.StandardName : field.CustomName;
-                        if (string.IsNullOrWhiteSpace(displyName))
+                        var displayName = string.IsNullOrWhiteSpace(field.CustomName) ? field.StandardName : field.CustomName;
+                        if (string.IsNullOrWhiteSpace(displayName))
                         {
-                            displyName = field.FieldName;
+                            displayName = field.FieldName;
                         }
-                        fieldCustomNameList.Add(displyName, field.FieldName);
+                        fieldCustomNameList.Add(displayName, field.FieldName);
                     }
                     else
                     {
@@ -363,9 +363,9 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                         DataTable dataTable = ds.Tables[i];
                         if (dataTable.Columns.Contains("cabinetGuid"))
                         {
-                             var dtArrar = dataTable.Select("  cabinetGuid in ("+guids+")");
+                             var dtArray = dataTable.Select("  cabinetGuid in ("+guids+")");
                             DataTable dataTable1 = dataTable.Clone();
-                            foreach (var item in dtArrar)
+                            foreach (var item in dtArray)
                             {
                                 dataTable1.Rows.Add(item.ItemArray);
                             }
@@ -425,13 +425,13 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                     return null;
                 }
                 var groupList = groupBySql.Split('+').ToList().Distinct().ToList();
-                string groupFilds = "";
+                string groupFields = "";
                 foreach (var item in groupList)
                 {
-                    groupFilds += item + ",";
+                    groupFields += item + ",";
                 }
-                groupFilds = groupFilds.TrimEnd(',');
-                conditionDt = SQLiteHelper.SelectDataTable("select " + groupFilds + " from Cabinet where ReportGuid='" + EscapeQuote(guid) + "'" + " group by " + groupFilds, null);
+                groupFields = groupFields.TrimEnd(',');
+                conditionDt = SQLiteHelper.SelectDataTable("select " + groupFields + " from Cabinet where ReportGuid='" + EscapeQuote(guid) + "'" + " group by " + groupFields, null);
 
             }
             catch (Exception ex)

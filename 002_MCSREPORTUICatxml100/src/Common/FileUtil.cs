@@ -74,16 +74,16 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// 获取文件名
         /// </summary>
         /// <param name="dir"></param>
-        /// <param name="fileExtsions"></param>
+        /// <param name="fileExtensions"></param>
         /// <returns></returns>
-        public static List<string> GetFileName(string dir, string fileExtsions)
+        public static List<string> GetFileName(string dir, string fileExtensions)
         {
             var fileNames = new List<string>();
             try
             {
                 //获取指定的文件扩展名  
                 DirectoryInfo root = new DirectoryInfo(dir);
-                FileInfo[] files = root.GetFiles("*." + fileExtsions);
+                FileInfo[] files = root.GetFiles("*." + fileExtensions);
                 foreach (var file in files)
                 {
                     fileNames.Add(Path.GetFileNameWithoutExtension(file.FullName));
@@ -102,17 +102,17 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// </summary>
         /// <param name="dir"></param>
         /// <param name="list"></param>
-        /// <param name="fileExtsions"></param>
-        public static void GetFiles(string dir, List<string> list, List<string> fileExtsions)
+        /// <param name="fileExtensions"></param>
+        public static void GetFiles(string dir, List<string> list, List<string> fileExtensions)
         {
             var files = Directory.GetFiles(dir);
-            if (fileExtsions.Count > 0)
+            if (fileExtensions.Count > 0)
             {
                 list.AddRange(files.Select(file => new
                 {
                     file,
                     extension = Path.GetExtension(file)
-                }).Where(e => fileExtsions.Contains(e.extension)).Select(e => e.file));
+                }).Where(e => fileExtensions.Contains(e.extension)).Select(e => e.file));
             }
             else
             {
@@ -123,7 +123,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
             var dis = di.GetDirectories();
             foreach (var item in dis)
             {
-                GetFiles(item.FullName, list, fileExtsions);
+                GetFiles(item.FullName, list, fileExtensions);
             }
         }
 

@@ -30,8 +30,8 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         {
             if (specials == null)
                 specials = new List<string>();
-            var propertys = source.GetType().GetProperties();
-            foreach (var sProperty in propertys)
+            var properties = source.GetType().GetProperties();
+            foreach (var sProperty in properties)
             {
                 try
                 {

@@ -211,24 +211,24 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     {
                         config.ReportTemplates = new List<ReportTemplate>();
                     }
-                    foreach (var itemReporot in guidList)
+                    foreach (var itemReport in guidList)
                     {
-                        var report = config.ReportTemplates.FirstOrDefault(x => x.Guid == itemReporot.Guid);
+                        var report = config.ReportTemplates.FirstOrDefault(x => x.Guid == itemReport.Guid);
                         if (report == null)
                         {
-                            var template = itemReporot.CloneToSame<ReportTemplate>();
+                            var template = itemReport.CloneToSame<ReportTemplate>();
                             config.ReportTemplates.Add(template);
                         }
                         else
                         {
-                            report.FileNameRule = itemReporot.FileNameRule;
-                            report.GroupBySql = itemReporot.GroupBySql;
-                            report.IsEnable = itemReporot.IsEnable;
-                            report.Name = itemReporot.Name;
-                            report.Type = itemReporot.Type;
-                            report.Sql = itemReporot.Sql;
-                            report.ExportFileFormat = itemReporot.ExportFileFormat;
-                            report.ReportTemplateReports = itemReporot.ExcelReportModelList.CloneToSame<List<ReportTemplateReport>>();
+                            report.FileNameRule = itemReport.FileNameRule;
+                            report.GroupBySql = itemReport.GroupBySql;
+                            report.IsEnable = itemReport.IsEnable;
+                            report.Name = itemReport.Name;
+                            report.Type = itemReport.Type;
+                            report.Sql = itemReport.Sql;
+                            report.ExportFileFormat = itemReport.ExportFileFormat;
+                            report.ReportTemplateReports = itemReport.ExcelReportModelList.CloneToSame<List<ReportTemplateReport>>();
                         }
                     }
                     error = ReportConfigBll.SaveConfig(config);
