@@ -92,8 +92,8 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 						if (type == "Polygon")
 						{
 							var lines = new List<PointX>();
-							var fist = (JArray)coor.First;
-							foreach (var poArr in fist)
+							var first = (JArray)coor.First;
+							foreach (var poArr in first)
 							{
 								var point = new PointX()
 								{
@@ -143,12 +143,12 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 					var maxY = points.Max(z => z.Y);
 					var minY = points.Min(z => z.Y);
 					var showWidth = maxX - minX;
-					var showHeigth = maxY - minY;
+					var showHeight = maxY - minY;
 					var scaleX = this.MainCanvas.ActualWidth / showWidth;
-					var scaleY = this.MainCanvas.ActualHeight / showHeigth;
+					var scaleY = this.MainCanvas.ActualHeight / showHeight;
 					var scale = Math.Min(scaleX, scaleY);
 					var addX = (this.MainCanvas.ActualWidth - showWidth * scale) / 2;
-					var addY = (this.MainCanvas.ActualHeight - showHeigth * scale) / 2;
+					var addY = (this.MainCanvas.ActualHeight - showHeight * scale) / 2;
 					foreach (var z in points)
 					{
 						z.X = (z.X - minX) * scale + addX;
@@ -221,12 +221,12 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 			var maxY = points.Max(z => z.Y);
 			var minY = points.Min(z => z.Y);
 			var showWidth = maxX - minX;
-			var showHeigth = maxY - minY;
+			var showHeight = maxY - minY;
 			var scaleX = this.MainCanvas.ActualWidth / showWidth;
-			var scaleY = this.MainCanvas.ActualHeight / showHeigth;
+			var scaleY = this.MainCanvas.ActualHeight / showHeight;
 			var scale = Math.Min(scaleX, scaleY);
 			var addX = (this.MainCanvas.ActualWidth - showWidth * scale) / 2;
-			var addY = (this.MainCanvas.ActualHeight - showHeigth * scale) / 2;
+			var addY = (this.MainCanvas.ActualHeight - showHeight * scale) / 2;
 			var cps = provinces.Select(z => z.Cp).ToList();
 			points.AddRange(cps);
 			foreach (var z in points)
@@ -364,8 +364,8 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 						if (type == "Polygon")
 						{
 							var lines = new List<PointX>();
-							var fist = (JArray)coor.First;
-							foreach (var poArr in fist)
+							var first = (JArray)coor.First;
+							foreach (var poArr in first)
 							{
 								var point = new PointX()
 								{
@@ -475,12 +475,12 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 				var maxY = points.Max(z => z.Y);
 				var minY = points.Min(z => z.Y);
 				var showWidth = maxX - minX;
-				var showHeigth = maxY - minY;
+				var showHeight = maxY - minY;
 				var scaleX = this.MainCanvas.ActualWidth / showWidth;
-				var scaleY = this.MainCanvas.ActualHeight / showHeigth;
+				var scaleY = this.MainCanvas.ActualHeight / showHeight;
 				var scale = Math.Min(scaleX, scaleY);
 				var addX = (this.MainCanvas.ActualWidth - showWidth * scale) / 2;
-				var addY = (this.MainCanvas.ActualHeight - showHeigth * scale) / 2;
+				var addY = (this.MainCanvas.ActualHeight - showHeight * scale) / 2;
 				var cps = cities.Select(z => z.Cp).ToList();
 				points.AddRange(cps);
 				foreach (var z in points)
@@ -539,8 +539,8 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 					if (type == "Polygon")
 					{
 						var lines = new List<PointX>();
-						var fist = (JArray)coor.First;
-						foreach (var poArr in fist)
+						var first = (JArray)coor.First;
+						foreach (var poArr in first)
 						{
 							var point = new PointX()
 							{
