@@ -66,21 +66,21 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         private int GetCount(string groupBy= "BatchNo") 
         {
             string strSQl = "Select * from OrderInfo Group by " + groupBy + " order by AddDate desc";
-            DataTable dtAccount = SQLiteHelper.Query(strSQl).Tables[0];
-            return dtAccount.Rows.Count;
+            DataTable dtOrder = SQLiteHelper.Query(strSQl).Tables[0];
+            return dtOrder.Rows.Count;
         }
 
         private void LoadData(string groupBy = "BatchNo")
         {
             string strSQl = "Select * from OrderInfo Group by " + groupBy + " order by AddDate desc";
-            DataTable dtAccount = SQLiteHelper.Query(strSQl).Tables[0];
-            if (dtAccount.Rows.Count > 0)
+            DataTable dtOrder = SQLiteHelper.Query(strSQl).Tables[0];
+            if (dtOrder.Rows.Count > 0)
             {
                 if (_importDataDetailModel.SaleOrderModels == null)
                     _importDataDetailModel.SaleOrderModels = new System.Collections.Generic.List<SaleOrderModel>();
                 else
                     _importDataDetailModel.SaleOrderModels.Clear();
-                _importDataDetailModel.SaleOrderModels.AddRange(dtAccount.ToObject<SaleOrderModel>());
+                _importDataDetailModel.SaleOrderModels.AddRange(dtOrder.ToObject<SaleOrderModel>());
             }
             ListControl.RefreshData();
         }
@@ -299,10 +299,10 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 if (!booldel)
                     return;
                 string strsql = string.Format("Select * from OrderInfo where 1=1 AND BatchNo='{0}';", SqlValue(saleOrderModel.BatchNo));
-                DataTable dtAccount = SQLiteHelper.Query(strsql).Tables[0];
-                if (dtAccount.Rows.Count > 0)
+                DataTable dtOrder = SQLiteHelper.Query(strsql).Tables[0];
+                if (dtOrder.Rows.Count > 0)
                 { 
-                    foreach (DataRow drOrder in dtAccount.Rows)
+                    foreach (DataRow drOrder in dtOrder.Rows)
                     { 
                     string OrderNo= drOrder["OrderNo"].ToString();
                     sqlStringList.Add(string.Format("delete  from Cabinet where 1=1 AND OrderNo='{0}';", SqlValue(OrderNo)));
