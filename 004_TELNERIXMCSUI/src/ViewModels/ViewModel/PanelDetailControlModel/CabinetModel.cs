@@ -6,7 +6,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
     public class CabinetModel : BaseModel
     {
 
-        #region Proterty
+        #region Property
 
         private string _autoID;
         /// <summary>

@@ -4,7 +4,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
 {
     public class EdgeModel : BaseModel
     {
-        #region Proterty
+        #region Property
 
         private string _face;
         /// <summary>

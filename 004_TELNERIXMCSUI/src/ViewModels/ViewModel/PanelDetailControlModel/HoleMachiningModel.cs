@@ -4,7 +4,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
 {
     public class HoleMachiningModel : BaseModel
     {
-        #region Proterty
+        #region Property
         private string _id;
         /// <summary>
         /// 主键

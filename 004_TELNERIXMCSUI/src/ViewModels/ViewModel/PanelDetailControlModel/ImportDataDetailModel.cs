@@ -5,7 +5,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
 {
     public class ImportDataDetailModel : BaseModel
     {
-        #region Proterty
+        #region Property
 
         private List<PanelModel> _panelModels;
         public List<PanelModel> PanelModels

@@ -2,7 +2,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
 {
     public class LineMachiningModel : BaseModel
     {
-        #region Proterty
+        #region Property
 
 
 

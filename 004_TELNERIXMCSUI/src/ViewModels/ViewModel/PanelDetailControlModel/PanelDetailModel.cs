@@ -6,7 +6,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
 {
     public class PanelDetailModel : BaseModel
     {
-        #region Proterty
+        #region Property
         private List<MetalModel> _panelModels= new List<MetalModel>();
         public List<MetalModel> PanelModels
         {

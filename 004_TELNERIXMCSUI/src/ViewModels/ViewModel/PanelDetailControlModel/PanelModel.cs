@@ -5,7 +5,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
 {
     public class PanelModel : BaseModel
     {
-        #region Proterty
+        #region Property
 
         private long _isSubBoard;
         /// <summary>
