@@ -215,6 +215,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                         return;
                     }
                 }
+                else
+                {
+                    MessageDxUtil.ShowWarning("数据导入失败! 下载文件夹不存在：" + _folderPath);
+                    return;
+                }
                 MessageDxUtil.ShowTips("数据导入成功！");
                 //打开列表界面
                 MainWindow.SetControlData(typeof(ImportDataDetailControl), null, true);
