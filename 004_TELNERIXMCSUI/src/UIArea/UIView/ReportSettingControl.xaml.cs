@@ -33,6 +33,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         private static ReportConfig _standardConfigs = null;
 
         /// <summary>
+        /// 配置是否已导出（导入前的备份）
+        /// </summary>
+        private bool _configExported = false;
+
+        /// <summary>
         /// 使用特别注意，将表示数据和控制逻辑完全的分开，而不依赖于任何的VIEW控件，实现数据和逻辑的分离
         /// </summary>
         private readonly ReportSettingModel _reportSettingModel;
@@ -883,9 +888,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             {
                 if (MessageDxUtil.ShowYesNoAndTips("是否先导出一个备份文件到本地?") == MessageBoxResult.Yes)
                 {
+                    _configExported = false;
                     barExportConfig_ItemClick(null, null);
 
-                    ImportConfig();
+                    if (_configExported)
+                    {
+                        ImportConfig();
+                    }
                 }
                 else
                 {
@@ -962,6 +971,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     CompressionConfig(saveDir, savePath);
                     MessageDxUtil.ShowTips("导出成功！");
                     System.Diagnostics.Process.Start(saveDir);
+                    _configExported = true;
                 }
             }
             catch (Exception ex)
