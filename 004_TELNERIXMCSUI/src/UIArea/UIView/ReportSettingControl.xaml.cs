@@ -1204,6 +1204,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 ComboBoxEditDesignValue.Visibility = Visibility.Collapsed;
                 LookUpEditDefaultValue.Visibility = Visibility.Collapsed;
                 LookUpEditDesignValue.Visibility = Visibility.Collapsed;
+                MutiDropDefaultValue.Visibility = Visibility.Collapsed;
+                MutiDropDesignValue.Visibility = Visibility.Collapsed;
                 MutiSelectDefaultValue.Visibility = Visibility.Collapsed;
                 MutiSelectDesignValue.Visibility = Visibility.Collapsed;
                 TextEditDefaultValue.EditValue = string.Empty;
