@@ -1290,7 +1290,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                         var base64 = item.ParamSource.Remove(0, 4);
                         var sql = Encoding.UTF8.GetString(Convert.FromBase64String(base64));
                         var dataSet = SQLiteHelper.Query(sql);
-                        var dt = dataSet.Tables[0];
+                        var dt = dataSet.Tables.Count > 0 ? dataSet.Tables[0] : null;
                         if (dt == null)
                         {
                             MessageDxUtil.ShowTips("下拉列表的参数数据源SQL不正确！");
