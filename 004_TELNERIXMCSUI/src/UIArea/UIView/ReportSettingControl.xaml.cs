@@ -1413,13 +1413,18 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 {
                     try
                     {
-                        ReportBusiness.DeleteReportTemplate(temp.Id, ref msg);
+                        if (!ReportBusiness.DeleteReportTemplate(temp.Id, ref msg))
+                        {
+                            continue;
+                        }
+
                         _reportSettingModel.ReportModelList.Remove(temp);
                         _standardConfigs.Configs.RemoveAll(x => x.Id == temp.Id);
                     }
                     catch (Exception ex)
                     {
                         msg += ex.Message;
+                        ReportConfigBusiness.SaveStandardConfig(_standardConfigs, ref msg);
                         MessageDxUtil.ShowError(msg);
                         return;
                     }
@@ -1427,6 +1432,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
                 ReportConfigBusiness.SaveStandardConfig(_standardConfigs, ref msg);
                 GridTemplate.RefreshData();
+                if (!string.IsNullOrWhiteSpace(msg))
+                {
+                    MessageDxUtil.ShowError(msg);
+                    return;
+                }
+
                 MessageDxUtil.ShowTips("删除成功");
 
             }
