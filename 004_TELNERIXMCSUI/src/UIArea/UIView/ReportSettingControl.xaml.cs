@@ -1455,7 +1455,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             try
             {
                 GridTemplate.Focus();
-                var count = _reportSettingModel.ReportModelList.Count(x => x.Name == string.Empty);
+                var count = _reportSettingModel.ReportModelList.Count(x => string.IsNullOrEmpty(x.Name));
                 if (count > 0)
                 {
                     MessageDxUtil.ShowTips("报表名称不能为空");
