@@ -33,6 +33,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
         private static ReportConfig _standardConfigs = null;
 
         /// <summary>
+        /// 配置是否已导出（导入前的备份）
+        /// </summary>
+        private bool _configExported = false;
+
+        /// <summary>
         /// 使用特别注意，将表示数据和控制逻辑完全的分开，而不依赖于任何的VIEW控件，实现数据和逻辑的分离
         /// </summary>
         private readonly ReportSettingModel _reportSettingModel;
@@ -883,9 +888,13 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             {
                 if (MessageDxUtil.ShowYesNoAndTips("是否先导出一个备份文件到本地?") == MessageBoxResult.Yes)
                 {
+                    _configExported = false;
                     barExportConfig_ItemClick(null, null);
 
-                    ImportConfig();
+                    if (_configExported)
+                    {
+                        ImportConfig();
+                    }
                 }
                 else
                 {
@@ -962,6 +971,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                     CompressionConfig(saveDir, savePath);
                     MessageDxUtil.ShowTips("导出成功！");
                     System.Diagnostics.Process.Start(saveDir);
+                    _configExported = true;
                 }
             }
             catch (Exception ex)
@@ -1194,6 +1204,8 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 ComboBoxEditDesignValue.Visibility = Visibility.Collapsed;
                 LookUpEditDefaultValue.Visibility = Visibility.Collapsed;
                 LookUpEditDesignValue.Visibility = Visibility.Collapsed;
+                MutiDropDefaultValue.Visibility = Visibility.Collapsed;
+                MutiDropDesignValue.Visibility = Visibility.Collapsed;
                 MutiSelectDefaultValue.Visibility = Visibility.Collapsed;
                 MutiSelectDesignValue.Visibility = Visibility.Collapsed;
                 TextEditDefaultValue.EditValue = string.Empty;
@@ -1278,7 +1290,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                         var base64 = item.ParamSource.Remove(0, 4);
                         var sql = Encoding.UTF8.GetString(Convert.FromBase64String(base64));
                         var dataSet = SQLiteHelper.Query(sql);
-                        var dt = dataSet.Tables[0];
+                        var dt = dataSet.Tables.Count > 0 ? dataSet.Tables[0] : null;
                         if (dt == null)
                         {
                             MessageDxUtil.ShowTips("下拉列表的参数数据源SQL不正确！");
@@ -1401,13 +1413,18 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                 {
                     try
                     {
-                        ReportBusiness.DeleteReportTemplate(temp.Id, ref msg);
+                        if (!ReportBusiness.DeleteReportTemplate(temp.Id, ref msg))
+                        {
+                            continue;
+                        }
+
                         _reportSettingModel.ReportModelList.Remove(temp);
                         _standardConfigs.Configs.RemoveAll(x => x.Id == temp.Id);
                     }
                     catch (Exception ex)
                     {
                         msg += ex.Message;
+                        ReportConfigBusiness.SaveStandardConfig(_standardConfigs, ref msg);
                         MessageDxUtil.ShowError(msg);
                         return;
                     }
@@ -1415,6 +1432,12 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
 
                 ReportConfigBusiness.SaveStandardConfig(_standardConfigs, ref msg);
                 GridTemplate.RefreshData();
+                if (!string.IsNullOrWhiteSpace(msg))
+                {
+                    MessageDxUtil.ShowError(msg);
+                    return;
+                }
+
                 MessageDxUtil.ShowTips("删除成功");
 
             }
@@ -1432,7 +1455,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
             try
             {
                 GridTemplate.Focus();
-                var count = _reportSettingModel.ReportModelList.Count(x => x.Name == string.Empty);
+                var count = _reportSettingModel.ReportModelList.Count(x => string.IsNullOrEmpty(x.Name));
                 if (count > 0)
                 {
                     MessageDxUtil.ShowTips("报表名称不能为空");
