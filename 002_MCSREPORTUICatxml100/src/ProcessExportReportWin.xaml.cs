@@ -123,7 +123,7 @@ namespace TELNERIX.MCS.REPORT.UI
                                 }
 
                                 LogUtil.WriteLog($"报表数量：{reportTemplateList.Count}");
-                                var step = Math.Floor(new Decimal(100) / reportTemplateList.Count);
+                                var step = reportTemplateList.Count > 0 ? Math.Floor(new Decimal(100) / reportTemplateList.Count) : 0m;
                                 var progress = 0m;
                                 foreach (ReportTemplate reportTemplate in reportTemplateList)
                                 {
