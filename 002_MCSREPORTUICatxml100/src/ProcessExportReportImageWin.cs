@@ -70,7 +70,7 @@ namespace TELNERIX.MCS.REPORT.UI
                         foreach (string str in _fileList)
                         {
                             LogUtil.WriteLog("导入文件数据：" + str);
-                            if (str.Contains(".mcs"))
+                            if (Path.GetExtension(str).Equals(".mcs", StringComparison.OrdinalIgnoreCase))
                                 flag = XmlConvertBll.ReadMcs(str, dataFileName, ref err);
                             else
                                 flag = XmlConvertBll.ReadXml(str, dataFileName, ref err);

@@ -95,7 +95,7 @@ namespace TELNERIX.MCS.REPORT.UI
                                 foreach (var file in this._fileList)
                                 {
                                     LogUtil.WriteLog("导入文件数据：" + file);
-                                    if (file.Contains(".mcs"))
+                                    if (System.IO.Path.GetExtension(file).Equals(".mcs", StringComparison.OrdinalIgnoreCase))
                                         flag = XmlConvertBll.ReadMcs(file, dataFileName, ref err);
                                     else
                                         flag = XmlConvertBll.ReadXml(file, dataFileName, ref err);
