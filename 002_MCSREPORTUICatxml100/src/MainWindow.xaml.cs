@@ -136,7 +136,8 @@ namespace TELNERIX.MCS.REPORT.UI
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                LogUtil.WriteLog(ex.Message);
+                LogUtil.WriteErrorLog("导入失败", ex);
+                MessageDxUtil.ShowError("导入失败：" + ex.Message);
             }
             finally
             {
