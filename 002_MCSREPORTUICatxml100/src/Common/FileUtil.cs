@@ -132,11 +132,12 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         {
             try
             {
-                FileStream fs = new FileStream(filePath, FileMode.Create);
-                byte[] bt = Encoding.GetBytes(content);
-                fs.Write(bt, 0, bt.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(filePath, FileMode.Create))
+                {
+                    byte[] bt = Encoding.GetBytes(content);
+                    fs.Write(bt, 0, bt.Length);
+                    fs.Flush();
+                }
             }
             catch (Exception e)
             {
