@@ -136,7 +136,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
                 builder.AppendLine("运行类型：" + ex.GetType());
                 builder.AppendLine("异常函数：" + ex.TargetSite);
                 builder.AppendLine("堆栈信息：" + ex.StackTrace);
-                LogUtil.WriteLog(ex.Message);
+                LogUtil.WriteErrorLog(builder.ToString(), ex);
                 return new T();
             }
             finally
