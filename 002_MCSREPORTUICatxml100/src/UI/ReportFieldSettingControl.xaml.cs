@@ -189,6 +189,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     ReportConfigureXml config = dialog.FileName.XmlToObject<ReportConfigureXml>("Root");
                     if (config == null || config.Fields == null || config.Fields.Count <= 0)
                     {
+                        MessageDxUtil.ShowError("导入配置失败：文件中没有可导入的字段");
                         return;
                     }
 
