@@ -195,9 +195,13 @@ namespace TELNERIX.MCS.REPORT.UI.UI
 
                     var configField = ReportConfigBll.GetConfig();
 
-                    if(configField == null || configField.Fields == null || configField.Fields.Count <= 0)
+                    if(configField == null)
                     {
                         return;
+                    }
+                    if (configField.Fields == null)
+                    {
+                        configField.Fields = new List<Entity.Field>();
                     }
 
                     foreach (var itemField in config.Fields)
