@@ -135,7 +135,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     var error = string.Empty;
                     var newReportList = _reportManagerSettingModel.Reports.ToList();
                     var config = ReportConfigBll.GetConfig();
-                    if (config == null || config.ReportTemplates.Count <= 0)
+                    if (config == null)
                     {
                         return;
                     }
@@ -144,7 +144,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                         newReportList.Remove(itemModel);
                         if (!string.IsNullOrEmpty(itemModel.Guid))
                         {
-                            config.ReportTemplates.RemoveAll(x => x.Guid == itemModel.Guid);
+                            config.ReportTemplates?.RemoveAll(x => x.Guid == itemModel.Guid);
                         }
 
                         if (!ReportManagerBll.DeleteReportTemplate(itemModel.Guid, ref error))
