@@ -317,7 +317,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                 var model = new ObservableCollection<ComboBoxModel>();
                 foreach (var item in list)
                 {
-                    if (string.IsNullOrWhiteSpace(item))
+                    if (string.IsNullOrWhiteSpace(item) || !item.Contains("/"))
                     {
                         continue;
                     }
