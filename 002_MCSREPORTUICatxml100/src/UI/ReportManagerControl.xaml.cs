@@ -586,7 +586,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                         var sb = new StringBuilder();
                         for (var i = 0; i < files.Length; i++)      // 检查是否覆盖导入
                         {
-                            var fileName = files[i].Substring(files[i].LastIndexOf("\\") + 1).Split('.')[0];
+                            var fileName = Path.GetFileNameWithoutExtension(files[i]);
                             if (config.ReportTemplates.Exists(x => x.Name == fileName))
                             {
                                 if (sb.Length <= 0)
@@ -613,7 +613,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     Directory.CreateDirectory(ReportManagerBll.ReportTemplateDir);
                     for (var i = 0; i < files.Length; i++)
                     {
-                        var fileName = files[i].Substring(files[i].LastIndexOf("\\") + 1).Split('.')[0];
+                        var fileName = Path.GetFileNameWithoutExtension(files[i]);
                         ReportTemplate newReport = null;
                         var guid = config.ReportTemplates.FirstOrDefault(x => x.Name == fileName)?.Guid ?? string.Empty;
                         if (filesConfig == null || filesConfig.ReportTemplates == null || filesConfig.ReportTemplates.Count <= 0)
