@@ -119,10 +119,10 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                         addField.FieldName = itemFieldStr;
                         config.Fields.Add(addField);
                     }
-                    msg = ReportConfigBll.SaveConfig(config);
-                    if (!string.IsNullOrEmpty(msg))
+                    var saveMsg = ReportConfigBll.SaveConfig(config);
+                    if (!string.IsNullOrEmpty(saveMsg))
                     {
-                        msg += "保存配置文件失败：" + msg;
+                        msg += "保存配置文件失败：" + saveMsg;
                         return false;
                     }
                 }
@@ -273,10 +273,10 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                         addField.FieldName = itemFieldStr;
                         config.Fields.Add(addField);
                     }
-                    msg = ReportConfigBll.SaveConfig(config);
-                    if (!string.IsNullOrEmpty(msg))
+                    var saveMsg = ReportConfigBll.SaveConfig(config);
+                    if (!string.IsNullOrEmpty(saveMsg))
                     {
-                        msg += "保存配置文件失败：" + msg;
+                        msg += "保存配置文件失败：" + saveMsg;
                         return false;
                     }
                 }
