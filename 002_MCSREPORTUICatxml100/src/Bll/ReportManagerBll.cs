@@ -495,9 +495,9 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                LogUtil.WriteLog("判断报表" + reportTemplate?.Name + "是否生成失败：" + ex);
             }
 
             return isRes;
