@@ -228,13 +228,13 @@ namespace TELNERIX.MCS.REPORT.UI.Bll
         /// 执行SQL语句
         /// </summary>
         /// <param name="SQL">SQL语句</param>
-        public void ExecuteScalar(string SQL)
+        public object ExecuteScalar(string SQL)
         {
             this._Command = this.Conn.CreateCommand();
             this._Command.Transaction = this._Transaction;
             this._Command.CommandType = CommandType.Text;
             this._Command.CommandText = SQL;
-            this._Command.ExecuteScalar();
+            return this._Command.ExecuteScalar();
         }
         #endregion
 
