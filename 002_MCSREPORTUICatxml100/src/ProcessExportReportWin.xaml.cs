@@ -95,7 +95,7 @@ namespace TELNERIX.MCS.REPORT.UI
                                 foreach (var file in this._fileList)
                                 {
                                     LogUtil.WriteLog("导入文件数据：" + file);
-                                    if (file.Contains(".mcs"))
+                                    if (System.IO.Path.GetExtension(file).Equals(".mcs", StringComparison.OrdinalIgnoreCase))
                                         flag = XmlConvertBll.ReadMcs(file, dataFileName, ref err);
                                     else
                                         flag = XmlConvertBll.ReadXml(file, dataFileName, ref err);
@@ -123,7 +123,7 @@ namespace TELNERIX.MCS.REPORT.UI
                                 }
 
                                 LogUtil.WriteLog($"报表数量：{reportTemplateList.Count}");
-                                var step = Math.Floor(new Decimal(100) / reportTemplateList.Count);
+                                var step = reportTemplateList.Count > 0 ? Math.Floor(new Decimal(100) / reportTemplateList.Count) : 0m;
                                 var progress = 0m;
                                 foreach (ReportTemplate reportTemplate in reportTemplateList)
                                 {

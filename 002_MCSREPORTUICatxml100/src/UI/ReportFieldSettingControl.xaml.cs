@@ -189,14 +189,19 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     ReportConfigureXml config = dialog.FileName.XmlToObject<ReportConfigureXml>("Root");
                     if (config == null || config.Fields == null || config.Fields.Count <= 0)
                     {
+                        MessageDxUtil.ShowError("导入配置失败：文件中没有可导入的字段");
                         return;
                     }
 
                     var configField = ReportConfigBll.GetConfig();
 
-                    if(configField == null || configField.Fields == null || configField.Fields.Count <= 0)
+                    if(configField == null)
                     {
                         return;
+                    }
+                    if (configField.Fields == null)
+                    {
+                        configField.Fields = new List<Entity.Field>();
                     }
 
                     foreach (var itemField in config.Fields)

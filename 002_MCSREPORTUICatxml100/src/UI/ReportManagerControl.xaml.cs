@@ -135,7 +135,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     var error = string.Empty;
                     var newReportList = _reportManagerSettingModel.Reports.ToList();
                     var config = ReportConfigBll.GetConfig();
-                    if (config == null || config.ReportTemplates.Count <= 0)
+                    if (config == null)
                     {
                         return;
                     }
@@ -144,7 +144,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                         newReportList.Remove(itemModel);
                         if (!string.IsNullOrEmpty(itemModel.Guid))
                         {
-                            config.ReportTemplates.RemoveAll(x => x.Guid == itemModel.Guid);
+                            config.ReportTemplates?.RemoveAll(x => x.Guid == itemModel.Guid);
                         }
 
                         if (!ReportManagerBll.DeleteReportTemplate(itemModel.Guid, ref error))
@@ -317,7 +317,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                 var model = new ObservableCollection<ComboBoxModel>();
                 foreach (var item in list)
                 {
-                    if (string.IsNullOrWhiteSpace(item))
+                    if (string.IsNullOrWhiteSpace(item) || !item.Contains("/"))
                     {
                         continue;
                     }
@@ -586,7 +586,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                         var sb = new StringBuilder();
                         for (var i = 0; i < files.Length; i++)      // 检查是否覆盖导入
                         {
-                            var fileName = files[i].Substring(files[i].LastIndexOf("\\") + 1).Split('.')[0];
+                            var fileName = Path.GetFileNameWithoutExtension(files[i]);
                             if (config.ReportTemplates.Exists(x => x.Name == fileName))
                             {
                                 if (sb.Length <= 0)
@@ -613,7 +613,7 @@ namespace TELNERIX.MCS.REPORT.UI.UI
                     Directory.CreateDirectory(ReportManagerBll.ReportTemplateDir);
                     for (var i = 0; i < files.Length; i++)
                     {
-                        var fileName = files[i].Substring(files[i].LastIndexOf("\\") + 1).Split('.')[0];
+                        var fileName = Path.GetFileNameWithoutExtension(files[i]);
                         ReportTemplate newReport = null;
                         var guid = config.ReportTemplates.FirstOrDefault(x => x.Name == fileName)?.Guid ?? string.Empty;
                         if (filesConfig == null || filesConfig.ReportTemplates == null || filesConfig.ReportTemplates.Count <= 0)
