@@ -205,7 +205,7 @@ namespace TELNERIX.MCS.Report
                 (from process in System.Diagnostics.Process.GetProcessesByName(current.ProcessName)
                  where process.Id != current.Id
                  where System.Reflection.Assembly.GetExecutingAssembly().Location.Replace("/", "\\")
-                       == current.MainModule.FileName
+                       == process.MainModule.FileName
                  select process).FirstOrDefault();
         }
 
