@@ -308,8 +308,10 @@ namespace TELNERIX.SMART.MES.Control.ChinaMap
 				var stream = assembly.GetManifestResourceStream(resource);
 				if (stream != null)
 				{
-					var sr = new StreamReader(stream);
-					return sr.ReadToEnd();
+					using (var sr = new StreamReader(stream))
+					{
+						return sr.ReadToEnd();
+					}
 				}
 			}
 
