@@ -91,7 +91,7 @@ namespace TELNERIX.MCS.Entity
         {
             get
             {
-                return PanelList.Count;
+                return PanelList == null ? 0 : PanelList.Count;
             }
         }
         [XmlAttribute]

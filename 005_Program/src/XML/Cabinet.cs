@@ -56,20 +56,23 @@ namespace TELNERIX.MCS.Entity.XML
         public List<MetalEntity> Metals { get; set; }
 
         private DateTime _deliveryDate;
+        private string _badDeliveryDate;
         [XmlAttribute]
         public string RoomName { get; set; }
         [XmlAttribute]
         public string DeliveryDate
         {
-            get { return _deliveryDate.ToString("yyyy/MM/dd"); }
+            get { return _badDeliveryDate ?? _deliveryDate.ToString("yyyy/MM/dd"); }
             set
             {
                 try
                 {
                     _deliveryDate = Convert.ToDateTime(value);
+                    _badDeliveryDate = null;
                 }
                 catch
                 {
+                    _badDeliveryDate = value;
                 }
             }
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using TELNERIX.MCS.Common.Utils;
 using TELNERIX.MCS.Common.Utils.Extension;
+using TELNERIX.MCS.Entity;
 using TELNERIX.MCS.Entity.XML;
 using Xunit;
 
@@ -52,6 +53,16 @@ namespace Program.Tests.Common
             var msg = "";
             Assert.True(CommonUtil.ObjectToXmlAndSave(cabinets, saved, ref msg, "Root"));
             AssertSample(CommonUtil.XmlToObject<List<Cabinet>>(saved, "Root"));
+        }
+
+        [Fact]
+        public void BadDeliveryDate_ReadsAsGiven_AndBoardWithoutPanelList_CountsNoPanels()
+        {
+            var file = TempFile(".xml");
+            File.WriteAllText(file, "<Root><Cabinet Name=\"x\" DeliveryDate=\"待定\" /></Root>");
+            Assert.Equal("待定", CommonUtil.XmlToObject<List<Cabinet>>(file, "Root")[0].DeliveryDate);
+
+            Assert.Equal(0, new BoardInfo().PanelCounts);
         }
 
         [Fact]
