@@ -18,16 +18,18 @@ namespace TELNERIX.PROD.OfficeTool
                 string path = args[0];
                 string outputPath = args[1];
                 string extName = "";
-                var fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-                if (path.IndexOf(".xlsx") > 0)
+                using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
-                    book = new XSSFWorkbook(fs);
-                    extName = ".xls";
-                }
-                else if (path.IndexOf(".xls") > 0)
-                {
-                    book = new HSSFWorkbook(fs);
-                    extName = ".xlsx";
+                    if (path.IndexOf(".xlsx") > 0)
+                    {
+                        book = new XSSFWorkbook(fs);
+                        extName = ".xls";
+                    }
+                    else if (path.IndexOf(".xls") > 0)
+                    {
+                        book = new HSSFWorkbook(fs);
+                        extName = ".xlsx";
+                    }
                 }
 
                 //按目标格式另建工作簿，逐格复制值、公式和数字格式

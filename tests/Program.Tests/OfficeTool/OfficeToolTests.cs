@@ -88,5 +88,23 @@ namespace Program.Tests.OfficeTool
                 Environment.ExitCode = 0;
             }
         }
+
+        [Fact]
+        public void UnreadableInput_ExitsWithError_AndLeavesInputClosed()
+        {
+            var dir = NewDir();
+            var input = Path.Combine(dir, "notes.xlsx");
+            File.WriteAllText(input, "not a workbook");
+            try
+            {
+                RunMain(input, dir);
+                Assert.Equal(1, Environment.ExitCode);
+                using (new FileStream(input, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            }
+            finally
+            {
+                Environment.ExitCode = 0;
+            }
+        }
     }
 }
