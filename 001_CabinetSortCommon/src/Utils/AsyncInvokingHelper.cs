@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Reflection;
 namespace TELNERIX.MCS.Common.Utils
 {
     /// <summary>
@@ -23,6 +24,12 @@ namespace TELNERIX.MCS.Common.Utils
                 bw.DoWork += (sender, e) =>
                 {
                     handler?.Invoke();
+                };
+                bw.RunWorkerCompleted += (sender, e) =>
+                {
+                    //同带有返回结果的调用读取e.Result一样，把异步任务的异常抛给调用者
+                    if (e.Error != null)
+                        throw new TargetInvocationException(e.Error);
                 };
                 bw.RunWorkerAsync();
 

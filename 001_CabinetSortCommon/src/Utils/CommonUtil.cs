@@ -64,9 +64,10 @@ namespace TELNERIX.MCS.Common.Utils
                                     ms.Write(buffer, 0, act);
                                 }
                             }
+                            ss?.Dispose();
                             ms.Position = 0;
                             ResourceTmp.Add(resourceName, ms);
-                            return ms;
+                            return GetManifestResource(resourceName);
                         }
                     }
                 }
@@ -109,7 +110,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <returns></returns>
         public static string Gb2312ToUtf16(string text)
         {
-            Encoding gb2312 = Encoding.GetEncoding("gb2312");
+            Encoding gb2312 = Encoding.GetEncoding("GB18030"); // GB2312 的超集，GB2312 之外的字符(如emoji)不会变成问号
             Encoding utf8 = Encoding.UTF8;
             byte[] bytes = gb2312.GetBytes(text);
             bytes = Encoding.Convert(gb2312, utf8, bytes);
@@ -408,8 +409,9 @@ namespace TELNERIX.MCS.Common.Utils
                             : new XmlSerializer(thisType, new XmlRootAttribute(xmlRootName));
                         xmlSerializer.Serialize(sw, srcObject);
                     }
+                    return true;
                 }
-                return true;
+                return false;
             }
             catch (Exception ex)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using TELNERIX.MCS.Common.Utils;
 using TELNERIX.MCS.Common.Utils.Extension;
 using TELNERIX.MCS.Entity.XML;
@@ -8,7 +9,7 @@ using Xunit;
 
 namespace Program.Tests.Common
 {
-    /// <summary>C2: XmlExtension / CommonUtil read a Root of Cabinets and save it back.</summary>
+    /// <summary>C2: XmlExtension / CommonUtil read a Root of Cabinets and save it back; CommonUtil's other helpers, AsyncInvokingHelper.</summary>
     public class XmlHelperTests
     {
         private static readonly string Sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Common", "Data", "Cabinets.xml");
@@ -80,6 +81,63 @@ namespace Program.Tests.Common
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "no-such-dir", "x.xml");
             Assert.False(CommonUtil.ObjectToXmlAndSave(new List<Cabinet>(), path, ref msg, "Root"));
             Assert.False(string.IsNullOrEmpty(msg));
+        }
+
+        [Fact]
+        public void CommonUtil_ObjectToXmlAndSave_NothingToSave_ReturnsFalse()
+        {
+            var msg = "";
+            var path = TempFile(".xml");
+            Assert.False(CommonUtil.ObjectToXmlAndSave(null, path, ref msg, "Root"));
+            Assert.False(File.Exists(path));
+            Assert.False(CommonUtil.ObjectToXmlAndSave(new List<Cabinet>(), "", ref msg, "Root"));
+        }
+
+        [Fact]
+        public void CommonUtil_GetManifestResource_EachCallGetsItsOwnStream()
+        {
+            var name = typeof(FactAttribute).Assembly.GetName().Name + ".rd.xml"; // xunit.core's one resource
+            var first = CommonUtil.GetManifestResource(name);
+            var length = first.Length;
+            first.Dispose();
+            using (var second = CommonUtil.GetManifestResource(name))
+                Assert.Equal(length, second.Length);
+        }
+
+        [Fact]
+        public void CommonUtil_Gb2312ToUtf16_KeepsCharactersOutsideGb2312()
+        {
+            Assert.Equal("柜体😀", CommonUtil.Gb2312ToUtf16("柜体😀"));
+        }
+
+        private class FailureCatchingContext : SynchronizationContext
+        {
+            public readonly ManualResetEventSlim Completed = new ManualResetEventSlim();
+            public Exception Failure;
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                try { d(state); }
+                catch (Exception ex) { Failure = ex; }
+                Completed.Set();
+            }
+        }
+
+        [Fact]
+        public void AsyncTaskCall_HandlerThrows_FailureReachesTheCallersThread()
+        {
+            var previous = SynchronizationContext.Current;
+            var context = new FailureCatchingContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                AsyncInvokingHelper.Instance.AsyncTaskCall(() => throw new InvalidOperationException("导入失败"));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+            Assert.True(context.Completed.Wait(10000));
+            Assert.Equal("导入失败", Assert.IsType<InvalidOperationException>(context.Failure?.InnerException).Message);
         }
     }
 }
