@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Program.Tests.Common
 {
-    /// <summary>C2: JsonExtension, DataTableExtension and CloneExtension.</summary>
+    /// <summary>C2: JsonExtension, DataTableExtension, CloneExtension and LambdaExpressionExtension.</summary>
     public class JsonCloneTests
     {
         [Fact]
@@ -47,6 +47,21 @@ namespace Program.Tests.Common
             var table = json.ToDataTable();
             Assert.Equal(typeof(int), table.Columns["Value"].DataType);
             Assert.Equal(new object[] { "b", 2 }, table.Rows[1].ItemArray);
+        }
+
+        [Fact]
+        public void ToDataTable_BadJson_ThrowsTheParseError()
+        {
+            Assert.Throws<Newtonsoft.Json.JsonReaderException>(() => "{not json".ToDataTable());
+        }
+
+        [Fact]
+        public void Cast_KeepsNestedLambdaWithItsOwnParameter()
+        {
+            System.Linq.Expressions.Expression<Func<Cabinet, bool>> predicate = c => c.Panels.Any(p => p.Thickness > 9 && p.Name != c.Name);
+            var cast = predicate.Cast<Cabinet, Cabinet>().Compile();
+            Assert.True(cast(new Cabinet { Name = "柜", Panels = new List<PanelEntity> { new PanelEntity { Name = "背板", Thickness = 18 } } }));
+            Assert.False(cast(new Cabinet { Name = "柜", Panels = new List<PanelEntity> { new PanelEntity { Name = "背板", Thickness = 9 } } }));
         }
 
         [Fact]

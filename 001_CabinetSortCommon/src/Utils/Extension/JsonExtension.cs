@@ -34,7 +34,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
         public static DataTable ToDataTable(this string json)
         {
             DataTable dt = new DataTable();
-            var jsonTable = json.FromJson<JsonTable>();
+            var jsonTable = JsonConvert.DeserializeObject<JsonTable>(json);
             foreach (var item in jsonTable.Columns)
             {
                 dt.Columns.Add(item.ColumnName, Type.GetType(item.DataType));

@@ -15,8 +15,9 @@ namespace TELNERIX.MCS.Common.Utils.Extension
         /// </summary>
         /// <param name="parameter"><see cref="Expression{Func{TInput, TOuput}}" /> 参数</param>
         /// <param name="expression"><see cref="Expression{Func{TInput, TOuput}}" /> 解析表达式</param>
+        /// <param name="source">被 <paramref name="parameter" /> 替换的原参数(内层 lambda 的参数保持不变)</param>
         /// <returns></returns>
-        static Expression Parser(ParameterExpression parameter, Expression expression)
+        static Expression Parser(ParameterExpression parameter, Expression expression, ParameterExpression source)
         {
             if (expression == null)
                 return null;
@@ -32,7 +33,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
                 case ExpressionType.Quote:
                 case ExpressionType.TypeAs:
                     var unaryExpression = expression as UnaryExpression;
-                    var operand = Parser(parameter, unaryExpression.Operand);
+                    var operand = Parser(parameter, unaryExpression.Operand, source);
                     return Expression.MakeUnary(
                         expression.NodeType,
                         operand,
@@ -62,9 +63,9 @@ namespace TELNERIX.MCS.Common.Utils.Extension
                 case ExpressionType.Subtract:
                 case ExpressionType.SubtractChecked:
                     var binaryExpression = expression as BinaryExpression;
-                    var left = Parser(parameter, binaryExpression.Left);
-                    var right = Parser(parameter, binaryExpression.Right);
-                    var conversion = Parser(parameter, binaryExpression.Conversion);
+                    var left = Parser(parameter, binaryExpression.Left, source);
+                    var right = Parser(parameter, binaryExpression.Right, source);
+                    var conversion = Parser(parameter, binaryExpression.Conversion, source);
                     if (binaryExpression.NodeType == ExpressionType.Coalesce && binaryExpression.Conversion != null)
                     {
                         return Expression.Coalesce(left, right, conversion as LambdaExpression);
@@ -80,14 +81,14 @@ namespace TELNERIX.MCS.Common.Utils.Extension
                     var arguments = new List<Expression>();
                     foreach (var argument in methodCallExpression.Arguments)
                     {
-                        arguments.Add(Parser(parameter, argument));
+                        arguments.Add(Parser(parameter, argument, source));
                     }
-                    var obj = Parser(parameter, methodCallExpression.Object);
+                    var obj = Parser(parameter, methodCallExpression.Object, source);
                     methodCallExpression = Expression.Call(obj, methodCallExpression.Method, arguments); // 这样修改的目的主要是加入 where in 情况，因为有可能直接取值。主要是为了屏蔽效果
                     return methodCallExpression;
                 case ExpressionType.Lambda:
                     var lambdaExpression = expression as LambdaExpression;
-                    return Parser(parameter, lambdaExpression.Body);
+                    return Expression.Lambda(lambdaExpression.Type, Parser(parameter, lambdaExpression.Body, source), lambdaExpression.Parameters);
                 case ExpressionType.MemberAccess:
                     var memberExpression = expression as MemberExpression;
                     if (memberExpression.Expression == null)
@@ -96,18 +97,18 @@ namespace TELNERIX.MCS.Common.Utils.Extension
                     }
                     else
                     {
-                        var expressionArg = Parser(parameter, memberExpression.Expression);
+                        var expressionArg = Parser(parameter, memberExpression.Expression, source);
                         var member = expressionArg.Type.GetMember(memberExpression.Member.Name).FirstOrDefault();
                         memberExpression = Expression.MakeMemberAccess(expressionArg, member);
                     }
                     return memberExpression;
                 case ExpressionType.Parameter:
-                    return parameter;
+                    return expression == source ? parameter : expression;
                 case ExpressionType.Constant:
                     return expression;
                 case ExpressionType.TypeIs:
                     var typeBinaryExpression = expression as TypeBinaryExpression;
-                    var valueExpression = Parser(parameter, typeBinaryExpression.Expression);
+                    var valueExpression = Parser(parameter, typeBinaryExpression.Expression, source);
                     return Expression.TypeIs(valueExpression, typeBinaryExpression.TypeOperand);
                 default:
                     throw new Exception(string.Format("Unhandled expression type: '{0}'", expression.NodeType));
@@ -125,7 +126,7 @@ namespace TELNERIX.MCS.Common.Utils.Extension
             this Expression<Func<TInput, bool>> expression)
         {
             var parameter = Expression.Parameter(typeof(TToProperty), "p");
-            var innerExpression = Parser(parameter, expression);
+            var innerExpression = Parser(parameter, expression.Body, expression.Parameters[0]);
             return Expression.Lambda<Func<TToProperty, bool>>(innerExpression, parameter);
         }
     }
