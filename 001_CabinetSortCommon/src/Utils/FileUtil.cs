@@ -26,6 +26,8 @@ namespace TELNERIX.MCS.Common.Utils
         /// <returns></returns>
         public static bool IsFileOccupied(string filePath)
         {
+            if (!File.Exists(filePath))
+                return false;
             IntPtr ptr = new IntPtr(_lopen(filePath, OF_READWRITE | OF_SHARE_DENY_NONE));
             CloseHandle(ptr);
             return ptr == HFILE_ERROR;
@@ -129,11 +131,13 @@ namespace TELNERIX.MCS.Common.Utils
         {
             try
             {
-                var fileStream = new FileStream(filePath, FileMode.Create);
-                var bte = Encoding.GetBytes(content); //文件编码 
-                fileStream.Write(bte, 0, bte.Length);
-                fileStream.Flush();
-                fileStream.Close();
+                using (var fileStream = new FileStream(filePath, FileMode.Create))
+                {
+                    var bte = Encoding.GetBytes(content); //文件编码 
+                    fileStream.Write(bte, 0, bte.Length);
+                    fileStream.Flush();
+                    fileStream.Close();
+                }
             }
             catch (Exception e)
             {
@@ -275,18 +279,17 @@ namespace TELNERIX.MCS.Common.Utils
             if (File.Exists(filepath))
             {
                 var bytelength = new FileInfo(filepath).Length;
-                int length = bytelength.ToString().Length;
                 //如果文件大小小于1024 byte 即1KB,则以byte为单位
-                if (length < 4)
+                if (bytelength < 1024)
                     size = bytelength + "byte";
                 //如果文件大小介于1024byte - 1048576byte 之间，则以KB为单位
-                else if (length < 7)
+                else if (bytelength < 1048576)
                     size = Math.Round(bytelength / 1024.0, 2) + "KB";
                 //如果文件大小介于1048576byte - 1073741824byte之间，则以MB为单位
-                else if (length < 10)
+                else if (bytelength < 1073741824)
                     size = Math.Round(bytelength / 1024.0 / 1024, 2) + "MB";
                 //如果文件大小介于1073741824byte - 1099511627776byte之间，则以GB为单位
-                else if (length < 13)
+                else if (bytelength < 1099511627776)
                     size = Math.Round(bytelength / 1024.0 / 1024 / 1024, 2) + "GB";
                 else
                     size = Math.Round(bytelength / 1024.0 / 1024 / 1024 / 1024, 2) + "TB";
@@ -304,7 +307,7 @@ namespace TELNERIX.MCS.Common.Utils
         /// <returns></returns>
         public static bool IsFileNameValid(string name)
         {
-            var isValid = true;
+            var isValid = !string.IsNullOrEmpty(name);
             string[] errCharArr = { @"/", @"\", ":", ",", "*", "?", "\"", "<", ">", "|" };
             if (!string.IsNullOrEmpty(name))
             {

@@ -15,5 +15,26 @@ namespace Program.Tests.Common
             Assert.Throws<DirectoryNotFoundException>(() => FileUtil.WriteFile(path, "内容"));
             Assert.Throws<DirectoryNotFoundException>(() => TELNERIX.MCS.REPORT.UI.Common.FileUtil.WriteFile(path, "内容"));
         }
+
+        [Theory]
+        [InlineData(1000, "1000byte")]
+        [InlineData(1023, "1023byte")]
+        [InlineData(1024, "1KB")]
+        [InlineData(1536, "1.5KB")]
+        public void GetFileSize_SwitchesUnitAt1024(int bytes, string expected)
+        {
+            var path = Path.Combine(Path.GetTempPath(), "fileutil_" + Guid.NewGuid().ToString("N") + ".bin");
+            File.WriteAllBytes(path, new byte[bytes]);
+            Assert.Equal(expected, FileUtil.GetFileSize(path).Replace(',', '.'));
+        }
+
+        [Fact]
+        public void MissingFileIsNotOccupied_AndEmptyNameIsNotValid()
+        {
+            Assert.False(FileUtil.IsFileOccupied(Path.Combine(Path.GetTempPath(), "fileutil_" + Guid.NewGuid().ToString("N") + ".txt")));
+            Assert.True(FileUtil.IsFileNameValid("门板清单"));
+            Assert.False(FileUtil.IsFileNameValid(""));
+            Assert.False(FileUtil.IsFileNameValid(null));
+        }
     }
 }
