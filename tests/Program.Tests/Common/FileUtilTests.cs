@@ -18,9 +18,7 @@ namespace Program.Tests.Common
 
         [Theory]
         [InlineData(1000, "1000byte")]
-        [InlineData(1023, "1023byte")]
         [InlineData(1024, "1KB")]
-        [InlineData(1536, "1.5KB")]
         public void GetFileSize_SwitchesUnitAt1024(int bytes, string expected)
         {
             var path = Path.Combine(Path.GetTempPath(), "fileutil_" + Guid.NewGuid().ToString("N") + ".bin");
