@@ -253,20 +253,19 @@ namespace TELNERIX.MCS.REPORT.UI.Common
             if (File.Exists(filepath))
             {
                 long fsize = new FileInfo(filepath).Length;
-                int f = Convert.ToString(fsize).Length;
-                if (f < 4)
+                if (fsize < 1024)
                 {
                     size = fsize + "byte";
                 }
-                else if (f < 7)
+                else if (fsize < 1048576)
                 {
                     size = Math.Round((double)fsize / 1024, 2) + "KB";
                 }
-                else if (f < 10)
+                else if (fsize < 1073741824)
                 {
                     size = Math.Round((double)fsize / (1024 * 1024), 2) + "MB";
                 }
-                else if (f < 13)
+                else if (fsize < 1099511627776)
                 {
                     size = Math.Round((double)fsize / (1024 * 1024 * 1024), 2) + "GB";
                 }
@@ -286,7 +285,7 @@ namespace TELNERIX.MCS.REPORT.UI.Common
         /// <returns>true有效 false不合法</returns>
         public static bool IsFileNameValid(string name)
         {
-            bool isValid = true;
+            bool isValid = !string.IsNullOrEmpty(name);
             string[] notValidCharacters = new string[] { "/", @"\", ":", ",", "*", "?", "\"", "<", ">", "|" };
             if (!string.IsNullOrEmpty(name))
             {

@@ -24,6 +24,7 @@ namespace Program.Tests.Common
             var path = Path.Combine(Path.GetTempPath(), "fileutil_" + Guid.NewGuid().ToString("N") + ".bin");
             File.WriteAllBytes(path, new byte[bytes]);
             Assert.Equal(expected, FileUtil.GetFileSize(path).Replace(',', '.'));
+            Assert.Equal(expected, TELNERIX.MCS.REPORT.UI.Common.FileUtil.GetFileSize(path).Replace(',', '.'));
         }
 
         [Fact]
@@ -33,6 +34,7 @@ namespace Program.Tests.Common
             Assert.True(FileUtil.IsFileNameValid("门板清单"));
             Assert.False(FileUtil.IsFileNameValid(""));
             Assert.False(FileUtil.IsFileNameValid(null));
+            Assert.False(TELNERIX.MCS.REPORT.UI.Common.FileUtil.IsFileNameValid(""));
         }
     }
 }
