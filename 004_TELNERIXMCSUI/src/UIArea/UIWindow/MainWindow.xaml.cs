@@ -258,7 +258,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
             for (int i = 0; i < fileNames.Length; i++)
             {
                 var pathName = fileNames[i];
-                string suffix = pathName.Substring(pathName.LastIndexOf("."));
+                string suffix = Path.GetExtension(pathName);
                 if (".mcs" == suffix.ToLower())
                 {
                     boardInfos.AddRange(CommonUtil.XmlToObject<List<BoardInfo>>(pathName, "Nesting"));
@@ -573,6 +573,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                         }
                         else if (layoutItem is DocumentPanel dp && dp.Content.GetType() == type && !dp.IsClosed)
                         {
+                            activeObj = dp.Content;
                             item = layoutItem;
                             break;
                         }
