@@ -99,7 +99,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                             string fileName = FileNameList[i];
                             if (!string.IsNullOrWhiteSpace(fileName))
                             {
-                                var extension = fileName.Substring(fileName.LastIndexOf("."));
+                                var extension = System.IO.Path.GetExtension(fileName);
                                 if (".bak" == extension.ToLower() || ".xml" == extension.ToLower())
                                 {
                                     cabinetEntities.AddRange(CommonUtil.XmlToObject<List<Entity.XML.Cabinet>>(fileName, "Root"));
@@ -196,7 +196,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 ShowNestingInfo(0, progressMsg);
 
                 int count = 1;
-                double recordPer = 100 / total;
+                double recordPer = 100.0 / total;
                 int result = 0;
                 StringBuilder succMsg = new StringBuilder();
                 StringBuilder failureMsg = new StringBuilder();
@@ -244,7 +244,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                                 LogUtil.WriteLog("报表导出信息:" + successMsg);
                                 if (!isSuccess)
                                 {
-                                    failureMsg.Append(progressMsg);
+                                    failureMsg.Append(successMsg);
                                     isAllSuccess = false;
                                 }
                                 else
@@ -276,7 +276,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                                 LogUtil.WriteLog("报表导出信息:" + successMsg);
                                 if (!isSuccess)
                                 {
-                                    failureMsg.Append(progressMsg);
+                                    failureMsg.Append(successMsg);
                                     isAllSuccess = false;
                                 }
                                 else
@@ -400,7 +400,7 @@ namespace TELNERIX.MCS.UI.UIArea.UIWindow
                 try
                 {
                     string fileName = FileNameList[i];
-                    var extension = fileName.Substring(fileName.LastIndexOf("."));
+                    var extension = System.IO.Path.GetExtension(fileName);
                     if (".mcs" == extension.ToLower())
                     {
                         LogUtil.WriteLog("开始解析mcs：");
