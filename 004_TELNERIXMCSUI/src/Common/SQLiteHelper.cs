@@ -36,21 +36,29 @@ namespace TELNERIX.MCS.UI.Common
         {
             SQLiteConnection conn = new SQLiteConnection(conString);
             conn.Open();
-            lock (_lock)
+            try
             {
-                if (!_schemaChecked)
+                lock (_lock)
                 {
-                    using (SQLiteCommand command = new SQLiteCommand("select count(*) from sqlite_master where type='table'", conn))
+                    if (!_schemaChecked)
                     {
-                        if (Convert.ToInt32(command.ExecuteScalar()) == 0)
+                        using (SQLiteCommand command = new SQLiteCommand("select count(*) from sqlite_master where type='table'", conn))
                         {
-                            LogUtil.WriteLog("新建数据库：" + dbPath);
-                            command.CommandText = File.ReadAllText(schemaPath);
-                            command.ExecuteNonQuery();
+                            if (Convert.ToInt32(command.ExecuteScalar()) == 0)
+                            {
+                                LogUtil.WriteLog("新建数据库：" + dbPath);
+                                command.CommandText = File.ReadAllText(schemaPath);
+                                command.ExecuteNonQuery();
+                            }
                         }
+                        _schemaChecked = true;
                     }
-                    _schemaChecked = true;
                 }
+            }
+            catch
+            {
+                conn.Dispose();
+                throw;
             }
             return conn;
         }

@@ -2,8 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TELNERIX.MCS.Common.Utils;
 using TELNERIX.MCS.Common.Utils.Extension;
 using TELNERIX.MCS.Entity.XML;
@@ -98,6 +100,42 @@ namespace Program.Tests.Mcs
             var row = Row("select * from OrderInfo");
             Assert.Equal(new object[] { OrderNo, BatchNo, "李四", "上海市" }, new[] { row["OrderNo"], row["BatchNo"], row["ContactRealName"], row["Address"] });
             Assert.Empty(SQLCommandText.CreateOrderSql(set, Guid.NewGuid().ToString("N")));
+        }
+
+        [Fact]
+        public void NewDatabase_WithoutItsSchemaScript_FailsAndClosesTheConnection()
+        {
+            var schemaChecked = typeof(SQLiteHelper).GetField("_schemaChecked", BindingFlags.NonPublic | BindingFlags.Static);
+            object wasChecked = schemaChecked.GetValue(null);
+            string conString = SQLiteHelper.conString, schemaPath = SQLiteHelper.schemaPath;
+            string dbFile = Path.Combine(Path.GetTempPath(), "mcs_" + Guid.NewGuid().ToString("N") + ".db");
+            var opened = new List<object>();
+            var closed = new List<object>();
+            SQLiteConnectionEventHandler onChanged = (s, e) =>
+            {
+                if (e.EventType == SQLiteConnectionEventType.Opened && ((SQLiteConnection)s).ConnectionString == "Data Source=" + dbFile)
+                    opened.Add(s);
+                else if (e.EventType == SQLiteConnectionEventType.Closed && opened.Contains(s))
+                    closed.Add(s);
+            };
+            SQLiteConnection.Changed += onChanged;
+            try
+            {
+                SQLiteHelper.conString = "Data Source=" + dbFile;
+                SQLiteHelper.schemaPath = dbFile + ".sql";
+                schemaChecked.SetValue(null, false);
+
+                Assert.Throws<FileNotFoundException>(() => SQLiteHelper.Query("select 1"));
+                Assert.Contains(Assert.Single(opened), closed);
+            }
+            finally
+            {
+                SQLiteConnection.Changed -= onChanged;
+                SQLiteHelper.conString = conString;
+                SQLiteHelper.schemaPath = schemaPath;
+                schemaChecked.SetValue(null, wasChecked);
+                File.Delete(dbFile);
+            }
         }
     }
 }
