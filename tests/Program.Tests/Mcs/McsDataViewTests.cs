@@ -84,6 +84,7 @@ namespace Program.Tests.Mcs
         [Theory]
         [InlineData(typeof(PartModel))]
         [InlineData(typeof(MainModel))]
+        [InlineData(typeof(SaleOrderModel))]
         public void ViewModels_EverySetterNotifiesItsOwnName(Type type)
         {
             var model = (INotifyPropertyChanged)Activator.CreateInstance(type);
@@ -91,7 +92,7 @@ namespace Program.Tests.Mcs
             model.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
             var props = type.GetProperties().Where(p => p.CanWrite).ToList();
 
-            props.ForEach(p => p.SetValue(model, Convert.ChangeType(2, p.PropertyType)));
+            props.ForEach(p => p.SetValue(model, p.PropertyType == typeof(DateTime) ? DateTime.Today : Convert.ChangeType(2, p.PropertyType)));
 
             Assert.Equal(props.Select(p => p.Name), raised);
         }

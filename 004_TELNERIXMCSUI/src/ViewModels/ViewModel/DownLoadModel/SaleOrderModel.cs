@@ -44,7 +44,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.DownLoadModel
             set
             {
                 _contactAddress = value;
-                OnPropertyChanged("ContactAddress");
+                OnPropertyChanged("contactAddress");
             }
         }
         public string Address
@@ -62,7 +62,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.DownLoadModel
             set
             {
                 _contactWay = value;
-                OnPropertyChanged("ContactWay");
+                OnPropertyChanged("contactWay");
             }
         }
         public string contactRealName
@@ -71,7 +71,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.DownLoadModel
             set
             {
                 _contactRealName = value;
-                OnPropertyChanged("ContactRealName");
+                OnPropertyChanged("contactRealName");
             }
         }
         public string Comment
