@@ -97,6 +97,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
             {
                 this._length = value;
                 this.OnPropertyChanged("Length");
+                this.OnPropertyChanged("MaterialLht");
             }
         }
 
@@ -108,6 +109,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
             {
                 this._width = value;
                 this.OnPropertyChanged("Width");
+                this.OnPropertyChanged("MaterialLht");
             }
         }
 
@@ -119,6 +121,7 @@ namespace TELNERIX.MCS.UI.ViewModels.ViewModel.PanelDetailControlModel
             {
                 this._thickness = value;
                 this.OnPropertyChanged("Thickness");
+                this.OnPropertyChanged("MaterialLht");
             }
         }
 
