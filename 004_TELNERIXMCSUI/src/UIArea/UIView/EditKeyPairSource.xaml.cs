@@ -225,6 +225,11 @@ namespace TELNERIX.MCS.UI.UIArea.UIView
                         MessageDxUtil.ShowTips("表格列名不能为空！");
                         return;
                     }
+                    if (GridTemplate.Columns.Take(i).Any(c => c.Header.ToString() == GridTemplate.Columns[i].Header.ToString()))
+                    {
+                        MessageDxUtil.ShowTips("表格列名不能重复！");
+                        return;
+                    }
                 }
 
                 for (int i = 0; i < dt.Columns.Count; i++)
