@@ -29,6 +29,7 @@ namespace TELNERIX.MCS.UI.Common
                 GridControl gridControl = dpo as GridControl;
 
                 bool loaded = false;
+                EventHandler visibleIndexChanged = null;
                 gridControl.Loaded += (object sender1, RoutedEventArgs e1) =>
                 {
                     if (!loaded)
@@ -57,7 +58,7 @@ namespace TELNERIX.MCS.UI.Common
 
                         foreach (var column in gridControl.Columns)
                         {
-                            dpd.AddValueChanged(column, (object sender, EventArgs e) =>
+                            dpd.AddValueChanged(column, visibleIndexChanged = (object sender, EventArgs e) =>
                             {
                                 gridControl.Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -85,6 +86,19 @@ namespace TELNERIX.MCS.UI.Common
                             });
                         }
 
+                    }
+                };
+                gridControl.Unloaded += (object sender2, RoutedEventArgs e2) =>
+                {
+                    if (loaded)
+                    {
+                        loaded = false;
+                        var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(BaseColumn.VisibleIndexProperty, typeof(GridColumn));
+                        //各列登记的是同一闭包的同一方法，按相等移除，再次加载时重新登记
+                        foreach (var column in gridControl.Columns)
+                        {
+                            dpd.RemoveValueChanged(column, visibleIndexChanged);
+                        }
                     }
                 };
             }

@@ -27,6 +27,7 @@ namespace TELNERIX.MCS.UI.Common
             {
                 var treeList = dpo as DevExpress.Xpf.Grid.TreeListControl;
                 bool loaded = false;
+                EventHandler visibleIndexChanged = null;
                 treeList.Loaded += (sender1, e1) =>
                 {
                     if (!loaded)
@@ -51,7 +52,7 @@ namespace TELNERIX.MCS.UI.Common
                             GridColumn.VisibleIndexProperty, typeof(DevExpress.Xpf.Grid.GridColumn));
                         foreach (var column in treeList.Columns)
                         {
-                            dpd.AddValueChanged(column, (sender, e) =>
+                            dpd.AddValueChanged(column, visibleIndexChanged = (sender, e) =>
                             {
                                 treeList.Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -75,6 +76,20 @@ namespace TELNERIX.MCS.UI.Common
                             });
                         }
 
+                    }
+                };
+                treeList.Unloaded += (sender2, e2) =>
+                {
+                    if (loaded)
+                    {
+                        loaded = false;
+                        var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(DevExpress.Xpf.Grid.
+                            GridColumn.VisibleIndexProperty, typeof(DevExpress.Xpf.Grid.GridColumn));
+                        //各列登记的是同一闭包的同一方法，按相等移除，再次加载时重新登记
+                        foreach (var column in treeList.Columns)
+                        {
+                            dpd.RemoveValueChanged(column, visibleIndexChanged);
+                        }
                     }
                 };
             }
