@@ -15,7 +15,7 @@ namespace FastReport
     /// <summary>
     /// 报表（替身）：加载 .frx 模板，登记数据源，导出所登记的数据。
     /// </summary>
-    public class Report
+    public class Report : IDisposable
     {
         private readonly List<DataTable> registeredTables = new List<DataTable>();
 
@@ -47,6 +47,12 @@ namespace FastReport
             FileName = null;
             ReportText = null;
             registeredTables.Clear();
+        }
+
+        /// <summary>Releases the report: drops the loaded template and the registered data.</summary>
+        public void Dispose()
+        {
+            Clear();
         }
 
         /// <summary>Registers a data set: its tables replace the data registered before.</summary>

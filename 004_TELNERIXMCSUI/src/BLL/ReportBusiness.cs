@@ -129,21 +129,23 @@ namespace TELNERIX.MCS.UI.BLL
                     return false;
                 }
 
-                FastReport.Report report = new FastReport.Report();
-                if (!LoadReportTemplate(report, reportModel.Id, true, ref msg))
+                using (FastReport.Report report = new FastReport.Report())
                 {
-                    return false;
-                }
+                    if (!LoadReportTemplate(report, reportModel.Id, true, ref msg))
+                    {
+                        return false;
+                    }
 
-                DataSet dataSource = QueryDataSource(reportModel, reportModel.SQL, GetParamValues(reportModel, true), ref msg);
-                if (dataSource == null)
-                {
-                    return false;
-                }
+                    DataSet dataSource = QueryDataSource(reportModel, reportModel.SQL, GetParamValues(reportModel, true), ref msg);
+                    if (dataSource == null)
+                    {
+                        return false;
+                    }
 
-                report.RegisterData(dataSource);
-                report.Design(true);
-                return true;
+                    report.RegisterData(dataSource);
+                    report.Design(true);
+                    return true;
+                }
             }
             catch (Exception ex)
             {
