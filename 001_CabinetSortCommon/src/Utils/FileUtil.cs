@@ -136,7 +136,6 @@ namespace TELNERIX.MCS.Common.Utils
                     var bte = Encoding.GetBytes(content); //文件编码 
                     fileStream.Write(bte, 0, bte.Length);
                     fileStream.Flush();
-                    fileStream.Close();
                 }
             }
             catch (Exception e)
